@@ -1,0 +1,10 @@
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or methods.
+/// </summary>
+public class LPWWaterChunk : MonoBehaviour
+{
+   
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[RequireComponent(typeof(ParticleSystem))]
+public class ParticleSpriteCopy : MonoBehaviour {
+
+	public SpriteRenderer spriteRenderer;
+	public ParticleSystem particle;
+	private ParticleSystem.TextureSheetAnimationModule particleTex;
+	private ParticleSystem.MainModule particleMain;
+
+	 void Awake()
+	{
+		particleTex = particle.textureSheetAnimation;
+		particleMain = particle.main;
+		Sprite mySprite=spriteRenderer.sprite;
+	}
+
+	/// <summary>
+	/// Copies the sprite every frame after animation updates, so the particles follow the
+	/// renderer's current frame.
+	/// </summary>
+	void LateUpdate(){
+		Sprite mySprite=spriteRenderer.sprite;
+			particleTex.SetSprite(0,mySprite);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Declares no members; attaching it adds no behaviour.
+/// </summary>
+public class Purchaser : MonoBehaviour
+{
+}

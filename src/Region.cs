@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to MonsterBase; it exists only as its own type.
+/// </summary>
+public class Region : MonsterBase
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Declares no members; attaching it adds no behaviour.
+/// </summary>
+public class UploadStation : MonoBehaviour
+{
+
+}
