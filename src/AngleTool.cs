@@ -299,7 +299,7 @@ public class AngleTool
     /// 從輸入的角度配合距離與中心點去計算出應該要在的位置
     /// </summary>
     /// <returns></returns>
-    public static Vector2 GetCirelePos(float angle, float dis, Vector2 center)
+    public static Vector2 GetCirelePos(float angle, float dis, Vector2 center = default)
     {
         Vector2 dir = Angle2dir(angle);
         dir.Normalize();
@@ -320,7 +320,7 @@ public class AngleTool
         return center + (dir * dis);
     }
 
-    public static Vector2 GetRandomCircleRangePos(float dis, Vector2 center)
+    public static Vector2 GetRandomCircleRangePos(float dis, Vector2 center = default)
     {
         return center + (UnityEngine.Random.insideUnitCircle * dis);
     }
@@ -484,7 +484,7 @@ public class AngleTool
     /// <param name="sourcePos"></param>
     /// <param name="range"></param>
     /// <returns></returns>
-    public static int FindNearestArrayInt(Vector2[] posArray, Vector2 sourcePos, float range)
+    public static int FindNearestArrayInt(Vector2[] posArray, Vector2 sourcePos, float range = float.PositiveInfinity)
     {
         int returnNum = 0;
         // 9999 is the cap, so farther points are never chosen. If nothing is in range, index 0 is
@@ -510,7 +510,7 @@ public class AngleTool
     /// <param name="sourcePos"></param>
     /// <param name="range"></param>
     /// <returns></returns>
-    public static Transform FindNearestInRange(Transform[] list, Vector2 sourcePos, float range)
+    public static Transform FindNearestInRange(Transform[] list, Vector2 sourcePos, float range = float.PositiveInfinity)
     {
         Transform returnTarget = null;
         float minDis = 9999;
@@ -528,7 +528,7 @@ public class AngleTool
         return returnTarget;
     }
 
-    public static Vector2 FindNearestVector2InRange(Vector2[] posArray, Vector2 sourcePos, float range)
+    public static Vector2 FindNearestVector2InRange(Vector2[] posArray, Vector2 sourcePos, float range = float.PositiveInfinity)
     {
         // Returns (0, 0) when nothing is in range, which looks the same as a real point at the
         // origin.
@@ -547,7 +547,7 @@ public class AngleTool
         return returnTarget;
     }
 
-    public static Vector2 FindFurthestVector2InRange(Vector2[] posArray, Vector2 sourcePos, float range)
+    public static Vector2 FindFurthestVector2InRange(Vector2[] posArray, Vector2 sourcePos, float range = float.PositiveInfinity)
     {
         Vector2 returnTarget = new Vector2(0, 0);
         float maxDis = 0;
@@ -1025,7 +1025,7 @@ public class AngleTool
     /// <param name="bornAngle"></param>
     /// <param name="isFaceRight"></param>
     /// <param name="isOnFire"></param>
-    public static void SetBulletDir(FreezeHorizonMode mode, out Vector2 dir, float bornAngle, bool isFaceRight, bool isOnFire)
+    public static void SetBulletDir(FreezeHorizonMode mode, out Vector2 dir, float bornAngle, bool isFaceRight, bool isOnFire = false)
     {
         switch (mode)
         {

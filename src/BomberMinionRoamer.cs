@@ -49,7 +49,7 @@ public class BomberMinionRoamer : MonoBehaviour, IBomberMinionBehavie
     private void NextPos()
     {
         // The destination is a random point inside the camera's outside rect.
-        nextPos = AngleTool.GetRandomPosInSide(parameter: MyGame.m.cameraFollow.outsideRect,0);
+        nextPos = AngleTool.GetRandomPosInSide(rect: MyGame.m.cameraFollow.outsideRect,0);
         float time = Vector2.Distance(nextPos, transform.position);
         // Tween time is proportional to distance, so the roamer moves at a constant speed of
         // 1/moveWeight units per second.

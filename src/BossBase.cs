@@ -736,7 +736,7 @@ public class BossBase : Enity
         return false;
     }
 
-    public void SwitchHeartPutStaticPos(bool b,Vector2 pinUpPos){
+    public void SwitchHeartPutStaticPos(bool b,Vector2 pinUpPos = default){
         isHeartPinUp = b;
         if(b){
             // Stores the heart's local position so that unpinning can put it back.
@@ -956,7 +956,7 @@ public class BossBase : Enity
     /// 飄浮效果
     /// </summary>
     /// <param name="b"></param>
-    public void FlyPerformer(bool b){
+    public void FlyPerformer(bool b = true){
         if(b){
             floatAnim.SetTrigger(MyHash.t_On);
         }else{

@@ -419,7 +419,7 @@ public class BossBehavie: MonoBehaviour
     /// </summary>
     /// <param name="targetPos">Target position.</param>
     /// <param name="weight">Weight.</param>
-    public float Move(Vector2 targetPos, float weight, bool isSmooth = true, float baseWalkSpeed = 1, bool noAction = false)
+    public float Move(Vector2 targetPos, float weight = 0.2f, bool isSmooth = true, float baseWalkSpeed = 1, bool noAction = false)
     {
 
         // The duration grows with distance. For example, 5 units at weight 0.2 gives 1 second. The
@@ -503,7 +503,7 @@ public class BossBehavie: MonoBehaviour
     /// </summary>
     /// <param name="posArray">判定點集</param>
     /// <param name="speedWeight">1為不變，參數調整來加速或減速</param>
-    public float RunAway(Vector2[] posArray, float range, float speedWeight = 0.2f, float animSpeed = 1)
+    public float RunAway(Vector2[] posArray, float range = float.PositiveInfinity, float speedWeight = 0.2f, float animSpeed = 1)
     {
         //尋找最遠的點
         Vector2 target = AngleTool.FindFarthestVector2InRange(posArray, new Vector2(MyGame.m.stand.transform.position.x, posArray[0].y), range);
@@ -826,6 +826,14 @@ public class BossBehavie: MonoBehaviour
             boss.AutoCreateEnergySetting();
         }
         dontClearOnBreaking = false;
+    }
+
+    /// <summary>
+    /// 能量自動生成的常用設定（全畫面 0.1~0.9，一次一顆），allowArray 為允許的出生點
+    /// </summary>
+    protected void BossAutoCreateSetting(bool b, Vector2[] allowArray = null)
+    {
+        boss.AutoCreateEnergySetting(b, 1, -1, 0.1f, 0.1f, 0.9f, 0.9f, allowArray);
     }
 
     public IEnumerator PushPlayer(float durtion, Vector2 pos, Vector2 effectPos, bool isBlue = false)

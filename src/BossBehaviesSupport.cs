@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 public class BossBehaviesSupport {
-    public void FireBase(string entAssetName, Vector2 pos, float angle, int num, float addAngle, float speed, float lifeTime, int isDeadByCollided, int isBomberNoRotate = 0, int isBomberFlip = 0) {
+    public void FireBase(string entAssetName, Vector2 pos, float angle = 0, int num = 1, float addAngle = 0, float speed = 6f, float lifeTime = 8f, int isDeadByCollided = 0, int isBomberNoRotate = 0, int isBomberFlip = 0) {
         // Field order here must match what the receiving entity reads after "SetValue"; float
         // ToString uses the current culture, so the reader must parse with the same one.
         string[] fireMsg = { "SetValue"
@@ -21,7 +21,7 @@ public class BossBehaviesSupport {
         MyGame.m.toolLoadMusicLevel.CreateEnity(entAssetName, pos, fireMsg);
     }
 
-    public Enity FireAdvanced(string entAssetName, string fireMode, string bulletTagName, Vector2 pos, float angle, int num, float addAngle, float speed, float lifeTime, int rotateLogic = 0, int isBomberFlip = 0,float bommberFirstMoveTime = 0,float bommberFirstAngle = 0, float bomberSpeed=1) {
+    public Enity FireAdvanced(string entAssetName, string fireMode, string bulletTagName, Vector2 pos, float angle = 0, int num = 1, float addAngle = 0, float speed = 6f, float lifeTime = 8f, int rotateLogic = 0, int isBomberFlip = 0,float bommberFirstMoveTime = 0,float bommberFirstAngle = 0, float bomberSpeed=1) {
         // "mBomberNone" spawns no entity: the bullets are fired directly through the fire
         // behaviour, so callers get null and must not use the result.
         if (entAssetName== "mBomberNone") {
@@ -124,7 +124,7 @@ public class BossBehaviesSupport {
         return returnDis;
     }
 
-    public float AimPlayerAngle(Vector2 selfPos, float usePersent = 100f, float aimDis = 7f) {
+    public float AimPlayerAngle(Vector2 selfPos = default, float usePersent = 100f, float aimDis = 7f) {
         
         return AngleTool.dir2DtoAngleZFlip(AimPlayerDir(selfPos, usePersent, aimDis));
     }
@@ -206,7 +206,7 @@ public class BossBehaviesSupport {
         return aimAtPlayerPos;
     }
 
-    public Vector3[] GetCirclePostions(Vector2 centerPos, int num, float radis,float initAngle) {
+    public Vector3[] GetCirclePostions(Vector2 centerPos, int num, float radis = 2.5f,float initAngle = 0) {
         Vector3[] returnPos = new Vector3[num];
         // num 4 gives offsetAngle 90, so points sit at initAngle, +90, +180, +270; num 0 gives an
         // empty array, since the loop never runs even though 360/0 is infinity in float.
@@ -272,7 +272,7 @@ public class BossBehaviesSupport {
         /// <param name="endPos"></param>
         /// <param name="cutNum"></param>
         /// <returns></returns>
-        public Vector2[] GetLineAvgPos(Vector2 startPos, Vector2 endPos, int cutNum,bool isReverse,bool isIgnoreAbsolute) {
+        public Vector2[] GetLineAvgPos(Vector2 startPos, Vector2 endPos, int cutNum = 5,bool isReverse = false,bool isIgnoreAbsolute = false) {
             List<Vector2> posList = new List<Vector2>();
 
             float dis = Vector2.Distance(startPos, endPos);

@@ -750,9 +750,9 @@ public class BossClown : BossBehavie, IBossBehavie
         else
         {
             // Any running tween is killed first so the new move is not blended with an earlier
-            // one. overrideLock lets the move run while an action is locked.
+            // one.
             boss.KillMove();
-            boss.MoveTo(targetPos, needCostTime, overrideLock: true);
+            boss.MoveTo(targetPos, needCostTime);
             yield return new WaitForSeconds(needCostTime);
 
             m.FireAdvanced(mBomberClownBoom, "Advance", null, boss.transform.position, angle + 30, num: 0, speed: 0f, lifeTime: 6f);
@@ -838,11 +838,11 @@ public class BossClown : BossBehavie, IBossBehavie
         {
             if (pickOne == i)
             {
-                m.FireBase(mBomberDanceImmediatelyCanKillB, boss.heartPos, angle, num, addAngle, 12.5f, 4f, lifeTime: 2);
+                m.FireBase(mBomberDanceImmediatelyCanKillB, boss.heartPos, angle, num, addAngle, 12.5f, 4f, 0, 2);
             }
             else
             {
-                m.FireBase(mBomberDanceAimTypeD, boss.heartPos, angle, num, addAngle, 12.5f, 4f, lifeTime: 2);
+                m.FireBase(mBomberDanceAimTypeD, boss.heartPos, angle, num, addAngle, 12.5f, 4f, 0, 2);
             }
             yield return new WaitForSeconds(0.33f);
         }

@@ -1176,13 +1176,13 @@ public class BossKnightChariot : BossBehavie,IBossBehavie
         {
             m.FireBase(mBomberKnightStrikeChariot, this.boss.transform.position, 180f, 1, 0f, 28f, 2f, 0, 1, 1);
         }
-        SoundManager.m.PlayLoopAudio("bullet_ironPreStrike",tipTime:2f,delay:-1, loop:false);
+        SoundManager.m.PlayLoopAudio("bullet_ironPreStrike",duration:2f,randomID:-1, isFliter:false);
 
         yield return new WaitForSeconds(2f);
         boss.SetSpriteColor(GameCommonColor.standRed);
         boss.DoAction();
         ShakeManager.KnightStrikeShake();
-        SoundManager.m.PlayLoopAudio("battle_horseStep",tipTime:2f, pitch:2f, delay:-1, false);
+        SoundManager.m.PlayLoopAudio("battle_horseStep",duration:2f, speed:2f, randomID:-1, false);
 
         bool toFlip = false;
         if (boss.isFaceFlip)
@@ -1218,7 +1218,7 @@ public class BossKnightChariot : BossBehavie,IBossBehavie
         {
             m.FireBase(bomberName, this.boss.transform.position, 180f, 1, 0f, 28f, 2f, 0, 1, 1);
         }
-        SoundManager.m.PlayLoopAudio("bullet_ironPreStrike",tipTime:tipTime,delay:-1, loop:false);
+        SoundManager.m.PlayLoopAudio("bullet_ironPreStrike",duration:tipTime,randomID:-1, isFliter:false);
         float costTime = Vector2.Distance((Vector2)transform.position, targetPos) / 20f;
         StartCoroutine(IKnightStrikeEX(targetPos, costTime, tipTime));
         // The caller gets warning time plus travel time so it can wait the whole charge; travel is
@@ -1232,7 +1232,7 @@ public class BossKnightChariot : BossBehavie,IBossBehavie
         yield return new WaitForSeconds(tipTime);
         ShakeManager.KnightStrikeShake();
 
-        SoundManager.m.PlayLoopAudio("battle_horseStep",tipTime:costTime, pitch:2f, delay:-1, false);
+        SoundManager.m.PlayLoopAudio("battle_horseStep",duration:costTime, speed:2f, randomID:-1, false);
 
         boss.DoAction();
         boss.SetSpriteColor(GameCommonColor.standRed);

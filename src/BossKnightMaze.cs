@@ -191,7 +191,7 @@ public class BossKnightMaze : BossBehavie, IBossBehavie
     {
         // The first shot uses the aim passed in, which can be up to two seconds old.
         m.FireAdvanced(mBomberGear, "Advance", null, boss.firePos[index].position, AngleTool.dir2DtoAngleZFlip(dir),
-                     1, 0f, 6f, 8f, 4, msgRate: 1f);
+                     1, 0f, 6f, 8f, 4);
         yield return new WaitForSeconds(1f);
 
 
@@ -199,7 +199,7 @@ public class BossKnightMaze : BossBehavie, IBossBehavie
         // since the first shot is still tracked.
         dir = (MyGame.m.stand.transform.position - boss.firePos[index].position).normalized;
         m.FireAdvanced(mBomberNone, "Advance", bulletGearHard, boss.firePos[index].position, AngleTool.dir2DtoAngleZFlip(dir),
-                       1, 0f, 3f, 15f, 4, msgRate: 1f);
+                       1, 0f, 3f, 15f, 4);
     }
 
     //(持續較長)
@@ -570,7 +570,7 @@ public class BossKnightMaze : BossBehavie, IBossBehavie
                 currentAngle = -currentAngle;
             }
             var pro = m.FireAdvanced(mBomberGearSmall, "Advance", "", (Vector2)this.transform.position + AngleTool.Angle2dir(compareAngle).normalized * radis,
-                currentAngle, bulletNum, msgSpeed: 7.5f, msgCancel: 4f, msgAutoChase: 10f) as Bomber;
+                currentAngle, bulletNum, addAngle: 7.5f, speed: 4f, lifeTime: 10f) as Bomber;
 
             // Auto-fire is staggered by index. With 12 bombs and a delay of 0.1, the last one
             // fires at 1.1 s.

@@ -452,7 +452,7 @@ public class BossMain : BossBase
         energryRebornIndex = 0;
     }
 
-    public void AutoCreateEnergySetting(bool b, int num, float feq, float x, float y, float w, float h, Vector2[] allowArray = null, string registeredEnergyName = null)
+    public void AutoCreateEnergySetting(bool b = true, int num = 1, float feq = -1, float x = 0.1f, float y = 0.1f, float w = 0.9f, float h = 0.9f, Vector2[] allowArray = null, string registeredEnergyName = null)
     {
         isAutoEnergy = b;
         autoEnergyNum = num;
@@ -865,7 +865,7 @@ public class BossMain : BossBase
         }
     }
 
-    public void AnimSpeedSet(float animSpeed)
+    public void AnimSpeedSet(float animSpeed = 1)
     {
         spriteAnim.speed = animSpeed;
     }
@@ -1195,7 +1195,7 @@ public class BossMain : BossBase
     /// hpCondition is compared against CurrentStackPercentageHp on the same scale. Both the
     /// condition and the callback are cleared by OnBreaking.
     /// </summary>
-    public void RegisterOnHurtWhenCondition(bool b ,Action action,float hpCondition)
+    public void RegisterOnHurtWhenCondition(bool b ,Action action = null,float hpCondition = 0)
     {
         isActiveHurtCondition = b;
         onHurtWhenCondition = action;

@@ -1811,32 +1811,32 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         float bomberSpeed = 7;
         float setX = 18.5f;
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(1.5f);
 
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
     }
     
@@ -1851,33 +1851,33 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         float bomberSpeed = 7;
         float setX = 18.5f;
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(1.5f);
 
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
  
 
     }
@@ -1893,18 +1893,18 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         float setX = 18.5f;
         float bomberSpeed = 9;
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
         yield return new WaitForSeconds(1f);
 
         var c = UnityEngine.Random.Range(0, 3);
@@ -1918,87 +1918,87 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         supportIndexMode15 = c;
         switch(c){
             case 0:
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                 yield return new WaitForSeconds(0.4f);
-                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(0.9f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                 yield return new WaitForSeconds(1f);
 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                 
 
                 yield return new WaitForSeconds(1f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                         
 
                 break;
             case 1:
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1.5f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1.5f);
-                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -3.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
 
                 break;
             
             case 2:
 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1.25f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(1.25f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                 yield return new WaitForSeconds(.5f);
-                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDanceCanKill, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                 yield return new WaitForSeconds(.75f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -4.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
                 yield return new WaitForSeconds(.75f);
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
-                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 4.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
+                m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 1.5f), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
                         
 
                 break;
@@ -2006,19 +2006,19 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         }
            yield return new WaitForSeconds(1.5f);
 
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, -2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 2), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.5f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
        
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
         yield return new WaitForSeconds(0.35f);
-        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, speed : bomberSpeed); 
+        m.FireAdvanced(mBomberMinionDance, "Advance", "", new Vector2(setX, 0), 180, 1, 0, speed, 8, 1, 0, 10, 180, bomberSpeed); 
 
 
         yield return new WaitForSeconds(1f);

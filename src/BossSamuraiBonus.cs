@@ -328,8 +328,8 @@ public class BossSamuraiBonus : BossBehavie, IBossBehavie {
     /// and angle, so the player always gets that much notice before the hit.
     /// </summary>
     IEnumerator ISlashSingle(Vector2 pos, float angle) {
-        m.FireAdvanced(mBomberSlashPre, "Advance", null, pos, angle, operateBullet: 0);
+        m.FireAdvanced(mBomberSlashPre, "Advance", null, pos, angle, num: 0);
         yield return new WaitForSeconds(1.375f);
-        m.FireAdvanced(mBomberSlash, "Advance", null, pos, angle, operateBullet: 0);
+        m.FireAdvanced(mBomberSlash, "Advance", null, pos, angle, num: 0);
     }
 }

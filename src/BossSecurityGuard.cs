@@ -1501,13 +1501,13 @@ public class BossSecurityGuard : BossBehavie, IBossBehavie
             case Energy conenity:
                 switch (conenity.dataType)
                 {
-                    case Energy.DataType.immortal://吸取生命值
+                    case EnergyDataType.Immortal://吸取生命值
                         this.boss.RecoverHp(2.5f);
                         conenity.Dead();
                         break;
-                    case Energy.DataType.temp:
+                    case EnergyDataType.Temp:
                         break;
-                    case Energy.DataType.boss:
+                    case EnergyDataType.Boss:
                         break;
                 }
                 break;

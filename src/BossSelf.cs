@@ -287,8 +287,8 @@ public class BossSelf : BossBehavie, IBossBehavie
 
         // The energy spawns use allowArray01, six points at x = ±11. Phase two switches to
         // allowArray02.
-        boss.AutoCreateEnergySetting(true, autoFireCount: 1, biginDist: -1, delayTimeBeginTimeMin: 0.1f, delayTimeBeginTimeMax: 0.1f
-            , delayTimeEndTimeMin: 0.9f, delayTimeEndTimeMax: 0.9f, allowArray01);
+        boss.AutoCreateEnergySetting(true, num: 1, feq: -1, x: 0.1f, y: 0.1f
+            , w: 0.9f, h: 0.9f, allowArray01);
 
         boss.isLockNewAction = false;
 
@@ -350,8 +350,7 @@ public class BossSelf : BossBehavie, IBossBehavie
 
         foreach (EnityBallConnerMove enity in mBomberPhotos)
         {
-            // The second volley uses 10 bullets at radius 0.5. The extra argument 9 is passed to
-            // GetCirclePostions without further meaning in this code.
+            // The second volley uses 10 bullets at radius 0.5, the ring starting at 9 degrees.
             var circleVectors = m.GetCirclePostions(enity.transform.position, 10, 0.5f, 9);
             for (int i = 0; i < circleVectors.Length; i++)
             {
@@ -543,8 +542,8 @@ public class BossSelf : BossBehavie, IBossBehavie
         MyGame.m.stand.StopAndWatchDrama(false);
         yield return new WaitForSeconds(0.5f);
 
-        boss.AutoCreateEnergySetting(true, autoFireCount: 1, biginDist: -1, delayTimeBeginTimeMin: 0.1f, delayTimeBeginTimeMax: 0.1f
-            , delayTimeEndTimeMin: 0.9f, delayTimeEndTimeMax: 0.9f, allowArray01);
+        boss.AutoCreateEnergySetting(true, num: 1, feq: -1, x: 0.1f, y: 0.1f
+            , w: 0.9f, h: 0.9f, allowArray01);
 
         yield return new WaitForSeconds(2);
 
@@ -856,8 +855,8 @@ public class BossSelf : BossBehavie, IBossBehavie
 
         MyGame.m.stand.StopAndWatchDrama(false);
 
-        boss.AutoCreateEnergySetting(true, autoFireCount: 1, biginDist: -1, delayTimeBeginTimeMin: 0.1f, delayTimeBeginTimeMax: 0.1f
-            , delayTimeEndTimeMin: 0.9f, delayTimeEndTimeMax: 0.9f, allowArray02);
+        boss.AutoCreateEnergySetting(true, num: 1, feq: -1, x: 0.1f, y: 0.1f
+            , w: 0.9f, h: 0.9f, allowArray02);
 
         boss.isLockNewAction = false;
 
@@ -1430,7 +1429,7 @@ public class BossSelf : BossBehavie, IBossBehavie
 
             // The boss rises off-screen to (0, 17) and is then teleported there, so it arrives
             // exactly before the camera tilts into the 3D view.
-            Move(new Vector2(0, 17), 0.1f, true, jumpVertices: true);
+            Move(new Vector2(0, 17), 0.1f, true);
             yield return new WaitForSeconds(1);
             boss.TelepleTo(new Vector2(0, 17));
             boss.SwitchStandUp(true);
@@ -1462,7 +1461,7 @@ public class BossSelf : BossBehavie, IBossBehavie
 
             // Move returns a duration, and the coroutine waits that long before setting the final
             // follow speed.
-            yield return new WaitForSeconds(Move(bossDefaultPos, 0.05f, true, jumpVertices: true));
+            yield return new WaitForSeconds(Move(bossDefaultPos, 0.05f, true));
         }
 
         MyGame.m.cameraFollow.SetFollowSpeed(0.3f);

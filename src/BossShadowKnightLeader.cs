@@ -437,7 +437,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
         // before the knight moves.
         yield return new WaitForSeconds(2f);
 
-        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: -1f);
+        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: -1f);
 
 
         ShakeManager.KnightStrikeShakeShort();
@@ -497,7 +497,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
             m.FireAdvanced(mBomberKnightStrikeBig, "Advance", targetObj, (Vector2)boss.transform.position + leftDown, 180, 1, 0, 28, 2, 4, 1, 0);
         }
         yield return new WaitForSeconds(2f);
-        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: -1f);
+        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: -1f);
 
         ShakeManager.KnightStrikeShake();
         boss.DoAction(1f);
@@ -554,7 +554,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
             m.FireAdvanced(mBomberKnightStrikeFastBig, "Advance", targetObj, (Vector2)boss.transform.position + leftDown, 180, 1, 0, 28, 2, 4, 1, 0);
         }
         yield return new WaitForSeconds(0.2f);
-        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: -1f);
+        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: -1f);
 
         ShakeManager.KnightStrikeShake();
         boss.DoAction(1f);
@@ -651,7 +651,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
 
 
         boss.MoveTo(knightRightPos, 1f, true, 1f);
-        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: 1f);
+        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: 1f);
         yield return new WaitForSeconds(1.5f);
         // Releases the action lock so the boss controller can start the next mode.
         boss.isLockNewAction = false;
@@ -668,7 +668,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
         yield return new WaitForSeconds(ReturnFirstPos());
 
         boss.MoveTo(knightRightPos, 0.75f, true, 2f);
-        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: 1f);
+        SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: 1f);
         yield return new WaitForSeconds(1f);
         //請撿拾食物補充體力值吧！
         string[] s = boss.contentDic["inBattleStartKnight"].ToArray();
@@ -945,7 +945,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
                     yield return new WaitForSeconds(0.5f);
                 }
 
-                SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: -1f);
+                SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: -1f);
 
 
                 boss.Hide(4);
@@ -975,7 +975,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
                 {
                     yield return new WaitForSeconds(0.5f);
                 }
-                SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), soundPos: -1f);
+                SoundManager.m.PlayLoopAudio(Sound.battle_horseStep.ToString(), duration: -1f);
 
                 boss.Hide(4);
                 if (isAdvance)

@@ -153,9 +153,9 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
         // currentArgs[0] picks the mirrored variant: 0 or 1. Any other value skips the opening
         // pattern, but the rest of the sequence still runs.
         var mode = (int)currentArgs[0];
-        boss.TriggerActionTip(false, 0, showDuring: 2);
+        boss.TriggerActionTip(false, 0, animSpeed: 2);
         yield return new WaitForSeconds(1f);
-        boss.DoAction(showDuring: 1f);
+        boss.DoAction(animSpeed: 1f);
         yield return new WaitForSeconds(0.5f);
         switch (mode)
         {
@@ -202,7 +202,7 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
         }
         boss.AnimCustomTrigger("t_onAction02");
         yield return new WaitForSeconds(1.25f);
-        boss.EndAction(showDuring: 2);
+        boss.EndAction(animSpeed: 2);
         yield return new WaitForSeconds(1f);
         boss.AnimSpeedSet();
         if (MyGame.difficultyValue >= 2)
@@ -220,11 +220,11 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
     protected override IEnumerator IAttackMode_03()
     {
         // Same timeline as mode 02, but it opens with the Adv patterns that mix force and pinch
-        // slashes, and the action tip shows for 1s instead of 2s.
+        // slashes, and the action tip plays at anim speed 1 instead of 2.
         var mode = (int)currentArgs[0];
-        boss.TriggerActionTip(false, 0, showDuring: 1);
+        boss.TriggerActionTip(false, 0, animSpeed: 1);
         yield return new WaitForSeconds(1f);
-        boss.DoAction(showDuring: 1f);
+        boss.DoAction(animSpeed: 1f);
         yield return new WaitForSeconds(0.5f);
         switch (mode)
         {
@@ -265,7 +265,7 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
         }
         boss.AnimCustomTrigger("t_onAction02");
         yield return new WaitForSeconds(1.25f);
-        boss.EndAction(showDuring: 2);
+        boss.EndAction(animSpeed: 2);
         yield return new WaitForSeconds(1f);
         boss.AnimSpeedSet();
         if (MyGame.difficultyValue >= 2)
@@ -283,9 +283,9 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
     protected override IEnumerator IAttackMode_04()
     {
         var mode = (int)currentArgs[0];
-        boss.TriggerActionTip(false, 0, showDuring: 1);
+        boss.TriggerActionTip(false, 0, animSpeed: 1);
         yield return new WaitForSeconds(1f);
-        boss.DoAction(showDuring: 1);
+        boss.DoAction(animSpeed: 1);
         yield return new WaitForSeconds(0.5f);
         switch (mode)
         {
@@ -345,7 +345,7 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
                 }
             }
         }
-        boss.EndAction(showDuring: 2);
+        boss.EndAction(animSpeed: 2);
         yield return new WaitForSeconds(1f);
         boss.AnimSpeedSet();
         yield return new WaitForSeconds(3.5f);
@@ -357,9 +357,9 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
     protected override IEnumerator IAttackMode_05()
     {
         var mode = (int)currentArgs[0];
-        boss.TriggerActionTip(false, 0, showDuring: 1);
+        boss.TriggerActionTip(false, 0, animSpeed: 1);
         yield return new WaitForSeconds(1f);
-        boss.DoAction(showDuring: 1);
+        boss.DoAction(animSpeed: 1);
         yield return new WaitForSeconds(0.5f);
         // The pinch at ±4.5 and ±7 opens, then three force pairs follow at shrinking gaps:
         // 1/0.5/0.25s on harder difficulty, 1.5/1/0.5s otherwise.
@@ -465,7 +465,7 @@ public class BossShadowSamurai : BossBehavie, IBossBehavie
             }
         }
         yield return new WaitForSeconds(0.75f);
-        boss.EndAction(showDuring: 2);
+        boss.EndAction(animSpeed: 2);
         yield return new WaitForSeconds(1f);
         boss.AnimSpeedSet();
         yield return new WaitForSeconds(3.5f);

@@ -77,9 +77,9 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 
 		MyGame.m.uiBattleMessage.SetTextInBattleTipBottom (boss.contentDic ["inBattleTip01"] [0]);
 
-		// A duration of -1 is passed here, with at most one energy at a time; the next action is
+		// A frequency of -1 is passed here, with at most one energy at a time; the next action is
 		// unlocked right after.
-		boss.AutoCreateEnergySetting (true, countMax: 1, duration: -1);       boss.isLockNewAction = false;
+		boss.AutoCreateEnergySetting (true, num: 1, feq: -1);       boss.isLockNewAction = false;
 		yield return null;
 	}
 	override protected IEnumerator IAttackMode_01()
@@ -90,32 +90,32 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 	
 		// Left first
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		// The gaps between pairs shrink from 6 to 4.5 to 3 seconds, then a 6 second rest before
 		// unlocking.
 		yield return new WaitForSeconds(6f);
 
 		// Left first
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(4.5f);
 		     
 		// Left first
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3f);
 
 		// Left first
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(6f);
 		
 		boss.isLockNewAction = false;
@@ -131,30 +131,30 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 		// the whole volley takes 3 + 4 × 4.5 + 2 = 23 seconds.
 		yield return new WaitForSeconds(3f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(1.5f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaser, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3f);
 
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaser, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(1.5f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(1.5f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaser, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3f);
 
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaser, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(1.5f);
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3f);
 		// --- Final pause ---
 		yield return new WaitForSeconds(2f);
@@ -174,24 +174,24 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 		StartCoroutine(ICircle());
 	
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(3);
 		// Each sniper strike is started without waiting, so the last one and the circle can still
 		// be firing after the lock is cleared.
 		StartCoroutine(ISniper());
 	
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3);
 		StartCoroutine(ISniper());
 	
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posLeft, 
-			225f, 1, 0, 0, 6, _b2: 0, _count1: 0, _delay: 0, 0, 1);
+			225f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 0, bommberFirstMoveTime: 0, 0, 1);
 		yield return new WaitForSeconds(3);
 		StartCoroutine(ISniper());
 	
 		m.FireAdvanced(mBomberNone, "Advance", bulletArchonLaserBlue, posRight, 
-			135f, 1, 0, 0, 6, _b2: 0, _count1: 1);
+			135f, 1, 0, 0, 6, rotateLogic: 0, isBomberFlip: 1);
 		yield return new WaitForSeconds(3);
 		StartCoroutine(ISniper());
 	
@@ -212,10 +212,10 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 				if (i % 2 == 0) 
 				{
 					m.FireAdvanced(mKnightSquareCoreBomber, "Advance", "", firePos, 10 * i + j * 90f, 
-						1, 0, _s2: redSpeed, 8f);;
+						1, 0, speed: redSpeed, 8f);;
 				} else {
 					m.FireAdvanced(mKnightSquareCoreBomber, "Advance", "", firePos, 10 * i + 180 + j * 90f, 
-						1, 0, _s2: redSpeed, 8f);;
+						1, 0, speed: redSpeed, 8f);;
 				}
 				yield return new WaitForSeconds(0.33f);
 		    }
@@ -225,7 +225,7 @@ public class BossTutorialBlue : BossBehavie, IBossBehavie
 	private IEnumerator ISniper() {
 		// The aim is taken once, from the boss's heart plus firePos, so the warning and the shot
 		// share one angle.
-		float angle = m.AimPlayerAngle(boss.heartPos + firePos, bulletSpeed: 75f, appearSec: 7f);
+		float angle = m.AimPlayerAngle(boss.heartPos + firePos, usePersent: 75f, aimDis: 7f);
 		m.FireAdvanced(mBomberScanStrikeFast, "Advance", null, firePos, angle, 1, 0f, 0f, 0.5f);
 		// The 0.75 second gap after the 0.5 second warning gives the player time to leave the line
 		// before the shot at speed 35.

@@ -77,9 +77,9 @@ public class BossTutorialOrange : BossBehavie, IBossBehavie
 
 		// The gear is fired once here with a -1 value, before energy spawning starts.
 		m.FireAdvanced(mBomberNone, "Advance",
-			bulletName: bulletGearWhiteRightNoDestory, new Vector2(0,0), 0, 1, 0, 0, -1f);
+			bulletTagName: bulletGearWhiteRightNoDestory, new Vector2(0,0), 0, 1, 0, 0, -1f);
 
-		boss.AutoCreateEnergySetting (true, countMax: 1, duration: -1);       boss.isLockNewAction = false;
+		boss.AutoCreateEnergySetting (true, num: 1, feq: -1);       boss.isLockNewAction = false;
 		yield return null;
 	}
 	override protected IEnumerator IAttackMode_01()
@@ -99,9 +99,9 @@ public class BossTutorialOrange : BossBehavie, IBossBehavie
 		for (int i = 0; i < 12; i++) 
 		{
 			m.FireAdvanced(mKnightSquareCoreBomber, "Advance", "", Vector2.zero, -90 - i * 15, 
-				1, 0, _s2: redSpeed, 8f);;
+				1, 0, speed: redSpeed, 8f);;
 			m.FireAdvanced(mKnightSquareCoreBomber, "Advance", "", Vector2.zero, -90 + i * 15, 
-				1, 0, _s2: redSpeed, 8f);;
+				1, 0, speed: redSpeed, 8f);;
 
 			yield return new WaitForSeconds(0.1f);
 		}
@@ -109,32 +109,32 @@ public class BossTutorialOrange : BossBehavie, IBossBehavie
 		// Waits are written as sums, e.g. 0.5 + 1.5 = 2 seconds.
 		yield return new WaitForSeconds(0.5f + 1.5f);
 		m.FireAdvanced(mBomberFeatherWhite, "Advance", "", Vector2.zero, 0, 12, 30f,
-			_s2: redSpeed, 8f);
+			speed: redSpeed, 8f);
 		yield return new WaitForSeconds(0.6f + 0.05f);
 		// The second feather fan is offset by 15 degrees, half its 30 degree spacing, so its
 		// feathers land between the first fan's.
 		m.FireAdvanced(mBomberFeatherWhite, "Advance", "", Vector2.zero, 15f, 12, 30f,
-			_s2: redSpeed, 8f);
+			speed: redSpeed, 8f);
 		yield return new WaitForSeconds(1.5f + 0.5f);
 		// Fans alternate between 180 and 0; four shots 45 degrees apart, then five shots 36
 		// degrees apart.
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 180, 4, 45,
-			_s2: redSpeed, 12f);	
+			speed: redSpeed, 12f);	
 		yield return new WaitForSeconds(0.75f + 0.25f);
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 0, 4, 45,
-			_s2: redSpeed, 12f);	
+			speed: redSpeed, 12f);	
 		yield return new WaitForSeconds(0.5f + 0.5f);
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 180, 5, 36,
-			_s2: redSpeed , 12f);	
+			speed: redSpeed , 12f);	
 		yield return new WaitForSeconds(0.25f + 0.75f);
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 0, 5, 36,
-			_s2: redSpeed, 12f);	
+			speed: redSpeed, 12f);	
 		yield return new WaitForSeconds(1.25f + 0.75f);
 		// Both fans fire at once, covering 270 and 90.
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 270, 5, 36,
-			_s2: redSpeed, 12f);	
+			speed: redSpeed, 12f);	
 		m.FireAdvanced(mBomber, "Advance", "", Vector2.zero, 90, 5, 36,
-			_s2: redSpeed, 12f);	
+			speed: redSpeed, 12f);	
 
 		// A 4 second rest after the last fans before the next action is unlocked.
 		yield return new WaitForSeconds(4f);

@@ -340,7 +340,7 @@ public class CameraFollow : MonoBehaviour
         MyGame.m.cameraFollow.SetCameraShortRenderDistance(false);
         ShakeManager.m.TittleConner(false, 0);
     }
-    public void SetFollow(Transform targetTarget, bool isForce, bool isPerfactMatch = false, float followSpeed = 0f)
+    public void SetFollow(Transform targetTarget, bool isForce = false, bool isPerfactMatch = false, float followSpeed = 0f)
     {
         // Zero means use the shared smoothTime in FixedUpdate; any other value overrides it until
         // the next SetFollow.

@@ -101,7 +101,7 @@ public class EnityBallConnerMove : MonoBehaviour
             MyGame.m.toolLoadMusicLevel.CreateEffect(effectTag, transform.position, Vector2.zero);
         // Depending on the nearest side, the ball heads for the opposite wall at a random point.
         // spaceH and spaceW keep that point away from the corners.
-        int type = MyGame.m.cameraFollow.FindFourDirectionsNearestSide(orginPos: transform.position);
+        int type = MyGame.m.cameraFollow.FindFourDirectionsNearestSide(point: transform.position);
 
         switch (type)
         {

@@ -320,7 +320,7 @@ public class EquipmentProcess : MonoBehaviour {
     /// totals from the last RefreshCurrentEquipContent, so that must run first for the preview to
     /// be meaningful.
     /// </summary>
-    public void FakeRefreshCurrentEquipContent(EquipmentAssetData e, bool isEquip) {
+    public void FakeRefreshCurrentEquipContent(EquipmentAssetData e, bool isEquip = true) {
         // The sign factor lets one set of lines handle both adding and removing the piece.
         float r = 1;
         if (!isEquip) {

@@ -362,7 +362,7 @@ public class GameKeyWord
         //#79f6ff
         //#c692ff
         //#ffc700
-        if (MyGame.m.supportSettingColorBlind != ColorBlindMode.Null && MyGame.m.supportSettingColorBlind != ColorBlindMode.ColorIncrease && !MyGame.m.isStoryMode)
+        if (MyGame.m.supportSettingColorBlind != ColorBlindMode.NormalVision && MyGame.m.supportSettingColorBlind != ColorBlindMode.ColorIncrease && !MyGame.m.isStoryMode)
         {
 
             // The swap only matches these exact lowercase hex strings, so text written with

@@ -73,7 +73,7 @@ public class GamePhaseManeger : MonoBehaviour
     }
 
 
-    public void EnterZoneMapChapter(string zoneName, bool isFirstEnter, int phaseIndex = 0)
+    public void EnterZoneMapChapter(string zoneName, bool isFirstEnter = false, int phaseIndex = 0)
     {
         LoadingEnterStoryLevelNew(zoneName, isFirstEnter, phaseIndex);
     }

@@ -101,7 +101,7 @@ public class KeyBeatData
                 this.nativeArgs = args;
 
                 //拆分成浮點數, 分別丟給動作腳本或怪物或道具
-                if (this.actionType != MonsterActionType.None)
+                if (this.actionType != MonsterActionType.NULL)
                     this.actionArgs = System.Array.ConvertAll(args, s => float.Parse(s));
             }
         }
@@ -111,13 +111,13 @@ public class KeyBeatData
     /// Returns true only on the first call where time has reached keyTime. It also records that
     /// time as the line manager's preTime. Later calls return false until Reset.
     /// </summary>
-    public bool CheckPoint(float time)
+    public bool CheckPoint(float time, float delay = 0f)
     {
         if (isPass)
         {
             return false;
         }
-        if (keyTime <= time)
+        if (keyTime - delay <= time)
         {
             isPass = true;
             MyGame.m.myMusicLineManager.preTime = time;

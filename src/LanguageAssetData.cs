@@ -76,7 +76,7 @@ public class LanguageAssetData : ScriptableObject
     /// <summary>
     /// 一個標記一句話
     /// </summary>
-    public string GetContent(string tag, bool isCanYellow)
+    public string GetContent(string tag, bool isCanYellow = true)
     {
         // Any failure, including a missing key or unloaded contentDic, is logged and the raw tag
         // is returned as the displayed text.

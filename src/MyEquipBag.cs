@@ -143,7 +143,7 @@ public class MyEquipBag
     /// <summary>
     /// 玩家獲得裝備
     /// </summary>
-    public void PlayerGetEuipment(string tagName, bool isInstall, bool showMessage = false, bool isFragmentFull = false, bool isSmall = false)
+    public void PlayerGetEuipment(string tagName, bool isInstall = false, bool showMessage = false, bool isFragmentFull = false, bool isSmall = false)
     {
 
         bool alreadyInTheBag = false;

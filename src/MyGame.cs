@@ -503,6 +503,8 @@ public class MyGame : MonoBehaviour
 
     public bool isEvtadexMode;
 
+    public bool isDinayaMode;
+
     public Language language;
 
     private float spEvtadexCount;

@@ -26,6 +26,7 @@ public class MyHash : MonoBehaviour
     public static readonly float fpsSaviorRange2D = 40;
     public static readonly float fpsSaviorRange3D = 70;
     public static readonly string equipEmpty01 = "equipEmpty01";
+    public static readonly string equipCreStealHeal = "equipCreStealHeal";
 
     /// <summary>
     /// One shared 0.1 s wait, reused across coroutines so no yield allocates a new one.

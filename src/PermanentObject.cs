@@ -134,7 +134,7 @@ public class PermanentObject : MonsterBase
         base.Stay();
     }
 
-    public void SleepSetting(bool isCanSleep, float sleepBase, float sleepRandomRange)
+    public void SleepSetting(bool isCanSleep, float sleepBase, float sleepRandomRange = 0)
     {
         this.isStayAnimSleep = isCanSleep;
         this.sleepBase = sleepBase;

@@ -152,7 +152,7 @@ public class PointAround : MonoBehaviour
     /// Radius and speed apply only on the first call after TriggerOff; while active, a call just
     /// resumes rotation and its other arguments are ignored.
     /// </summary>
-    public void TriggerOn(int num, int baseNum, int redNum, float inputRadius, float inputAngularSpeed)
+    public void TriggerOn(int num, int baseNum, int redNum, float inputRadius, float inputAngularSpeed = 0)
     {
         isStopRotate = false;
         if (isActive)

@@ -562,7 +562,7 @@ public class ResDataBase : MonoBehaviour
     /// "langKeyWords" is routed to MyGame.m.keyWordAsset instead of the dictionary. Any other
     /// unknown bigTag throws KeyNotFoundException rather than returning null.
     /// </summary>
-    public string GetLanguageAssetData(string bigTag, string tag, bool isCanYellow)
+    public string GetLanguageAssetData(string bigTag, string tag, bool isCanYellow = true)
     {
         if (bigTag == "langKeyWords")
         {

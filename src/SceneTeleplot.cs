@@ -184,7 +184,7 @@ public class SceneTeleplot : EnityBattleBase
         }
     }
 
-    public void GoToBorn(float countToRevival)
+    public void GoToBorn(float countToRevival = 0)
     {
         StartCoroutine(IGoToBorn(countToRevival));
     }

@@ -109,7 +109,7 @@ public class SceneTriggerEnity : SceneTriggerBase
     {
         // Freezes the player for the cutscene before moving them. The second StopAndWatchDrama
         // call releases them.
-        MyGame.m.stand.StopAndWatchDrama(bodyOn:true);
+        MyGame.m.stand.StopAndWatchDrama(b: true);
         MyGame.m.uiTransferBG.darkCurtain(true, Color.white, 8f);
         yield return new WaitForSeconds(0.125f);
         // teleplotToIndex must be a valid index in the zone's teleplotPosArray.
@@ -124,7 +124,7 @@ public class SceneTriggerEnity : SceneTriggerBase
 
     IEnumerator ITeleplotWhite()
     {
-        MyGame.m.stand.StopAndWatchDrama(bodyOn: true);
+        MyGame.m.stand.StopAndWatchDrama(b: true);
         MyGame.m.uiTransferBG.darkCurtain(true, Color.white, 2f);
         yield return new WaitForSeconds(0.5f);
         // The jump happens halfway through, while the white curtain hides it.
@@ -136,7 +136,7 @@ public class SceneTriggerEnity : SceneTriggerBase
     }
     IEnumerator IRelativePosTeleplot(Vector2 releationPos)
     {
-        MyGame.m.stand.StopAndWatchDrama(bodyOn: true);
+        MyGame.m.stand.StopAndWatchDrama(b: true);
         ShakeManager.m.SwitchWaveScreen(true);
         MyGame.m.uiTransferBG.Flash(Color.white, 0.125f);
         yield return new WaitForSeconds(0.25f);
@@ -149,7 +149,7 @@ public class SceneTriggerEnity : SceneTriggerBase
 
     IEnumerator IRelativePosTeleplotHime(Vector2 releationPos)
     {
-        MyGame.m.stand.StopAndWatchDrama(bodyOn: true);
+        MyGame.m.stand.StopAndWatchDrama(b: true);
         ShakeManager.m.SwitchWaveScreen(true);
         MyGame.m.uiTransferBG.Flash(Color.white, 0.125f);
         yield return new WaitForSeconds(0.25f);
@@ -173,7 +173,7 @@ public class SceneTriggerEnity : SceneTriggerBase
         // Sends the player back only when the named equipment is not currently equipped.
         if (MyGame.m.myEquipBag.GetCurrentEquipByTagName(checkEquipTagName) == null)
         {
-            MyGame.m.stand.StopAndWatchDrama(bodyOn: true);
+            MyGame.m.stand.StopAndWatchDrama(b: true);
             yield return new WaitForSeconds(0.25f);
             MyGame.m.stand.Teleplot(MyGame.m.mapZone.teleplotPosArray[teleplotToIndex].transform.position);
             MyGame.m.cameraFollow.SetFollow(MyGame.m.stand.transform, true, true);
@@ -204,7 +204,7 @@ public class SceneTriggerEnity : SceneTriggerBase
                     isDramaing = true;
                     // Clears the re-entry block after 0.5 seconds.
                     Invoke("DramaTriggerReset", 0.5f);
-                    MyGame.m.stand.StopAndWatchDrama(bodyOn: true);
+                    MyGame.m.stand.StopAndWatchDrama(b: true);
                     yield return new WaitForSeconds(0.25f);
                     // A value of -1 means the player stays in place and only the drama and camera
                     // reset run.

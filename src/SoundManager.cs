@@ -390,7 +390,7 @@ public class SoundManager : MonoBehaviour
     /// <param name="tag">音效名稱</param>
     /// <param name="duration">播幾秒</param>
     /// <param name="randomID">不同的指派ID才算一個不同音效</param>
-    public void PlayLoopAudio(string tag, float duration, float speed = 1, int randomID = -1, bool isFliter = false)
+    public void PlayLoopAudio(string tag, float duration = -1, float speed = 1, int randomID = -1, bool isFliter = false)
     {
         // A tag and randomID pair already held by a slot is not started again. A fading slot has
         // already cleared its tag, so the same sound can start on another slot while the old one

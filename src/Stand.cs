@@ -492,7 +492,7 @@ public class Stand : SnakeEnity
     /// Order matters. `hpMax` must be set before `hp` because the `hp` setter clamps to it, and
     /// `LossAllPart` runs before the two body follows are re-added by the loop below.
     /// </summary>
-    public void Reborn(bool isBattle)
+    public void Reborn(bool isBattle = false)
     {
         isFinalBossReduceHeal = false;
         onHurtWhenFeProtect = null;
@@ -1135,7 +1135,7 @@ public class Stand : SnakeEnity
                     recoverHpAdd += 999;
                 }
                 int tipLangIndex = UnityEngine.Random.Range(0, 3);
-                MyGame.m.uiMessageTip.CreateTipCustom(pos, MyGame.m.resDataBase.GetLanguageAssetData("langUI","uiTipDashFinalBattle0"+tipLangIndex.ToString(),isCommonCheck:true), GameCommonColor.alphaColor, default);
+                MyGame.m.uiMessageTip.CreateTipCustom(pos, MyGame.m.resDataBase.GetLanguageAssetData("langUI","uiTipDashFinalBattle0"+tipLangIndex.ToString(),isCanYellow:true), GameCommonColor.alphaColor, default);
             }
             else
             {
@@ -2561,7 +2561,7 @@ public class Stand : SnakeEnity
             SoundManager.m.Play("battle_hurted",true);
             Instantiate(MyGame.m.resDataBase.GetObjectSource("mEffectStandHurted"), standFollowsList[partIndex].transform.position, Quaternion.identity);
             MyGame.m.FreezeTime(0.5f);
-            MyGame.m.uiDamageNumber.CreateDamageText(transform.position, damageTipNumber, true, 2, GameCommonColor.standHurt, isTopLayer: true);
+            MyGame.m.uiDamageNumber.CreateDamageText(transform.position, damageTipNumber, true, 2, GameCommonColor.standHurt);
             // The scattered pickups start at the struck part. `FilterLossNum` caps the count so
             // the three body parts never scatter.
             PointScattered(standFollowsList[partIndex].transform.position, FilterLossNum(lossNum), true);
@@ -3934,7 +3934,7 @@ public class Stand : SnakeEnity
         if (hp < hpMax)
         {
             MyGame.m.uiComboTip.CreateTipCustom(tipPosBot, MyGame.m.resDataBase.GetLanguageAssetData("langUI", "uiTipItemHpRecover",false), GameCommonColor.skillGreen, default);
-            MyGame.m.uiTransferBG.InSceneFlash(GameCommonColor.healingBg, 0.1f, isFadeOut: true);
+            MyGame.m.uiTransferBG.InSceneFlash(GameCommonColor.healingBg, 0.1f);
             Heal(75);
             return true;
         }
@@ -4668,7 +4668,7 @@ public class Stand : SnakeEnity
     /// A pause with a timer sets `isStopAndWatchDrama`, and `Update` ends the pause when the timer
     /// passes 0. An untimed pause lasts until called with false.
     /// </summary>
-    public void StopAndWatchDrama(bool b, bool isTempStop = false, float tempStopTime = 0, bool noEffect = false)
+    public void StopAndWatchDrama(bool b = false, bool isTempStop = false, float tempStopTime = 0, bool noEffect = false)
     {
         stopAndWatchDrama = b;
         if (isTempStop)
@@ -5197,7 +5197,7 @@ public class Stand : SnakeEnity
         }
     }
 
-    public void RegisterOnHurtWhenCondition(Action action, float hpCondition)
+    public void RegisterOnHurtWhenCondition(Action action, float hpCondition = 0)
     {
         onHurtWhenCondition = action;
         conditionHpValue = hpCondition;

@@ -186,7 +186,7 @@ public class StandStory : MonoBehaviour
         }
     }
 
-    public void SwitchScanTalkMode(bool b)
+    public void SwitchScanTalkMode(bool b = true)
     {
         SwitchScanEffect(b);
 

@@ -1132,7 +1132,7 @@ public class StoryEvent : MonoBehaviour
         // The chapter package is picked from the zone being loaded, not the zone being played. If
         // that package has no entry for this script, the record package and then the common
         // package are tried in order.
-        if (MyGame.m.language != Language.TW)
+        if (MyGame.m.language != Language.CH)
         {
             switch (MyGame.m.nowLoaddingZoneName)
             {
@@ -1309,7 +1309,7 @@ public class StoryEvent : MonoBehaviour
                         s_Content = languageTalkArray[lineIndex];
                     }
                 }
-                else if (MyGame.m.language != Language.TW)
+                else if (MyGame.m.language != Language.CH)
                 {
                     Debug.LogError("找不到對應的tag " + textAsset.name + " 因此強制用繁體中文取代");
                 }

@@ -931,7 +931,7 @@ public class StoryEventManager : MonoBehaviour
                 else
                 {
                     var tempType = MyGame.m.uiMessageCall.GetMessageClass(supportDirectType);
-                    if (tempType != MessageClass.none)
+                    if (tempType != MessageClass.None)
                     {
                         MyGame.m.uiMessageCall.RemoveMessageByClass(tempType);
                     }
@@ -1032,7 +1032,7 @@ public class StoryEventManager : MonoBehaviour
                         {
                             var tempMessageCondition = MyGame.m.resDataBase.GetEventAssetData(supportParameters[2]);
                             var tempClassMessageType = tempMessageCondition.messageClass;
-                            if (tempClassMessageType != MessageClass.none)
+                            if (tempClassMessageType != MessageClass.None)
                             {
                                 MyGame.m.uiMessageCall.RemoveMessageByClass(tempClassMessageType);
                             }

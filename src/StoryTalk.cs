@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using MyUILibrary;
-using MyHash;
+using static MyHash;
 using TMPro;
 
 using System.Collections;

@@ -240,7 +240,7 @@ public class ToolLoadMusicLevel : MonoBehaviour
     /// <summary>
     /// Reuses a pooled effect when one exists. The creation sound plays only for new instances.
     /// </summary>
-    public Effect CreateEffect(string tagName, Vector2 pos,Vector2 dir, Transform targetTransform = null)
+    public Effect CreateEffect(string tagName, Vector2 pos,Vector2 dir = default, Transform targetTransform = null)
     {
         
         Effect e = MyGame.m.enityPoolManager.GetItemFromPool(tagName) as Effect;
@@ -423,7 +423,7 @@ public class ToolLoadMusicLevel : MonoBehaviour
     /// them. In fast-level mode, success is then forced to false, so no result pages or map return
     /// follow. Only real losses outside fast mode count toward exitBattleTimes.
     /// </summary>
-    public void CompleteLevel(bool isSuccess, bool isAnotherLevel = false)
+    public void CompleteLevel(bool isSuccess = true, bool isAnotherLevel = false)
     {
         if (isSuccess)
         {

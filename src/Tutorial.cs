@@ -67,7 +67,7 @@ public class Tutorial : MonoBehaviour
     }
 
 
-    public void TriggerTask(BossTutorialPhase task, bool b)
+    public void TriggerTask(BossTutorialPhase task, bool b = true)
     {
         if (task != bossTutorialPhase)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Spine;
 using TMPro;
-using MyHash;
+using static MyHash;
 using System.Collections.Generic;
 using System;
 using System.Linq;
@@ -298,7 +298,7 @@ public class UIBattleMessage : MonoBehaviour {
     public void QuestionerResult(int result, StoryEvent storyEvent = null, StoryObject storyObject = null) {
         // Throws if result is outside the number of options or if no prompt was triggered before.
         string[] args = currentQuestionerArgs.Values.ToArray()[result];
-        MyGame.m.storyEventManager.RefreshCounter(args, storyEvent, storyObject, isForceDoNotTriggerEnd: false, isForceSyncToSave: false);
+        MyGame.m.storyEventManager.RefreshCounter(args, storyEvent, storyObject, isPassCounter: false, isDebug: false);
         Debug.Log("結果:");
         Debug.Log(args[0]);
         MyGame.m.uiAskSelect.Close();
@@ -828,7 +828,7 @@ public class UIBattleMessage : MonoBehaviour {
 
     public IEnumerator LineTrack(string[] lines, bool isDramaAutoStop = false) {
         if (isDramaAutoStop) {
-            MyGame.m.stand.StopAndWatchDrama(isOn: true, isRecover: false);
+            MyGame.m.stand.StopAndWatchDrama(b: true, isTempStop: false);
         }
 
         foreach (string message in lines) {
@@ -862,7 +862,7 @@ public class UIBattleMessage : MonoBehaviour {
         }
 
         if (isDramaAutoStop) {
-            MyGame.m.stand.StopAndWatchDrama(isOn: false, isRecover: false);
+            MyGame.m.stand.StopAndWatchDrama(b: false, isTempStop: false);
         }
 
         // 停止序列

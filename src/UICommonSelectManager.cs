@@ -95,7 +95,7 @@ public class UICommonSelectManager : MonoBehaviour
     }
 
     //強制取消選項
-    public void Lock(bool b)
+    public void Lock(bool b = true)
     {
         isLock = b;
         delayControll = true;

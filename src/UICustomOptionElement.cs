@@ -238,7 +238,7 @@ public class UICustomOptionElement : MonoBehaviour
         this.triggerOnSpell = triggerOnSpell;
         this.triggerOffSpell = triggerOffSpell;
     }
-    public void SetIcon(string spriteClassTag, string spriteTag, bool isFit)
+    public void SetIcon(string spriteClassTag, string spriteTag, bool isFit = false)
     {
         icon.sprite = MyGame.m.resDataBase.GetSprite(spriteClassTag, spriteTag);
     }

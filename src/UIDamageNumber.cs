@@ -12,8 +12,13 @@ public class UIDamageNumber : MonoBehaviour
     private List<UIDamageNumberElement> pool = new List<UIDamageNumberElement>();
     private List<UIDamageNumberElement> textPool = new List<UIDamageNumberElement>();
     public Transform list;
-    public void CreateDamageText(Vector2 inputWorldPos, int damage, bool isRandom, float randomRange, Color color, int fontSize, bool isHorizonMove)
+    public void CreateDamageText(Vector2 inputWorldPos, int damage, bool isRandom, float randomRange = 2, Color color = default, int fontSize = 36, bool isHorizonMove = false)
     {
+        // default is transparent black, so a call without a color gets white.
+        if (color == default)
+        {
+            color = Color.white;
+        }
         // No popups are shown while the 3D battle view is on.
         if (MyGame.m.cameraFollow.is3DViweForBattle)
         {
@@ -42,8 +47,12 @@ public class UIDamageNumber : MonoBehaviour
             pool.Add(element);
         }
     }
-    public void CreateDamageTextForText(Vector2 inputWorldPos, string textContent, bool isRandom, float randomRange, Color color, int fontSize, bool isHorizonMove)
+    public void CreateDamageTextForText(Vector2 inputWorldPos, string textContent, bool isRandom, float randomRange = 2, Color color = default, int fontSize = 36, bool isHorizonMove = false)
     {
+        if (color == default)
+        {
+            color = Color.white;
+        }
         if (MyGame.m.cameraFollow.is3DViweForBattle)
         {
             return;

@@ -459,8 +459,8 @@ public class UIFullCover : UIBase
         loadingCanvasTargetAlpha = 1;
         switch (loadPageType)
         {
-            case LoadPageType.ToPuase:
-            case LoadPageType.ToTitle:
+            case LoadPageType.Scene:
+            case LoadPageType.Battle:
                 loadIndexSpeedMax = loadIndexSpeedMax_normal;
                 textLog.text = tempNormalContent;
                 textLogArt.text = tempNormalContent;

@@ -216,7 +216,7 @@ public class UILevelPage : UIBase
         switch (optionName)
         {
             case OptionName.Hack:
-                MyGame.m.toolLoadMusicLevel.LevelStart(currentLevelID, currentEventTagName, currentStoryEvent, currentStoryObject, isStoryPlay: true);
+                MyGame.m.toolLoadMusicLevel.LevelStart(currentLevelID, currentEventTagName, currentStoryEvent, currentStoryObject, isStandard: true);
                 Close();
 
                 break;

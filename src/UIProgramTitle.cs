@@ -144,7 +144,7 @@ public class UIProgramTitle : UIBase
         base.Close();
     }
 
-    public void SetAnimSpeed(float speed)
+    public void SetAnimSpeed(float speed = 1)
     {
         animator.speed = speed;
     }

@@ -43,7 +43,7 @@ public class UISkillTip : UIBase
                 if (currentAsset.isActive)
                 {
                     // Active skills get the key tag for slot i appended, shown as icon only.
-                    name = GameKeyWord.KeyTagCoverted($"{name} [sItem0{i}]", isShowIconOnly:true);
+                    name = GameKeyWord.KeyTagCoverted($"{name} [sItem0{i}]", isKeyColor:false);
                 }
                 if (currentAsset.tagName == "equipCreRevivalInBattle")
                 {

@@ -109,8 +109,8 @@ public class VideoController : MonoBehaviour
                 case "Zone97standard":
                     switch (MyGame.m.language)
                     {
-                        case Language.TradChinese:
-                        case Language.SimChinese:
+                        case Language.CH:
+                        case Language.CH_Simple:
                             clipName = "TrailerInGame";
                             break;
                         default:

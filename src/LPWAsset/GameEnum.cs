@@ -121,7 +121,10 @@ public enum EnergyDataType
     Blue,
     Gold,
     Buff,
-    Disappear
+    Disappear,
+    Immortal,
+    Temp,
+    Boss
 }
 
 
