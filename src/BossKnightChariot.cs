@@ -1031,26 +1031,6 @@ public class BossKnightChariot : BossBehavie,IBossBehavie
         }
     }
 
-    IEnumerator IFireByLineEX(string bulletName, Vector2 startPos, Vector2 endPos, int bulletNum, bool isReverse,float offsetScale =0f, float delay = 0f)
-    {
-        yield return new WaitForSeconds(delay);
-        float dis = Vector2.Distance(startPos, endPos);
-
-        // Divides by bulletNum+1 and fires bulletNum balls, so balls fall strictly between the end
-        // points: 4 balls on 35 units are 7 apart.
-        float cut = (dis / (bulletNum + 1));
-
-        Vector2 lineDir = endPos - startPos;
-        lineDir = lineDir.normalized;
-        Vector2 hDir = AngleTool.GetVerticalDir(lineDir, isReverse);
-        float fireAngle = AngleTool.dir2DtoAngleZFlip(hDir);
-        for (int i = 0; i < bulletNum; i++)
-        {
-            yield return MyHash.waitMiniSce;
-            m.FireAdvanced(bulletName, "Advance", "", startPos + lineDir * cut * (i + 1)+offsetScale*lineDir*cut, fireAngle, 1, 0f, i % 2 == 0 ? 5f : 4f, i % 2 == 0 ? 10f : 12f, 4);
-        }
-    }
-
     //击剑表演
     IEnumerator IKnightThrowSpear(int num)
     {

@@ -13,5 +13,5 @@ public sealed class GaussianBlur : PostProcessEffectSettings
 {
     /* ぼかしの半径 */
     [Tooltip("Blur Radius"), Range(0f, 8f)]
-    public FloatParameter BlurRadius = new FloatParameter { value = 0f };
+    public FloatParameter BlurRadius = new FloatParameter() { value = 0f };
 }

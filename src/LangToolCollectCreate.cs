@@ -61,10 +61,9 @@ public class LangToolCollectCreate : MonoBehaviour {
 												}
 											}
 
-											// Needs more than 2 cells, but the layouts read index
-											// 3 or 4. A 3-cell row, or a 4-cell row in the header
-											// layout, throws an IndexOutOfRangeException.
-											if(strs.Length>2){
+											// A row needs the text column of its layout: index
+											// 3, or 4 in the header layout; shorter rows are skipped.
+											if(strs.Length>(isSentenceAtFirst ? 3 : 4)){
 
 												string goalStr = string.Empty;
 												string nameStr = string.Empty;

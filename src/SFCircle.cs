@@ -1,18 +1,13 @@
-using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The aim circle shown around the boss during the break state. Its arc and number count down the
-/// remaining break time, and it changes colour when the player can finish the boss with one dash.
+/// The aim circle shown around the boss during the break state. Its arc counts down the remaining
+/// break time, and it changes colour when the player can finish the boss with one dash.
 /// </summary>
 public class SFCircle : MonoBehaviour
 {
     [Header("圓圈")]
     public LineRenderer lineRenderer;
-    [Header("剩餘秒數")]
-    public TextMeshPro countDownText;
-    [Header("瞄準中才顯示的物件")]
-    public GameObject aimObject;
     [Header("一般顏色")]
     public Color normalColor = Color.white;
     [Header("瞄準時顏色")]
@@ -25,7 +20,6 @@ public class SFCircle : MonoBehaviour
     public float countDownTime = 30f;
 
     private bool isAim;
-    private int preShowSecond = -1;
 
     public void SwitchAim(bool b)
     {
@@ -35,10 +29,6 @@ public class SFCircle : MonoBehaviour
             return;
         }
         isAim = b;
-        if (aimObject != null)
-        {
-            aimObject.SetActive(b);
-        }
         if (lineRenderer != null)
         {
             Color color = b ? aimColor : normalColor;
@@ -49,7 +39,7 @@ public class SFCircle : MonoBehaviour
 
     /// <summary>
     /// The arc keeps the share of the circle that matches the time left: 15 of 30 seconds draws
-    /// half a circle. The number shows whole seconds rounded up.
+    /// half a circle.
     /// </summary>
     public void RefreshCountDown(float secondsLeft)
     {
@@ -66,13 +56,6 @@ public class SFCircle : MonoBehaviour
                 float angle = Mathf.Min(i * 360f / segments, 360f * ratio) * Mathf.Deg2Rad;
                 lineRenderer.SetPosition(i, new Vector3(Mathf.Sin(angle) * radius, Mathf.Cos(angle) * radius, 0));
             }
-        }
-
-        int showSecond = Mathf.CeilToInt(Mathf.Max(0, secondsLeft));
-        if (countDownText != null && showSecond != preShowSecond)
-        {
-            preShowSecond = showSecond;
-            countDownText.text = showSecond.ToString();
         }
     }
 }

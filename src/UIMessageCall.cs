@@ -14,8 +14,6 @@ public class UIMessageCall : UIBase
     public Transform layout;
     [Header("選項樣本")]
     public GameObject sample;
-    [Header("沒有訊息時顯示(可不指定)")]
-    public GameObject noMessageTip;
 
     //持有的訊息(依加入順序，存檔也是這個順序)
     private List<EventAssetData> messageEventAssetDatas = new List<EventAssetData>();
@@ -109,8 +107,7 @@ public class UIMessageCall : UIBase
     }
 
     /// <summary>
-    /// The class with exactly this name; any other text, numbers included, gives the default class
-    /// (none).
+    /// The class with exactly this name; any other text, numbers included, gives None.
     /// </summary>
     public MessageClass GetMessageClass(string className)
     {
@@ -118,7 +115,7 @@ public class UIMessageCall : UIBase
         {
             return (MessageClass)Enum.Parse(typeof(MessageClass), className);
         }
-        return default(MessageClass);
+        return MessageClass.None;
     }
 
     /// <summary>
@@ -275,11 +272,6 @@ public class UIMessageCall : UIBase
             {
                 optionPool[i].Hide();
             }
-        }
-
-        if (noMessageTip != null)
-        {
-            noMessageTip.SetActive(showingEventAssetDatas.Count == 0);
         }
 
         uiCommonSelectManager.RefreshOptionElements(activeElements.ToArray());

@@ -12,10 +12,6 @@ public class UIMessageLog : UIBase
     public TextMeshProUGUI contentTextMesh;
     [Header("卷軸(可不指定)")]
     public UICommonScrollBar scrollBar;
-    [Header("頁面標題(langUI)")]
-    public string tabletTextTag = "uiCommonOption_Book";
-    [Header("最多保留幾行(舊的先刪)")]
-    public int maxLineCount = 300;
     [Header("一段對話結束的分隔線")]
     public string enddingLine = "----------";
 
@@ -60,10 +56,6 @@ public class UIMessageLog : UIBase
     private void AddRecord(string record)
     {
         lines.Add(record);
-        if (lines.Count > maxLineCount)
-        {
-            lines.RemoveRange(0, lines.Count - maxLineCount);
-        }
         // 開著時直接更新
         if (isOpen)
         {
@@ -88,7 +80,7 @@ public class UIMessageLog : UIBase
             scrollBar.Open();
         }
 
-        MyGame.m.uiCommonFrameBg.SetTabletText(tabletTextTag);
+        MyGame.m.uiCommonFrameBg.SetTabletText("uiCommonOption_Book");
         MyGame.m.uiButtonActionTipBar.Open();
         MyGame.m.uiButtonActionTipBar.ActiveActionOptionTip("uiExitNote", BtnKey.Esc);
         MyGame.m.uiButtonActionTipBar.ActiveActionOptionTip("uiActionBarKeyUp", BtnKey.Up, BtnKey.Down, new string[] { " ", "uiActionBarKeyDown" });

@@ -45,7 +45,6 @@ namespace UnityEngine.AddressableAssets
             {
                 foreach (var location in AddressablesCatalog.Locate(new[] { key }, typeof(TObject)))
                     return (TObject)(object)((CatalogLocation)location).asset;
-                op.status = AsyncOperationStatus.Failed;
                 Debug.LogWarning("Addressables: no " + typeof(TObject).Name + " under key '" + AddressablesCatalog.KeyName(key) + "'.");
                 return default(TObject);
             });
@@ -59,7 +58,7 @@ namespace UnityEngine.AddressableAssets
             sceneLoad.allowSceneActivation = activateOnLoad;
             sceneLoad.priority = priority;
             var op = new AsyncOp<SceneInstance>();
-            op.load = o => new SceneInstance(name, sceneLoad);
+            op.load = o => new SceneInstance(sceneLoad);
             op.ready = () => sceneLoad.isDone || (!activateOnLoad && sceneLoad.progress >= 0.9f);
             ResourceManagerDriver.Enqueue(op);
             return op.Handle;
@@ -98,7 +97,7 @@ namespace UnityEngine.AddressableAssets
 
         static AsyncOperationHandle<T> Done<T>(T result)
         {
-            var op = new AsyncOp<T> { result = result, status = AsyncOperationStatus.Succeeded };
+            var op = new AsyncOp<T> { result = result };
             op.Complete();
             return op.Handle;
         }

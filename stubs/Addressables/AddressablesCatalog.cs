@@ -59,7 +59,7 @@ namespace UnityEngine.AddressableAssets
                 {
                     if ((object)asset == null || (type != null && !type.IsInstanceOfType(asset)) || !seen.Add(asset))
                         continue;
-                    found.Add(new CatalogLocation(name, asset));
+                    found.Add(new CatalogLocation(asset));
                 }
             }
             return found;

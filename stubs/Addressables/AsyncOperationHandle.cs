@@ -1,4 +1,4 @@
-// Stand-in for Addressables' AsyncOperationHandle<T> and AsyncOperationStatus (UnityEngine.ResourceManagement.AsyncOperations): a handle to an operation
+// Stand-in for Addressables' AsyncOperationHandle<T> (UnityEngine.ResourceManagement.AsyncOperations): a handle to an operation
 // that the catalogue's hidden driver completes on a later frame; a coroutine may `yield return` it (it waits until done).
 using System;
 using System.Collections;
@@ -6,13 +6,6 @@ using UnityEngine.ResourceManagement;
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus
-    {
-        None,
-        Succeeded,
-        Failed
-    }
-
     public struct AsyncOperationHandle<TObject> : IEnumerator
     {
         readonly AsyncOp<TObject> m_Op;
@@ -32,8 +25,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public TObject Result { get { return m_Op != null ? m_Op.result : default(TObject); } }
 
         public float PercentComplete { get { return m_Op != null && m_Op.isDone ? 1f : 0f; } }
-
-        public AsyncOperationStatus Status { get { return m_Op != null ? m_Op.status : AsyncOperationStatus.None; } }
 
         // Subscribing to a finished operation calls the handler at once, as the real handle does.
         public event Action<AsyncOperationHandle<TObject>> Completed
@@ -68,7 +59,6 @@ namespace UnityEngine.ResourceManagement
     {
         internal TObject result;
         internal bool isDone;
-        internal AsyncOperationStatus status;
         internal Action<AsyncOperationHandle<TObject>> completed;
         internal Func<AsyncOp<TObject>, TObject> load;
         internal Func<bool> ready;
@@ -81,7 +71,6 @@ namespace UnityEngine.ResourceManagement
             if (!m_Loaded)
             {
                 m_Loaded = true;
-                status = AsyncOperationStatus.Succeeded;
                 try
                 {
                     result = load(this);
@@ -89,7 +78,6 @@ namespace UnityEngine.ResourceManagement
                 catch (Exception e)
                 {
                     Debug.LogException(e);
-                    status = AsyncOperationStatus.Failed;
                 }
             }
             if (ready != null && !ready())

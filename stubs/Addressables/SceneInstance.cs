@@ -1,21 +1,15 @@
 // Stand-in for Addressables' SceneInstance (UnityEngine.ResourceManagement.ResourceProviders): a scene loaded through the engine's SceneManager;
 // one loaded with activateOnLoad false is held until ActivateAsync.
-using UnityEngine.SceneManagement;
-
 namespace UnityEngine.ResourceManagement.ResourceProviders
 {
     public struct SceneInstance
     {
-        readonly string m_Name;
         readonly AsyncOperation m_Operation;
 
-        internal SceneInstance(string name, AsyncOperation operation)
+        internal SceneInstance(AsyncOperation operation)
         {
-            m_Name = name;
             m_Operation = operation;
         }
-
-        public Scene Scene { get { return new Scene(m_Name); } }
 
         public AsyncOperation ActivateAsync()
         {

@@ -1,4 +1,4 @@
-// Stand-in for the EZ Camera Shake asset (EZCameraShake): shakes keep their magnitude, roughness and fade-out state; plain, no camera moves.
+// Stand-in for the EZ Camera Shake asset (EZCameraShake): plain, shakes are made and faded out but no camera moves.
 using UnityEngine;
 
 namespace EZCameraShake
@@ -15,30 +15,19 @@ namespace EZCameraShake
 
         public CameraShakeInstance ShakeOnce(float magnitude, float roughness, float fadeInTime, float fadeOutTime)
         {
-            return new CameraShakeInstance(magnitude, roughness);
+            return new CameraShakeInstance();
         }
 
         public CameraShakeInstance StartShake(float magnitude, float roughness, float fadeInTime)
         {
-            return new CameraShakeInstance(magnitude, roughness);
+            return new CameraShakeInstance();
         }
     }
 
     public class CameraShakeInstance
     {
-        public float Magnitude;
-        public float Roughness;
-        public bool FadingOut;
-
-        public CameraShakeInstance(float magnitude, float roughness)
-        {
-            Magnitude = magnitude;
-            Roughness = roughness;
-        }
-
         public void StartFadeOut(float fadeOutTime)
         {
-            FadingOut = true;
         }
     }
 }

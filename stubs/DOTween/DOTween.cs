@@ -1,4 +1,4 @@
-// Stand-in for DOTween's entry points and enums (DG.Tweening): DOTween.Init/Sequence/To/Kill/KillAll drive the real tween engine in TweenManager.cs.
+// Stand-in for DOTween's entry points and enums (DG.Tweening): DOTween.Init/Sequence/To/Kill drive the real tween engine in TweenManager.cs.
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
@@ -17,9 +17,9 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { Default, Verbose }
 
-    public enum ScrambleMode { None, All, Uppercase, Lowercase, Numerals, Custom }
+    public enum ScrambleMode { None, Custom }
 
     public interface IDOTweenInit
     {
@@ -54,11 +54,6 @@ namespace DG.Tweening
         public static int Kill(object targetOrId, bool complete = false)
         {
             return TweenManager.Kill(targetOrId, complete);
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            return TweenManager.KillAll(complete);
         }
     }
 }

@@ -136,19 +136,6 @@ namespace DG.Tweening.Core
             }
             return n;
         }
-
-        internal static int KillAll(bool complete)
-        {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (!t.active) continue;
-                if (complete) Complete(t);
-                Kill(t);
-                n++;
-            }
-            return n;
-        }
     }
 
     // Standard Penner easing curves over a normalised time 0..1.
@@ -309,16 +296,7 @@ namespace DG.Tweening.Core
 
         static string ScrambleChars(ScrambleMode mode, string custom)
         {
-            const string upper = "ABCDEFGHIJKLMNOPQRSTUVWXYZ", lower = "abcdefghijklmnopqrstuvwxyz", digits = "0123456789";
-            switch (mode)
-            {
-                case ScrambleMode.All: return upper + lower + digits;
-                case ScrambleMode.Uppercase: return upper;
-                case ScrambleMode.Lowercase: return lower;
-                case ScrambleMode.Numerals: return digits;
-                case ScrambleMode.Custom: return string.IsNullOrEmpty(custom) ? null : custom;
-                default: return null;
-            }
+            return mode == ScrambleMode.Custom && !string.IsNullOrEmpty(custom) ? custom : null;
         }
     }
 }

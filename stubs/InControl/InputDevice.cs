@@ -45,10 +45,7 @@ namespace InControl
         public InputControl Action3 { get { return GetControl(InputControlType.Action3); } }
         public InputControl Action4 { get { return GetControl(InputControlType.Action4); } }
         public InputControl Command { get { return GetControl(InputControlType.Command); } }
-        public InputControl LeftBumper { get { return GetControl(InputControlType.LeftBumper); } }
         public InputControl RightBumper { get { return GetControl(InputControlType.RightBumper); } }
-        public InputControl LeftTrigger { get { return GetControl(InputControlType.LeftTrigger); } }
-        public InputControl RightTrigger { get { return GetControl(InputControlType.RightTrigger); } }
         public InputControl LeftStickUp { get { return GetControl(InputControlType.LeftStickUp); } }
         public InputControl LeftStickDown { get { return GetControl(InputControlType.LeftStickDown); } }
         public InputControl LeftStickLeft { get { return GetControl(InputControlType.LeftStickLeft); } }

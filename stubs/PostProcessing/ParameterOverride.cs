@@ -1,12 +1,10 @@
-// Stand-in for Post Processing v2's parameter types (UnityEngine.Rendering.PostProcessing): each keeps the value and override flag set on it.
+// Stand-in for Post Processing v2's parameter types (UnityEngine.Rendering.PostProcessing): each keeps the value set on it.
 using System;
 
 namespace UnityEngine.Rendering.PostProcessing
 {
     public abstract class ParameterOverride
     {
-        public bool overrideState;
-
         protected virtual void OnEnable()
         {
         }

@@ -42,6 +42,5 @@ namespace UnityEngine.Rendering.PostProcessing
     public class PostProcessEffectSettings : ScriptableObject
     {
         public bool active = true;
-        public BoolParameter enabled = new BoolParameter { overrideState = true, value = false };
     }
 }

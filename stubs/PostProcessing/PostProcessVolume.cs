@@ -6,20 +6,15 @@ namespace UnityEngine.Rendering.PostProcessing
 {
     public sealed class PostProcessVolume : MonoBehaviour
     {
-        public PostProcessProfile sharedProfile;
-        public bool isGlobal;
-        public float weight = 1f;
-        public float priority;
-
         PostProcessProfile m_Profile;
 
-        // The volume's own profile: the shared one when set (not copied here), else a new empty profile.
+        // A new empty profile unless one was set.
         public PostProcessProfile profile
         {
             get
             {
                 if (m_Profile == null)
-                    m_Profile = sharedProfile != null ? sharedProfile : ScriptableObject.CreateInstance<PostProcessProfile>();
+                    m_Profile = ScriptableObject.CreateInstance<PostProcessProfile>();
                 return m_Profile;
             }
             set { m_Profile = value; }

@@ -26,7 +26,6 @@ namespace Spine
         public Animation Animation { get; internal set; }
         public bool Loop { get; set; }
         public float Delay { get; set; }
-        public float TimeScale { get; set; } = 1f;
         public TrackEntry Next { get; internal set; }
 
         public override string ToString()

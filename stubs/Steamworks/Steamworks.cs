@@ -16,7 +16,6 @@ namespace Steamworks
 
     public struct InputHandle_t
     {
-        public ulong m_InputHandle;
     }
 
     public struct GameOverlayActivated_t
@@ -120,31 +119,17 @@ namespace Steamworks
 
     public sealed class Callback<T>
     {
-        readonly Action<T> func;
-
-        Callback(Action<T> func)
-        {
-            this.func = func;
-        }
-
         public static Callback<T> Create(Action<T> func)
         {
-            return new Callback<T>(func);
+            return new Callback<T>();
         }
     }
 
     public sealed class CallResult<T>
     {
-        readonly Action<T, bool> func;
-
-        CallResult(Action<T, bool> func)
-        {
-            this.func = func;
-        }
-
         public static CallResult<T> Create(Action<T, bool> func)
         {
-            return new CallResult<T>(func);
+            return new CallResult<T>();
         }
     }
 }

@@ -20,9 +20,22 @@ namespace Game.Tests
             Application.SetPersistentDataPath(dataPath);
         }
 
+        // The scene singleton without its scene: MyGame sits on an inactive object, so its Awake (which finds the
+        // main scene's objects by name) does not run; a test sets the fields its job reads.
+        protected static MyGame NewMyGame()
+        {
+            var go = new GameObject("MyGame");
+            go.SetActive(false);
+            MyGame.m = go.AddComponent<MyGame>();
+            return MyGame.m;
+        }
+
         public void Dispose()
         {
             Engine.Reset();
+            InControl.InputManager.Reset();
+            UnityEngine.AddressableAssets.AddressablesCatalog.Clear();
+            MyGame.m = null;
             try { Directory.Delete(dataPath, true); } catch (IOException) { }
         }
     }

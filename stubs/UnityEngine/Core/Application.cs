@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
-        public static bool isPlaying { get { return true; } }
-
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
         public static void Quit()

@@ -26,9 +26,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButton(int button) { return s_Held.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return s_Down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return s_Up.Contains(KeyCode.Mouse0 + button); }
-        public static bool anyKey { get { return s_Held.Count > 0; } }
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         public static float GetAxis(string axisName)
@@ -36,8 +33,6 @@ namespace UnityEngine
             float v;
             return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
         }
-
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         internal static void EndFrame()
         {

@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
         readonly string m_Name;
         internal Scene(string name) { m_Name = name; }
         public string name { get { return m_Name; } }
-        public bool isLoaded { get { return m_Name != null && SceneManager.s_Loaded.Contains(m_Name); } }
-        public bool IsValid() { return m_Name != null; }
     }
 
     public static class SceneManager
@@ -34,13 +32,10 @@ namespace UnityEngine.SceneManagement
         }
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
 
         internal static string SceneForNewObjects { get { return s_Building ?? s_Active; } }
 
         public static Scene GetActiveScene() { return new Scene(s_Active); }
-
-        public static int sceneCount { get { return s_Loaded.Count; } }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -87,7 +82,6 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (string old in s_Loaded.ToList()) Unload(old);
                 s_Active = name;
-                Time.s_LevelLoadTime = Time.time;
             }
             if (!s_Loaded.Contains(name)) s_Loaded.Add(name);
             Action build;
@@ -105,7 +99,6 @@ namespace UnityEngine.SceneManagement
             foreach (var go in Engine.s_GameObjects.Where(g => g.transform.m_Parent == null && g.m_Scene == name).ToList())
                 Engine.DestroyNow(go);
             s_Loaded.Remove(name);
-            sceneUnloaded?.Invoke(new Scene(name));
         }
 
         internal static void Reset()

@@ -9,8 +9,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
-        internal static float s_LevelLoadTime;
         public static int frameCount { get; private set; }
         public static int renderedFrameCount { get { return frameCount; } }
         public static float timeScale { get; set; } = 1f;
@@ -18,7 +16,6 @@ namespace UnityEngine
         public static float fixedUnscaledDeltaTime { get { return timeScale == 0f ? fixedDeltaTime : fixedDeltaTime / timeScale; } }
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
         public static float unscaledDeltaTime { get { return s_InFixed ? fixedUnscaledDeltaTime : s_UnscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
 
         internal static void BeginFrame(float dt)
         {
@@ -32,7 +29,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = unscaledTime = realtimeSinceStartup = s_DeltaTime = s_UnscaledDeltaTime = s_LevelLoadTime = 0f;
+            time = unscaledTime = realtimeSinceStartup = s_DeltaTime = s_UnscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Gradient, GradientColorKey and GradientAlphaKey (UnityEngine): colour and alpha keys blended linearly.
+// Stand-in for Unity's Gradient, GradientColorKey and GradientAlphaKey (UnityEngine): keeps its colour and alpha keys, sorted by time.
 using System;
 
 namespace UnityEngine
@@ -48,42 +48,6 @@ namespace UnityEngine
             m_AlphaKeys = alphaKeys == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])alphaKeys.Clone();
             Array.Sort(m_ColorKeys, (a, b) => a.time.CompareTo(b.time));
             Array.Sort(m_AlphaKeys, (a, b) => a.time.CompareTo(b.time));
-        }
-
-        public Color Evaluate(float time)
-        {
-            Color c = Color.white;
-            int n = m_ColorKeys.Length;
-            if (n > 0)
-            {
-                if (time <= m_ColorKeys[0].time) c = m_ColorKeys[0].color;
-                else if (time >= m_ColorKeys[n - 1].time) c = m_ColorKeys[n - 1].color;
-                else
-                {
-                    int i = 0;
-                    while (time > m_ColorKeys[i + 1].time) i++;
-                    GradientColorKey k0 = m_ColorKeys[i], k1 = m_ColorKeys[i + 1];
-                    float span = k1.time - k0.time;
-                    c = span > 0f ? Color.LerpUnclamped(k0.color, k1.color, (time - k0.time) / span) : k1.color;
-                }
-            }
-            float alpha = 1f;
-            int m = m_AlphaKeys.Length;
-            if (m > 0)
-            {
-                if (time <= m_AlphaKeys[0].time) alpha = m_AlphaKeys[0].alpha;
-                else if (time >= m_AlphaKeys[m - 1].time) alpha = m_AlphaKeys[m - 1].alpha;
-                else
-                {
-                    int i = 0;
-                    while (time > m_AlphaKeys[i + 1].time) i++;
-                    GradientAlphaKey k0 = m_AlphaKeys[i], k1 = m_AlphaKeys[i + 1];
-                    float span = k1.time - k0.time;
-                    alpha = span > 0f ? k0.alpha + (k1.alpha - k0.alpha) * (time - k0.time) / span : k1.alpha;
-                }
-            }
-            c.a = alpha;
-            return c;
         }
     }
 }

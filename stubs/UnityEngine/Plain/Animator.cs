@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (UnityEngine): keeps its parameters, triggers, speed and a settable current state per layer; plays nothing.
+// Stand-in for Unity's Animator (UnityEngine): keeps its triggers, speed and a settable current state per layer; plays nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,8 +6,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
-        private readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-        private readonly Dictionary<int, int> ints = new Dictionary<int, int>();
         private readonly Dictionary<int, string> states = new Dictionary<int, string>();
         private readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 
@@ -24,23 +22,8 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { bools[id] = true; }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { bools[id] = false; }
-
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public void SetBool(int id, bool value) { bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { bool v; return bools.TryGetValue(id, out v) && v; }
-
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public void SetFloat(int id, float value) { floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { float v; return floats.TryGetValue(id, out v) ? v : 0f; }
-
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { int v; return ints.TryGetValue(id, out v) ? v : 0; }
+        // Reads a trigger back (true once set), as Unity's GetBool does.
+        public bool GetBool(string name) { bool v; return bools.TryGetValue(StringToHash(name), out v) && v; }
 
         // Host hook: makes GetCurrentAnimatorStateInfo(layer).IsName(name) true.
         public void SetCurrentState(string name, int layer = 0)
@@ -57,7 +40,7 @@ namespace UnityEngine
         {
             string name;
             states.TryGetValue(layerIndex, out name);
-            return new AnimatorStateInfo(name, speed);
+            return new AnimatorStateInfo(name);
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
@@ -82,13 +65,10 @@ namespace UnityEngine
     {
         private readonly string stateName;
 
-        internal AnimatorStateInfo(string stateName, float speed)
+        internal AnimatorStateInfo(string stateName)
         {
             this.stateName = stateName;
-            this.speed = speed;
         }
-
-        public float speed { get; }
 
         public bool IsName(string name)
         {

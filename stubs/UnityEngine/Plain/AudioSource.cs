@@ -66,14 +66,6 @@ namespace UnityEngine
             m_Time = 0f;
         }
 
-        public void Pause()
-        {
-            isPlaying = false;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-        }
     }
 
     public sealed class AudioSettings

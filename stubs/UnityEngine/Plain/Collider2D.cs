@@ -1,11 +1,10 @@
-// Stand-in for Unity's colliders (UnityEngine): Collider2D and its shapes keep offset, trigger flag, size, radius and paths as set; nothing collides.
+// Stand-in for Unity's colliders (UnityEngine): Collider2D and its shapes keep offset, size, radius and paths as set; nothing collides.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
 
         // Centred on the offset point in world space; its size is the shape's extent scaled by the object.

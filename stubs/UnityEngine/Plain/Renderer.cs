@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial
         {
@@ -42,11 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
         public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
             block.Clear();
@@ -70,7 +64,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
         public SpriteRenderer()
         {
@@ -92,16 +85,6 @@ namespace UnityEngine
                 return new Vector2(0f, 0f);
             }
             set { m_Size = value; }
-        }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector2 s = size;
-                Vector3 scale = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(s.x * scale.x, s.y * scale.y, 0f));
-            }
         }
     }
 

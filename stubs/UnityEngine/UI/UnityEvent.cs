@@ -16,11 +16,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
 
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
-
-        // Listeners added or removed by a listener take effect from the next Invoke, as in Unity.
+        // Listeners added by a listener take effect from the next Invoke, as in Unity.
         public void Invoke()
         {
             foreach (UnityAction call in m_Listeners.ToArray()) call();
@@ -32,10 +28,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {
