@@ -1,18 +1,15 @@
-// Stand-in for Unity's Ray (UnityEngine): an origin and a normalized direction.
+// Stand-in for Unity's Ray (UnityEngine): a normalized direction (the origin is not kept: nothing reads it).
 namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 m_Origin;
         Vector3 m_Direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
-            m_Origin = origin;
             m_Direction = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
     }
 }

@@ -59,14 +59,10 @@ namespace UnityEngine.Networking
         }
     }
 
-    public abstract class DownloadHandler : IDisposable
+    public abstract class DownloadHandler
     {
         // Called by SendWebRequest with the file's bytes, or null when it could not be read.
         internal abstract void Receive(UnityWebRequest request, byte[] bytes);
-
-        public void Dispose()
-        {
-        }
     }
 
     public sealed class DownloadHandlerAudioClip : DownloadHandler
