@@ -84,7 +84,7 @@ public class AchievementManager
 
         // The presence of this file alone marks the story as finished; it only ever sets the flag
         // to true, never back to false.
-        if (CommonOperateFile.CheckFileExist(CommonOperateFile.AllPlatformdParsePath("dinaya.dinaya", false)) == true)
+        if (CommonOperateFile.CheckFileExist(CommonOperateFile.AllPlatformdParsePath("evtadex.evtadex", false)) == true)
         {
             isClearTheGame = true;
         }

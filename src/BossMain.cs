@@ -225,7 +225,7 @@ public class BossMain : BossBase
             SyncStandTailSum();
         }
         // Debug key that drops hp to the current stack's floor and forces a break.
-        if(MyGame.m.isDinayaMode && Input.GetKeyDown(KeyCode.F12))
+        if(MyGame.m.isEvtadexMode && Input.GetKeyDown(KeyCode.F12))
         {
             hp = bossHpStackDatas[currentProcessReverse].minHp;
             stableHp = bossHpStackDatas[currentProcessReverse].minHp;

@@ -503,8 +503,6 @@ public class MyGame : MonoBehaviour
 
     public bool isEvtadexMode;
 
-    public bool isDinayaMode;
-
     public Language language;
 
     private float spEvtadexCount;

@@ -12,13 +12,13 @@ public class OutsideLine : MonoBehaviour
     public Animator animator;
     [Header("碰撞閃爍後回到原本透明度的速度(每秒)")]
     public float fadeSpeed = 2f;
+    [Header("碰撞時的透明度")]
+    public float collideAlpha = 1f;
 
-    //線的顏色
+    //線的顏色(Init時取自線本身)
     private Color lineColor = Color.white;
-    //平常的透明度
+    //平常的透明度(Init時取自線本身)
     private float normalAlpha = 1f;
-    //碰撞時的透明度
-    private float collideAlpha = 1f;
     //目前的透明度
     private float currentAlpha = 1f;
     private bool isInit;
@@ -38,6 +38,12 @@ public class OutsideLine : MonoBehaviour
         if (animator == null)
         {
             animator = GetComponent<Animator>();
+        }
+        // A line keeps the colour and alpha it has in the scene until SetColor changes them.
+        if (lineRenderers.Length > 0)
+        {
+            lineColor = lineRenderers[0].startColor;
+            normalAlpha = currentAlpha = lineColor.a;
         }
         RefreshColor();
     }
