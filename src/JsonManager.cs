@@ -40,6 +40,7 @@ public class JsonManager : MonoBehaviour
         MyGame.m.storyEventManager.DebugCheckEventState();
 
         MyGame.m.storyEventManager.lastTriggerEventTagName = loaddingInJsonObject.lastTriggerEventTagName;
+        MyGame.m.storyEventManager.triggerBattleStoryObjectIndex = loaddingInJsonObject.lastTriggerStoryObjectIndex;
         //觸發ui
         EventAssetData currentEventAssetData = MyGame.m.resDataBase.GetEventAssetData(loaddingInJsonObject.currentTaskEventTag);
         // The compass is rebuilt only when the saved task tag still resolves to event data.
