@@ -21,7 +21,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         static List<MonoBehaviour> s_Deferred;
         static float s_FixedAccumulator;
-        internal static bool s_InFrame;
 
         internal class InvokeEntry
         {
@@ -56,7 +55,6 @@ namespace UnityEngine
 
         public static void Step(float deltaTime = 1f / 60f)
         {
-            s_InFrame = true;
             try
             {
                 Time.BeginFrame(deltaTime);
@@ -83,7 +81,6 @@ namespace UnityEngine
             }
             finally
             {
-                s_InFrame = false;
                 Time.s_InFixed = false;
             }
         }

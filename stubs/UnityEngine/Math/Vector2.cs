@@ -81,29 +81,12 @@ namespace UnityEngine
             return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
         }
 
-        // Critically damped spring (the same integration as Mathf.SmoothDamp), with the change clamped by length.
+        // The same spring as Vector3.SmoothDamp, in the plane.
         public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            if (deltaTime <= 0f) return current;
-            float omega = 2f / smoothTime;
-            float k = omega * deltaTime;
-            float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-            Vector2 change = current - target;
-            Vector2 goal = target;
-            float maxChange = maxSpeed * smoothTime;
-            float sq = change.sqrMagnitude;
-            if (sq > maxChange * maxChange)
-                change = change / (float)Math.Sqrt(sq) * maxChange;
-            target = current - change;
-            Vector2 temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * decay;
-            Vector2 output = target + (change + temp) * decay;
-            if (Dot(goal - current, output - goal) > 0f)
-            {
-                output = goal;
-                currentVelocity = (output - goal) / deltaTime;
-            }
+            Vector3 velocity = currentVelocity;
+            Vector2 output = Vector3.SmoothDamp(current, target, ref velocity, smoothTime, maxSpeed, deltaTime);
+            currentVelocity = velocity;
             return output;
         }
 
