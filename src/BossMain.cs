@@ -107,11 +107,6 @@ public class BossMain : BossBase
 
         energryRebornPosArray = levelData.energryRebornPos;
 
-        IbossBehavie = GetComponent<IBossBehavie>();
-        IbossBehavie.SetBehavie(this);
-        // SetBehavie must run before the attack box for the current stage is pushed to the
-        // behaviour.
-        IbossBehavie.RefreshAttackBox(levelData.attackSkillBoxs[currentProcess]);
         energyRebornPos = new Enity[energryRebornPosArray.Length];
         for (int i = 0; i < energryRebornPosArray.Length; i++)
         {
@@ -121,6 +116,12 @@ public class BossMain : BossBase
             energyRebornPos[i] = MyGame.m.toolLoadMusicLevel.CreateEnity("mEnergyRebornPos", energryRebornPosArray[i], null);
         }
         HideAllEnergyReborn();
+
+        IbossBehavie = GetComponent<IBossBehavie>();
+        IbossBehavie.SetBehavie(this);
+        // SetBehavie must run before the attack box for the current stage is pushed to the
+        // behaviour.
+        IbossBehavie.RefreshAttackBox(levelData.attackSkillBoxs[currentProcess]);
 
         if (spriteObject)
         {

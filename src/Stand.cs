@@ -1770,17 +1770,26 @@ public class Stand : SnakeEnity
                     ShootSingleMissile(1);
                 }
                 return;
-            case Bomber:
+            case Bomber bomber:
+                if (isDash)
+                {
+                    bomber.DashKill();
+                }
                 break;
             case Bullet bullet:
                 if (isHide)
                 {
                     return;
                 }
+                if (isDash)
+                {
+                    bullet.DashKill();
+                }
                 CollType collType = bullet.CheckColl(collision);
                 switch (collType)
                 {
-                    // Touching a bullet's hurt area while dashing does nothing. A harmful bullet
+                    // A bullet touched while dashing is killed above when a dash can kill it
+                    // (DashKill checks); its hurt area then does nothing more. A harmful bullet
                     // is destroyed on contact when not dashing, and damage is still checked below.
                     case CollType.Hurted when isDash:
                         return;
@@ -1808,12 +1817,14 @@ public class Stand : SnakeEnity
                         }
 
                         // Touching the boss's hurt area only settles its stable hp if the boss
-                        // reports a difference. A dash settles twice as much, then ends unless it
-                        // is a super dash. Either way 1 s of invincibility follows.
+                        // reports a difference. A dash strikes first with the strike-boss equipment
+                        // (DashBossAttack checks), settles twice as much, then ends unless it is a
+                        // super dash. Either way 1 s of invincibility follows.
                         if (bossBase.CheckStableHpDefferent())
                         {
                             if (isDash)
                             {
+                                DashBossAttack();
                                 if (MyGame.m.toolLoadMusicLevel.currentBossMain != null)
                                 {
                                     MyGame.m.toolLoadMusicLevel.currentBossMain.StableCurrentHp(2, haveEquipStrikeEnergy);

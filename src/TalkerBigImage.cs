@@ -21,7 +21,7 @@ public class TalkerBigImage : MonoBehaviour
 
     /// <summary>
     /// Per-layer ceiling for the fade; indexed by image layer, but sized to the material count in
-    /// Start.
+    /// SetupMaterials.
     /// </summary>
     float[] limitMaxs;
     public Transform imagesAxis;
@@ -39,6 +39,7 @@ public class TalkerBigImage : MonoBehaviour
     public void Init(int index)
     {
         posIndex = index;
+        SetupMaterials();
     }
 
     public bool CheckDifferentPosExist(int nowInputIndex, string nowInputNpcName)
@@ -129,7 +130,8 @@ public class TalkerBigImage : MonoBehaviour
                 break;
         }
     }
-    public void Start()
+    // Run by Init, which the manager calls as it creates the portraits, so Set finds the materials in the same frame.
+    void SetupMaterials()
     {
 
         // Copies of the source materials, so setting _SpriteFade here does not change the shared

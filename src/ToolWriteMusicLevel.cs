@@ -58,8 +58,8 @@ public class ToolWriteMusicLevel : MonoBehaviour
 
     public void SaveCode()
     {
-       
-
+        // The recorded lines, one a line, go to the file named in the inspector, in the data folder.
+        CommonOperateFile.AllPlatformdSaveContent(string.Join("\n", writeMusicEditCode), CommonOperateFile.AllPlatformdParsePath(fileName));
     }
 
 

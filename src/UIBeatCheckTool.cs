@@ -38,7 +38,7 @@ public class UIBeatCheckTool : MonoBehaviour
         // the first marker.
         if(trackRunTime == 0)
         {
-            pointerIndex = 0;
+            pointerIndex = 1;
         }
 
         trackRunTime = MyGame.m.musicBattlePlayer.GetMusicTime();

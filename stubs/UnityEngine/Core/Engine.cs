@@ -199,7 +199,7 @@ namespace UnityEngine
         internal static void HierarchyActivationChanged(GameObject root, bool active)
         {
             var behaviours = new List<MonoBehaviour>();
-            CollectActive(root.transform, behaviours);
+            CollectActive(root.transform, behaviours, true);
             foreach (var b in behaviours)
             {
                 if (active) Awaken(b);
@@ -211,22 +211,18 @@ namespace UnityEngine
             }
         }
 
-        static void CollectActive(Transform t, List<MonoBehaviour> list)
+        // The root is the object whose activeSelf just changed; below it, objects that are inactive themselves are left alone.
+        static void CollectActive(Transform t, List<MonoBehaviour> list, bool root = false)
         {
-            if (!t.gameObject.m_ActiveSelf) return;
+            if (!root && !t.gameObject.m_ActiveSelf) return;
             list.AddRange(t.gameObject.m_Components.OfType<MonoBehaviour>());
             foreach (var c in t.m_Children.ToList()) CollectActive(c, list);
         }
 
         internal static void AddRequiredComponents(GameObject go, Type type)
         {
-            foreach (var attr in type.GetCustomAttributes(true).Where(a => a.GetType().Name == "RequireComponentAttribute"))
-            {
-                var types = attr.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Type)).Select(f => (Type)f.GetValue(attr))
-                    .Concat(attr.GetType().GetProperties().Where(p => p.PropertyType == typeof(Type)).Select(p => (Type)p.GetValue(attr)));
-                foreach (var required in types.Where(t => t != null).Distinct())
-                    if (go.GetComponent(required) == null && !required.IsAbstract) go.AddComponent(required);
-            }
+            foreach (RequireComponent attr in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (attr.m_Type0 != null && go.GetComponent(attr.m_Type0) == null && !attr.m_Type0.IsAbstract) go.AddComponent(attr.m_Type0);
             if (!(go.transform is RectTransform) && IsUiType(type)) Transform.ConvertToRect(go);
         }
 

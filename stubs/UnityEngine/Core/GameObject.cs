@@ -104,13 +104,14 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            Collect(transform, includeInactive, list);
+            Collect(transform, includeInactive, list, true);
             return list.ToArray();
         }
 
-        static void Collect<T>(Transform t, bool includeInactive, List<T> list)
+        // The object asked is always searched; includeInactive decides about its children only.
+        static void Collect<T>(Transform t, bool includeInactive, List<T> list, bool self = false)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            if (!self && !includeInactive && !t.gameObject.activeInHierarchy) return;
             list.AddRange(Components<T>(t.gameObject));
             foreach (var child in t.m_Children.ToList()) Collect(child, includeInactive, list);
         }
