@@ -212,9 +212,10 @@ namespace Game.Tests
             Assert.Empty(Bullets());
         }
 
-        // A one-stage level with two energy spawn points and a boss of the common kind, initialised as a level start does it
-        // (ResetBoss). No frame runs after it: the boss's frame update (regeneration, hp bar, sounds) is no part of these jobs.
-        static BossMain Boss(bool dontClearOnBreaking)
+        // A one-stage level with two energy spawn points and a boss of the common kind (or the behaviour given), initialised as a
+        // level start does it (ResetBoss). No frame runs after it: the boss's frame update (regeneration, hp bar, sounds) is no
+        // part of these jobs.
+        internal static BossMain Boss(bool dontClearOnBreaking, Type behaviour = null)
         {
             MyGame game = NewMyGame();
             BattleRig.Game();
@@ -243,7 +244,7 @@ namespace Game.Tests
             game.toolLoadMusicLevel.LoadCode(0);
 
             var go = new GameObject("Boss");
-            go.AddComponent<BossCommonVer01>();
+            go.AddComponent(behaviour ?? typeof(BossCommonVer01));
             BossMain boss = go.AddComponent<BossMain>();
             boss.blockColls = boss.hurtedColls = boss.attackColls = boss.regionColls = boss.virtualColls = boss.blockMissileColls = new Collider2D[0];
             new GameObject("Heart", typeof(Heart)).transform.SetParent(go.transform);
@@ -296,6 +297,15 @@ namespace Game.Tests
             Assert.Equal(new Rect(near.x, near.y, far.x, far.y), Read<Rect>(boss, "autoEnergyRect"));
             Assert.Equal(-1f, Read<float>(boss, "autoEnergyFeq"));
             Assert.Equal(1, Read<int>(boss, "autoEnergyNum"));
+        }
+
+        [Fact]
+        public void FactoryBossStartsWithItsEnergyOnAndItsSpawnPointsShown()
+        {
+            BossMain boss = Boss(dontClearOnBreaking: false, typeof(BossFactory));
+
+            Assert.True(boss.CheckAutoEnergyActive());
+            Assert.Equal(new[] { true, true }, SpawnPointsShown());
         }
 
         static T Read<T>(object target, string field)

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -176,6 +177,44 @@ namespace Game.Tests
 
             Assert.Equal(120, hp.GetDisplayValue());
             Assert.Equal(20, stand.e.equipHpMaxAdd);
+        }
+
+        [Fact]
+        public void TheBagShowsAnIncompleteChipsOwnedAndMissingFragments()
+        {
+            var chip = Chip("equipSpecial");
+            chip.needFragments = 3;
+            InBag(chip).AddFragments(1);
+            Sprite full = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
+            Sprite empty = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
+
+            // A bag slot with its pool of fragment pips, each pip an Image.
+            var sample = Prefab("equipElement", typeof(RectTransform), typeof(Image), typeof(UICustomOptionElement), typeof(UIEquipmentElement));
+            var slot = sample.GetComponent<UIEquipmentElement>();
+            slot.icon = sample.GetComponent<Image>();
+            slot.optionElement = sample.GetComponent<UICustomOptionElement>();
+            var fragments = new GameObject("fragments", typeof(RectTransform), typeof(Image), typeof(CommonPool));
+            fragments.transform.SetParent(sample.transform);
+            slot.fragmentsGroupBG = fragments.GetComponent<Image>();
+            slot.fragmentPool = fragments.GetComponent<CommonPool>();
+            slot.fragmentPool.sample = Prefab("fragment", typeof(RectTransform), typeof(Image), typeof(CommonPoolElement));
+            slot.fragmentPool.group = fragments.transform;
+            slot.fragmentFull = full;
+            slot.fragmentEmpty = empty;
+
+            // UIPageEquipment.Open refreshes the bag while the page is still hidden, then shows the page.
+            var page = new GameObject("UIPageEquipment", typeof(RectTransform));
+            page.SetActive(false);
+            var bagPool = new GameObject("bagPool", typeof(RectTransform), typeof(EquipmentElementPool)).GetComponent<EquipmentElementPool>();
+            bagPool.transform.SetParent(page.transform);
+            bagPool.sample = slot;
+            bagPool.isBag = true;
+            bagPool.equipmentGroup = bagPool.equipmentSubGroup = bagPool.transform;
+            bagPool.Refresh(bag.equipElementInBag);
+            page.SetActive(true);
+
+            var pips = bagPool.activeList.Single().fragmentPool.GetActivedObjects();
+            Assert.Equal(new[] { full, empty, empty }, pips.Select(p => p.GetComponent<Image>().sprite));
         }
     }
 }

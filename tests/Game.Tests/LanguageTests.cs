@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using Xunit;
@@ -87,6 +88,31 @@ namespace Game.Tests
             var db = LoadLanguages(Language.EN, "uiHello\tMeet [boss]");
 
             Assert.Equal("Vincent", db.GetLanguageAssetData("langKeyWords", "[boss]"));
+        }
+
+        [Fact]
+        public void TextAssetShownAgainAfterALanguageSwitchIsInTheNewLanguage()
+        {
+            MyGame m = NewMyGame();
+            m.language = Language.EN;
+            var go = new GameObject("Credits");
+            go.SetActive(false);
+            var text = go.AddComponent<TMPro.TextMeshProUGUI>();
+            var switcher = go.AddComponent<CommonTextAssetSwitcLang>();
+            void Set(string field, object value) =>
+                typeof(CommonTextAssetSwitcLang).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(switcher, value);
+            Set("textUIMeshPro", text);
+            Set("textAssetEN", new TextAsset("Thanks"));
+            Set("textAssetCH", new TextAsset("感謝"));
+            go.SetActive(true);
+            Assert.Equal("Thanks", text.text);
+
+            // SwitchLangue sets this field and refreshes the pages it knows, not this text, which reloads when shown again.
+            m.language = Language.CH;
+            go.SetActive(false);
+            go.SetActive(true);
+
+            Assert.Equal("感謝", text.text);
         }
 
         // ---- LangToolCollectCreate: the editor tool that gathers story files into one language file ----

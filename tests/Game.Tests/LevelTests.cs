@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -109,6 +110,21 @@ namespace Game.Tests
             tool.LoadTempStateByCheckPoint(tool.GetNearPhaseWithCurrentBossIndex(5, true));
             Assert.Equal(600, stand.sp);
             Assert.True(stand.canRevivalInBattle);
+        }
+
+        // The level writer (ToolWriteMusicLevel) records a header for the level's music on Start; SaveCode writes it out.
+        [Fact]
+        public void TheLevelWriterSavesTheRecordedMusicHeaderToTheNamedFileInTheDataFolder()
+        {
+            var writer = new GameObject("ToolWriteMusicLevel").AddComponent<ToolWriteMusicLevel>();
+            writer.recordAudioClip = AudioClip.Create("bgm13", 0, 1, 44100, false);
+            SetField(writer, "fileName", "Level13.txt");
+            Engine.Step();
+
+            writer.SaveCode();
+
+            Assert.Equal(new[] { "[#soundName_bgm13_soundName][#isFully_False_isFully][#isRepeat_False_isRepeat]" },
+                File.ReadAllLines(Path.Combine(dataPath, "Level13.txt")));
         }
     }
 }

@@ -289,6 +289,35 @@ namespace Game.Tests
             Assert.Equal("Fe：Hi\n----------", log.contentTextMesh.text);
         }
 
+        [Fact]
+        public void ATalkLineWithAPortraitFadesItInOverItsFramesWithoutErrors()
+        {
+            var sprite = Sprite.Create(null, new Rect(0, 0, 4, 4), Vector2.zero);
+            var portrait = ScriptableObject.CreateInstance<BigImageAssetData>();
+            portrait.matchName = "Fe";
+            portrait.spriteDic = new Dictionary<CharacterExpression, Sprite> { { CharacterExpression.Common, sprite } };
+            typeof(ResDataBase).GetMethod("BigImageAssetDatasInit", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(game.resDataBase, new object[] { new List<Object> { portrait } });
+            var hub = GameUi.BattleMessage();
+            hub.uiBattleMessageSubParent = new GameObject("SubParent").transform;
+            hub.talkerBigImageManagerSample = PortraitManagerPrefab();
+            var errors = new List<string>();
+            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text); };
+            Debug.logged += onLog;
+            try
+            {
+                hub.ShowNpcCG(new TalkLine(99, "", "Fe;Ll", "Hello", null, null, null));
+                Engine.Run(60);
+            }
+            finally { Debug.logged -= onLog; }
+
+            var layer = hub.uiBattleMessageSubParent.GetComponentInChildren<TalkerBigImage>().images[0];
+            Assert.Empty(errors);
+            Assert.True(layer.enabled);
+            Assert.Same(sprite, layer.sprite);
+            Assert.True(layer.material.GetFloat("_SpriteFade") > 0.9f);
+        }
+
         UIMessageLog Log()
         {
             game.uiButtonActionTipBar = GameUi.TipBar(2);
@@ -369,6 +398,29 @@ namespace Game.Tests
             go.SetActive(true);
             Engine.Step();
             return compass.uiMessageCallTip;
+        }
+
+        // The portrait manager prefab: one slot (axis Ll) of three image layers with its five effect materials, and the two backdrops.
+        static GameObject PortraitManagerPrefab()
+        {
+            var holder = new GameObject("Prefabs");
+            holder.SetActive(false);
+            var manager = new GameObject("TalkerBigImageManager", typeof(RectTransform)).AddComponent<TalkerBigImageManager>();
+            manager.transform.SetParent(holder.transform);
+            var slot = new GameObject("Slot", typeof(RectTransform)).AddComponent<TalkerBigImage>();
+            slot.transform.SetParent(manager.transform);
+            slot.imagesAxis = slot.layerAxis = slot.transform;
+            slot.images = Enumerable.Range(0, 3).Select(i => new GameObject("Layer" + i, typeof(RectTransform)).AddComponent<UnityEngine.UI.Image>()).ToArray();
+            foreach (var image in slot.images) image.transform.SetParent(slot.transform);
+            slot.sourceMats = Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Portrait"))).ToArray();
+            manager.bigImages = new[] { slot };
+            manager.talkerBlackBgs = new[] { "Bg0", "Bg1" }.Select(name =>
+            {
+                var bg = new GameObject(name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(CanvasGroup)).AddComponent<TalkerBlackBg>();
+                bg.transform.SetParent(manager.transform);
+                return bg;
+            }).ToArray();
+            return manager.gameObject;
         }
 
         // What JsonManager.SaveJson reads besides the messages: an empty zone, bag, account and map.

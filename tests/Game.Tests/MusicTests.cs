@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MusicTests : EngineFixture
+    public class MusicTests : GameWorldFixture
     {
         // A 10 s track at 1000 Hz that repeats from 2 s, loaded as the game loads music (Init names it).
         static MusicAssetData Track(bool isLoop = false)
@@ -164,6 +164,41 @@ namespace Game.Tests
             Engine.Run(6);
             Assert.True(mover.transform.localPosition.y > before + 1f);
             AudioSpectrum.spectrumValue = 0f;
+        }
+
+        // ---- UIBeatCheckTool: the debug strip of the level's beats ----
+
+        [Fact]
+        public void TheBeatCheckersCentreLineTakesTheColourOfEachMarkerTheMusicPasses()
+        {
+            var game = NewMyGame();
+            var player = game.musicBattlePlayer = NewPlayer(out var source);
+            player.Play(Track());
+            BattleRig.Game();
+            game.resDataBase.LevelAssetDataInit(new[] { NewLevel(0, "level\na:1\nb:2\n") });
+
+            var marker = BattleRig.Prefab("UIBeatEnt", typeof(RectTransform), typeof(UIBeatEnt));
+            var ent = marker.GetComponent<UIBeatEnt>();
+            ent.text = new GameObject("Text").AddComponent<UnityEngine.UI.Text>();
+            ent.text.transform.SetParent(marker.transform);
+            ent.image = marker.AddComponent<UnityEngine.UI.Image>();
+            var checker = new GameObject("UIBeatCheckTool").AddComponent<UIBeatCheckTool>();
+            var centerLine = new GameObject("CenterLine").AddComponent<UnityEngine.UI.Image>();
+            BattleRig.Wire(checker, "group", new GameObject("Group", typeof(RectTransform)));
+            BattleRig.Wire(checker, "centerLine", centerLine);
+            BattleRig.Wire(checker, "uiBeatEntSample", ent);
+            Engine.Step();
+
+            checker.ShowBeatUI();
+            Engine.Run(3);
+            source.time = 0.5f;
+            Engine.Run(3);
+            Color afterFirst = centerLine.color;
+            source.time = 1.5f;
+            Engine.Run(3);
+
+            Assert.Equal(Color.blue, afterFirst);
+            Assert.Equal(Color.red, centerLine.color);
         }
     }
 }
