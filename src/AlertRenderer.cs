@@ -12,8 +12,8 @@ public sealed class AlertRenderer : PostProcessEffectRenderer<Alert>
     private static class ShaderIDs
     {
         /// <summary>
-        /// 256 is a texel count, not a shader property ID. Each texel reads one entry of
-        /// spline.cachedData, so the cache needs at least this many entries.
+        /// 256 is a texel count, not a shader property ID. Each texel reads the entry of
+        /// spline.cachedData at its scaled position, however many entries the cache holds.
         /// </summary>
         internal static readonly int CurveTextureResolution = 256;
         internal static readonly int Alert_Speed            = Shader.PropertyToID("_Speed");
@@ -41,7 +41,7 @@ public sealed class AlertRenderer : PostProcessEffectRenderer<Alert>
         Color[] pixels = new Color[ShaderIDs.CurveTextureResolution];
         for (int i = 0; i < ShaderIDs.CurveTextureResolution; i++)
         {
-            pixels[i].r = spline.cachedData[i];
+            pixels[i].r = spline.cachedData[i * spline.cachedData.Length / ShaderIDs.CurveTextureResolution];
         }
 
         curveTexture.SetPixels(pixels);
