@@ -728,12 +728,11 @@ public class AngleTool
             if (splitResult.Length == layerNum)
             {
                 string key = splitResult[0];
-                string value = "";
-                // Each pass overwrites value, so only column 1 joined with the last column is
-                // kept; a layer count of 2 leaves value empty.
+                string value = splitResult[1];
+                // Columns 1 onward are joined with tabs; a layer count of 2 keeps column 1 alone.
                 for (int i = 2; i < layerNum; i++)
                 {
-                    value = splitResult[1] + "\t" + splitResult[i];
+                    value = value + "\t" + splitResult[i];
                 }
                 bool isHasKey = false;
                 foreach (string item in result.Keys)
