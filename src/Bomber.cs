@@ -203,6 +203,8 @@ public class Bomber : MonsterBase
             Debug.Log(autoFireFeq);
         }
         isKilled = false;
+        isFireY = false;
+        isFireX = false;
 
         isFiring = false;
         canKillByDash = data.enityData.canKillByDash;
@@ -448,7 +450,7 @@ public class Bomber : MonsterBase
         if (data.enityData.maxGrivate != 0)
         {
             // 正加
-            if (addGrivate > baseGrivate)
+            if (data.enityData.addGrivate > 0)
             {
                 if (baseGrivate > data.enityData.maxGrivate)
                 {
