@@ -46,8 +46,9 @@ public class BomberMinionControlled : MonoBehaviour, IBomberMinionBehavie
         {
             spriteAnim.speed = baseWalkSpeed;
         }
-        // MoveEnd resets the animation speed after costTime. Earlier Invokes are not cancelled, so
-        // a new move can be cut short.
+        // MoveEnd resets the animation speed after costTime. Earlier Invokes are cancelled, so
+        // a new move runs its full time.
+        CancelInvoke("MoveEnd");
         Invoke("MoveEnd", costTime);
     }
 
