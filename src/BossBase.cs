@@ -162,13 +162,13 @@ public class BossBase : Enity
             return _hp;
         }
         set{
+            _hp = value;
             if(_hp < 0){
                 _hp = 0;
             }
             if(_hp > hpMax){
                 _hp = hpMax;
             }
-            _hp = value;
         }
     }
     /// <summary>
@@ -327,7 +327,7 @@ public class BossBase : Enity
     private void LateUpdate() {
         // Runs after Update so the heart's pinned pose overrides any movement made this frame.
         if(isHeartPinUp){
-            heart.transform.position = Vector2.zero;
+            heart.transform.position = pinUpPos;
             heart.transform.rotation = Quaternion.identity;   
         }
     }
