@@ -709,6 +709,7 @@ new Vector2(12,-2),
     IEnumerator PushPlayer(float durtion, Vector2 pos, Vector2 effectPos) {
         ShakeManager.LoopShakeSet(3, 10, 0.5f);
         ShakeManager.LoopShakeOn();
+        isPushShaking = true;
         int times = Mathf.CeilToInt(durtion * 10);
         for (int i = 0; i < times; i++) {
             if (i % 5 == 0) {
@@ -718,6 +719,7 @@ new Vector2(12,-2),
             yield return MyHash.waitMiniSce;
         }
         // Must always run, or the looping shake outlives the skill.
+        isPushShaking = false;
         ShakeManager.LoopShakeOff();
     }
 

@@ -730,6 +730,7 @@ public class BossArchon1st : BossBehavie, IBossBehavie
     IEnumerator PushPlayer(float durtion, Vector2 pos, Vector2 effectPos)
     {
         ShakeManager.LoopShakeOn();
+        isPushShaking = true;
         // There is one knock per 0.1 seconds, so a 2.3-second push gives CeilToInt(23) = 23
         // knocks. The roar effect spawns on every fifth knock: 0, 5, 10 and so on.
         var times = Mathf.CeilToInt(durtion * 10);
@@ -742,6 +743,7 @@ public class BossArchon1st : BossBehavie, IBossBehavie
             MyGame.m.stand.Knocked(pos, 0.45f);
             yield return MyHash.waitMiniSce;
         }
+        isPushShaking = false;
         ShakeManager.LoopShakeOff();
     }
 

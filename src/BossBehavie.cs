@@ -173,8 +173,8 @@ public class BossBehavie: MonoBehaviour
         if (isIgnorePhaseFirst)
         {
             // Skips list slot 0, so the draw is from 1 to Count-1 inclusive. With a single entry
-            // the range is Range(1,1), which returns 1 and then indexes past the end of the list.
-            index = UnityEngine.Random.Range(1, currentAttackList.Count);
+            // slot 0 is the only choice.
+            index = currentAttackList.Count > 1 ? UnityEngine.Random.Range(1, currentAttackList.Count) : 0;
         }
         else
         {
@@ -195,8 +195,13 @@ public class BossBehavie: MonoBehaviour
     {
         Debug.Log("Stopppppp:可能有BUG");
         // This stops every coroutine on this component, including a running PushPlayer, whose
-        // shake then stays on.
+        // shake is then turned off here.
         StopAllCoroutines();
+        if (isPushShaking)
+        {
+            isPushShaking = false;
+            ShakeManager.LoopShakeOff();
+        }
     }
 
     /// <summary>
@@ -862,6 +867,7 @@ public class BossBehavie: MonoBehaviour
         // these values.
         ShakeManager.LoopShakeSet(3, 10, 0.5f);
         ShakeManager.LoopShakeOn(true);
+        isPushShaking = true;
         // The loop runs in steps of one tenth of the duration. For example, 1.5 seconds gives 15
         // steps. If each wait lasts 0.1 seconds, the push covers the full duration.
         int times = Mathf.CeilToInt(durtion * 10);
@@ -899,11 +905,14 @@ public class BossBehavie: MonoBehaviour
 
             yield return MyHash.waitMiniSce;
         }
-        // The looping shake is turned off only when the loop finishes. If the coroutine is stopped
-        // early, for example by StopAllCoroutines, the shake stays on.
+        // The looping shake is turned off when the loop finishes. If the coroutine is stopped
+        // early through StopAction, the shake is turned off there.
+        isPushShaking = false;
         ShakeManager.LoopShakeOff();
 
     }
+
+    protected bool isPushShaking;
 
     List<AreaDominate> areaDominates = new List<AreaDominate>();
 
