@@ -350,9 +350,9 @@ public class BossMain : BossBase
 
                     Vector2 targetPos = energryRebornPosShuffle[energryRebornIndex];
 
-                    // Prevents spawning on the same spot twice in a row. The index is wrapped on
-                    // the next frame.
-                    if (preEnergryRebornPos == targetPos)
+                    // Prevents spawning on the same spot twice in a row when another allowed spot
+                    // exists. The index is wrapped on the next frame.
+                    if (preEnergryRebornPos == targetPos && energryRebornPosShuffle.Any(p => p != targetPos && (allowArray == null || allowArray.Any(a => a == p))))
                     {
                         energryRebornIndex++;
                         return;
