@@ -157,6 +157,7 @@ public class BossOstrichSpeaker : BossBehavie, IBossBehavie {
 			MyGame.m.stand.StopAndWatchDrama (true, false, 0f, false);
 			boss.MoveTo (standGroundRight, 1f, false, 1f);
 			yield return new WaitForSeconds (2f);
+			MyGame.m.stand.StopAndWatchDrama (false, false, 0f, false);
 		}
 		boss.isLockNewAction = false;
 		yield return null;

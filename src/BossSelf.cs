@@ -227,12 +227,14 @@ public class BossSelf : BossBehavie, IBossBehavie
                 mEnityBossSelf[0] = MyGame.m.toolLoadMusicLevel.CreateEnity(enityBossSelfEyeWithLeg, new Vector2(-7.5f, 4.5f)) as EnityInBattle;
                 mEnityBossSelf[1] = MyGame.m.toolLoadMusicLevel.CreateEnity(enityBossSelfEyeWithLeg, new Vector2(7.5f, 4.5f)) as EnityInBattle;
                 yield return new WaitForSeconds(2f);
+                MyGame.m.stand.StopAndWatchDrama(false);
                 break;
             case 5:
                 MyGame.m.stand.StopAndWatchDrama(true);
                 mEnityBossSelf[0] = MyGame.m.toolLoadMusicLevel.CreateEnity(enityBossSelfEyeWithLeg, new Vector2(-7.5f, 4.5f)) as EnityInBattle;
                 mEnityBossSelf[1] = MyGame.m.toolLoadMusicLevel.CreateEnity(enityBossSelfEyeWithLeg, new Vector2(7.5f, 4.5f)) as EnityInBattle;
                 yield return new WaitForSeconds(2f);
+                MyGame.m.stand.StopAndWatchDrama(false);
                 break;
         }
         // Every attack mode has to clear isLockNewAction when it finishes, or the boss never picks
