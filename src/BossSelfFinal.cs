@@ -10,9 +10,9 @@ public class BossSelfFinal : BossBehavie, IBossBehavie
 		this.boss = bossMain;
 		List<Vector2> list = new List<Vector2>();
 		list.Clear();
-		// Builds two identical passes of 16 spawn points each, so the array holds 32 entries. Mode
-		// 2 fires up to 32 bullets from one shuffle, so there must be at least 32.
-		for (int i = 0; i < 2; i++)
+		// Builds three identical passes of 16 spawn points each, so the array holds 48 entries. Mode
+		// 1 fires up to 36 bullets from one shuffle, so there must be at least 36.
+		for (int i = 0; i < 3; i++)
 		{
 			for (int j = 0; j < 16; j++)
 			{
