@@ -13,12 +13,6 @@ using SupanthaPaul;
 /// </summary>
 public class BossTutorial : BossBehavie, IBossBehavie
 {
-    /// <summary>
-    /// This field hides the one on boss that the other behaviour unlocks; these modes only clear
-    /// this local copy.
-    /// </summary>
-    bool isLockNewAction = false;
-
     BossTutorialPhase bossTutorialPhase;
     BossTutorialPhase preBossTutorialPhase;
 
@@ -50,19 +44,19 @@ public class BossTutorial : BossBehavie, IBossBehavie
     protected override IEnumerator IAttackMode_01()
     {
         yield return new WaitForSeconds(0.25f);
-        isLockNewAction = false;
+        boss.isLockNewAction = false;
     }
 
     protected override IEnumerator IAttackMode_02()
     {
         yield return new WaitForSeconds(0.25f);
-        isLockNewAction = false;
+        boss.isLockNewAction = false;
     }
 
     protected override IEnumerator IAttackMode_03()
     {
         yield return new WaitForSeconds(0.25f);
-        isLockNewAction = false;
+        boss.isLockNewAction = false;
     }
 
     protected override IEnumerator IAttackMode_04()
@@ -79,7 +73,7 @@ public class BossTutorial : BossBehavie, IBossBehavie
         // least two lines.
         MyGame.m.uiBattleMessage.SetTextInBattleTipBottom(lines[lines.Length - 2], true);
         yield return new WaitForSeconds(0.25f);
-        isLockNewAction = false;
+        boss.isLockNewAction = false;
     }
 
     public override void OnBreaking()
