@@ -90,6 +90,10 @@ public class Bullet : EnityBattleBase
     private string currentLoopSoundTag;
     private int currentLoopSoundRandomID;
 
+    private bool isColliderSizeRecorded;
+    private float originColliderRadius;
+    private Vector2 originColliderSize;
+
     public void Awake()
     {
         // A bullet with a damage delay starts with its attack collision off. Update turns it back
@@ -100,14 +104,14 @@ public class Bullet : EnityBattleBase
             SwitchAttackCollision(false);
         }
 
+        originMats = new Material[spriteRenderers.Length];
+        //記錄預設材質
+        for (int i = 0; i < spriteRenderers.Length; i++)
+        {
+            originMats[i] = spriteRenderers[i].material;
+        }
         if(isUseCustomSpriteMat == true)
         {
-            originMats = new Material[spriteRenderers.Length];
-            //記錄預設材質
-            for (int i = 0; i < spriteRenderers.Length; i++)
-            {
-                originMats[i] = spriteRenderers[i].material;
-            }
 
             // Original HSV values are captured only for white or delayed bullets. Later colour
             // changes use them.
@@ -293,7 +297,7 @@ public class Bullet : EnityBattleBase
             particle.Play();
         }
 
-        if (isUseCustomSpriteMat == true)
+        if (originMats != null)
         {
             //覆蓋成預設材質
             for (int i = 0; i < spriteRenderers.Length; i++)
@@ -458,16 +462,28 @@ public class Bullet : EnityBattleBase
     /// </summary>
     public void Set(string tagName, float angle, float shootSpeed, float lifeTime, bool isDeadbyCollided, bool isSpriteFreezeRotate, bool isFlip, bool isFireDirReverse = false, bool isFlipByDir = false)
     {
-        // The collider is shrunk by 0.75 on every call, and the factor compounds on reused
-        // instances. For example, radius 1 becomes 0.75, then 0.5625.
+        // The collider is set to 0.75 of its first recorded size on every call, so reused
+        // instances keep the same size. For example, radius 1 becomes 0.75 each time.
         var circleSize= GetComponent<Collider2D>();
+        if (isColliderSizeRecorded == false)
+        {
+            isColliderSizeRecorded = true;
+            if (circleSize is CircleCollider2D)
+            {
+                originColliderRadius = (circleSize as CircleCollider2D).radius;
+            }
+            if (circleSize is BoxCollider2D)
+            {
+                originColliderSize = (circleSize as BoxCollider2D).size;
+            }
+        }
         if (circleSize is CircleCollider2D)
         {
-            (circleSize as CircleCollider2D).radius = (circleSize as CircleCollider2D).radius * 0.75f;
+            (circleSize as CircleCollider2D).radius = originColliderRadius * 0.75f;
         }
         if (circleSize is BoxCollider2D)
         {
-            (circleSize as BoxCollider2D).size = new Vector2((circleSize as BoxCollider2D).size.x * 0.75f, (circleSize as BoxCollider2D).size.y * 0.75f);
+            (circleSize as BoxCollider2D).size = new Vector2(originColliderSize.x * 0.75f, originColliderSize.y * 0.75f);
         }
 
         if (this.particleSystems != null)
@@ -685,7 +701,7 @@ public class Bullet : EnityBattleBase
         }
         this.delayDamageCount = delayDamageSet;
         this.isDealyDamege = false;
-        if(isUseCustomSpriteMat == true)
+        if(originMats != null)
         {
             //覆蓋成預設材質
             for (int i = 0; i < spriteRenderers.Length; i++)
