@@ -71,6 +71,10 @@ public class CommonLanguageTextMesh : MonoBehaviour
                     {
                         // The format step writes only to textUIMeshPro, even when textMeshPro gets
                         // the text.
+                        if (textUIMeshPro == null)
+                        {
+                            break;
+                        }
                         textUIMeshPro.font = settingData.tMP_FontAsset;
 
                         // A null material or a size of zero or less keeps the current value.
