@@ -69,9 +69,8 @@ public class CommonRotate : MonoBehaviour
             if (rotationSpeed > 0)
             {
                 rangeStart = agent % 360;
-                // The % keeps both ends within -360..360; starting at 300 with range 120, the end
-                // wraps to 60 and lies below the start.
-                rangeEnd = (agent + pinponRange) % 360;
+                // The end is not wrapped, so it always lies above the start.
+                rangeEnd = rangeStart + pinponRange;
 
                 isReverse = false;
             }
@@ -101,15 +100,16 @@ public class CommonRotate : MonoBehaviour
     {
         if (isUGUI)
         {
-            // The UGUI path rotates the RectTransform relative to itself and never updates agent,
-            // so the swing checks below keep comparing an unchanged angle.
+            // The UGUI path rotates the RectTransform relative to itself and tracks the angle in agent.
             if (ignoreTimeScale)
             {
-                rectTransform.Rotate(axis * rotationSpeed * Time.unscaledDeltaTime);
+                rectTransform.Rotate(axis * rotationSpeed * isPinponBack * Time.unscaledDeltaTime);
+                agent += Time.unscaledDeltaTime * rotationSpeed * isPinponBack;
             }
             else
             {
-                rectTransform.Rotate(axis * rotationSpeed * Time.deltaTime);
+                rectTransform.Rotate(axis * rotationSpeed * isPinponBack * Time.deltaTime);
+                agent += Time.deltaTime * rotationSpeed * isPinponBack;
             }
 
         }
@@ -131,7 +131,7 @@ public class CommonRotate : MonoBehaviour
                     // Euler angles are written before the % wrap, so the next frame adds onto the
                     // wrapped value.
                     transform.localEulerAngles = new Vector3(0, agent, 0);
-                    agent = agent % 360;
+                    if (!isPinPon) agent = agent % 360;
                     break;
                 case RotateAxis.ZaxisRotate:
                     if (ignoreTimeScale)
@@ -143,7 +143,7 @@ public class CommonRotate : MonoBehaviour
                         agent += Time.deltaTime * rotationSpeed * isPinponBack;
                     }
                     transform.localEulerAngles = new Vector3(0, 0, agent);
-                    agent = agent % 360;
+                    if (!isPinPon) agent = agent % 360;
                     break;
             }
 
