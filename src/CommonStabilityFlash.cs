@@ -103,7 +103,7 @@ public class CommonStabilityFlash : MonoBehaviour
 
 		if (spriteRenderer != null)
 		{
-			spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, alpha);
+			spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 1f);
 		}
 	}
 }
