@@ -49,6 +49,7 @@ public class EnityWordSupport : MonoBehaviour
                 currentWord = word_CH;
                 currentVector2D = coll_CH;
                 break;
+            default:
             case Language.EN:
             // Russian shares the English word and size. coll_RUS is never read.
             case Language.RUS:
