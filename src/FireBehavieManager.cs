@@ -62,8 +62,8 @@ public class FireBehavieManager : MonoBehaviour
             }
             bullet.Set(key, num2 + addAngle * (float)i, speed, lifeTime, fireBehavie.isDeadByCollided, isFreezeRotate, isFlip, fireBehavie.isFireDirReverse, fireBehavie.isFlipByDir);
             bullet.SetDepth(fireBehavie.depth);
-            // Damage is fixed at 25 for every volley.
-            bullet.damage = 25;
+            // Damage comes from the asset, falling back to 25 when the asset leaves it at zero.
+            bullet.damage = fireBehavie.damage != 0 ? fireBehavie.damage : 25;
             bullet.canKillByDash = fireBehavie.canKillByDash;
             bullet.canNotKillByPlayer = fireBehavie.canNotKillByPlayer;
             if (fireBehavie.commonBulletVirtualColor != Vector3.zero)
