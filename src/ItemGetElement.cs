@@ -68,6 +68,8 @@ public class ItemGetElement : UIBase {
             val = 0;
 
         List<CommonPoolElement> activedObjectList = commonPool.GetActivedObjects();
+        if (activedObjectList.Count == 0)
+            return;
         for (int i = 0; i < val; i++) {
             activedObjectList[i].GetAnimator().SetTrigger("t_stay");
         }
