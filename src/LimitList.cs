@@ -66,14 +66,14 @@ public class LimitList<T>
         if (size < list.Count)
         {
             int a = list.Count - size;
-            list.RemoveRange(size - 1, a);
+            list.RemoveRange(size, a);
         }
         limitSize = size;
     }
 
     public void RefreshPick(int pick)
     {
-        if (indexPick == pick)
+        if (indexPick == pick - 1)
         {
             return;
         }
