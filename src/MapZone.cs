@@ -113,7 +113,7 @@ public class MapZone : MonoBehaviour
                 if(phaseNpcGroup[1].activeSelf)
                 {
                     phaseNpcGroup[1].SetActive(false);
-                    foreach (StoryEvent npc in phaseNpcGroup[1].GetComponentsInChildren<StoryEvent>())
+                    foreach (StoryEvent npc in phaseNpcGroup[1].GetComponentsInChildren<StoryEvent>(true))
                     {
                          npc.isActivate = false;
                     }
@@ -456,7 +456,7 @@ public class MapZone : MonoBehaviour
                 // Groups for later phases are hidden, and their NPCs are marked inactive so they
                 // do not count as registered.
                 phaseNpcGroup[i].SetActive(false);
-                foreach (StoryEvent npc in phaseNpcGroup[i].GetComponentsInChildren<StoryEvent>())
+                foreach (StoryEvent npc in phaseNpcGroup[i].GetComponentsInChildren<StoryEvent>(true))
                 {
                     npc.isActivate = false;
                 }
