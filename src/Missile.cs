@@ -107,13 +107,13 @@ public class Missile : MissileBase
 
         if (isDead) return;
 
-        // If there is no boss, or the missile doesn't follow the boss, it dies but the frame
+        // If the missile follows the boss and there is no boss, it dies but the frame
         // carries on.
         if (MyGame.m.toolLoadMusicLevel.currentBossMain != null && isFollowBoss)
         {
             targetPos = MyGame.m.toolLoadMusicLevel.currentBossMain.heartPos;
         }
-        else
+        else if (isFollowBoss)
         {
             Dead();
             Debug.LogError("此時的currentBossMin是NULL哦:所以自殺(可能會跟其它Clear事件有衝突,請留意)");
