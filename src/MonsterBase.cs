@@ -183,8 +183,15 @@ public class MonsterBase : EnityBattleBase
                 if (preAnimName != "Stay")
                 {
                     preAnimName = "Stay";
-                    // There is no zero guard here, so a stayTime of 0 gives infinite speed.
-                    anim.speed = 1f / data.enityData.stayTime;
+                    // A stayTime of 0 keeps normal speed.
+                    if (data.enityData.stayTime == 0)
+                    {
+                        anim.speed = 1f;
+                    }
+                    else
+                    {
+                        anim.speed = 1f / data.enityData.stayTime;
+                    }
                     Stay();
                 }
             }
