@@ -154,6 +154,9 @@ public class MusicPlayer : MonoBehaviour
             // A track that is already playing and not inserted starts at full volume straight
             // away, which cancels any fade from Stop.
             isChangingSet = false;
+            // It is still restarted from 0 below, so the intro plays again instead of the loop
+            // check jumping to repeatAt.
+            isFirstPlay = true;
 
         }
         //如果曲目不同
