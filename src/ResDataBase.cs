@@ -420,6 +420,7 @@ public class ResDataBase : MonoBehaviour
         {
             ProgramAssetData asset = v as ProgramAssetData;
             asset.Init();
+            programAssetDatas.Add(asset);
         }
     }
 
