@@ -613,7 +613,7 @@ public class ShakeManager : MonoBehaviour
         
         if(m_PostProcessVolume.profile.TryGetSettings(out Bloom bloom))
         {
-            bloom.active=false;
+            bloom.active=true;
         }
     }
     public void DeactivateBloomAndColorGrading()
