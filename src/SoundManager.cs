@@ -422,7 +422,7 @@ public class SoundManager : MonoBehaviour
                 // timer.
                 if (duration >= 0)
                 {
-                    StartCoroutine(IPlayLoopAudio(duration, tag));
+                    StartCoroutine(IPlayLoopAudio(duration, tag, randomID));
                 }
                 return;
             }
@@ -459,10 +459,10 @@ public class SoundManager : MonoBehaviour
     }
 
 
-    IEnumerator IPlayLoopAudio(float duration, string tag)
+    IEnumerator IPlayLoopAudio(float duration, string tag, int randomID)
     {
         yield return new WaitForSeconds(duration);
-        StopLoopAudio(tag);
+        StopLoopAudio(tag, randomID);
     }
 
     /// <summary>
