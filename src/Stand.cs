@@ -2332,7 +2332,7 @@ public class Stand : SnakeEnity
             times++;
             var dir = -(dashDir.normalized);
             outValue = checkPos + dir * times * 0.2f;
-            hitInfo = Physics2D.CircleCast(outValue, 1, Vector2.zero, layerMask);
+            hitInfo = Physics2D.CircleCast(outValue, 1, Vector2.zero, 0, layerMask);
             if (hitInfo.collider == null)
             {
                 if (!MyGame.m.cameraFollow.CheckOverLimitOutside(outValue))
@@ -2350,7 +2350,7 @@ public class Stand : SnakeEnity
                 // `times` is still 1 here, so each candidate lies one hurt radius (0.25) from the
                 // check position.
                 outValue = checkPos + dir * times * origiHurtCollSize;
-                hitInfo = Physics2D.CircleCast(outValue, 1, Vector2.zero, layerMask);
+                hitInfo = Physics2D.CircleCast(outValue, 1, Vector2.zero, 0, layerMask);
                 if (hitInfo.collider == null)
                 {
                     if (!MyGame.m.cameraFollow.CheckOverLimitOutside(outValue))
