@@ -23,14 +23,14 @@ public struct TalkLine
         this.characterIndex = characterIndex;
         string[] inTalkKey = characterName.Split(';'); // 要習慣使用
         Language language = MyGame.m.language;
+        string nameTag = inTalkKey[0];
 
         if (language == Language.RUS)
         {//HOCK
-            // string.Replace returns a new string and the result is discarded here, so
-            // characterName is left unchanged.
-            characterName.Replace("[SafeKnight]", "[SafeKnight4]");
+            // Only the shown name takes the Russian tag; the portrait keeps the speaker tag.
+            nameTag = nameTag.Replace("[SafeKnight]", "[SafeKnight4]");
         }
-        this.characterName = GameKeyWord.KeyTagCoverted(inTalkKey[0], false);
+        this.characterName = GameKeyWord.KeyTagCoverted(nameTag, false);
         // Defaults apply when a tag segment is missing or unrecognised: axis 1 (L), Common
         // expression, no effect.
         bigImageAxisIndex = 1;
