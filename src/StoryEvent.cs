@@ -683,7 +683,7 @@ public class StoryEvent : MonoBehaviour
 
         // A name set on the StoryObject overrides the name from the script, except for the friend
         // (-1) and chapter (99) indexes.
-        if (characterIndex >= 0 && characterIndex < 99 && string.IsNullOrEmpty(storyObjects[characterIndex].chacterName) == false)
+        if (characterIndex >= 0 && characterIndex < storyObjects.Length && string.IsNullOrEmpty(storyObjects[characterIndex].chacterName) == false)
         {
             eventChacterName = storyObjects[characterIndex].chacterName;
         }
@@ -962,9 +962,17 @@ public class StoryEvent : MonoBehaviour
                                 focusTransform = MyGame.m.mapZone.eventBornPosArray[targetFocuseIndex];
                             }
                         }
-                        else
+                        else if (tl.characterIndex == -1)
+                        {
+                            focusTransform = MyGame.m.storyEventManager.CreateFriendAndCheck(friendStoryObjectReference);
+                        }
+                        else if (tl.characterIndex >= 0 && tl.characterIndex < storyObjects.Length)
                         {
                             focusTransform = storyObjects[tl.characterIndex].transform;
+                        }
+                        else
+                        {
+                            focusTransform = MyGame.m.stand.transform;
                         }
 
                         MyGame.m.cameraFollow.SetFollow(focusTransform,isJustViewport,false,0);
@@ -988,9 +996,13 @@ public class StoryEvent : MonoBehaviour
                                 {
                                     focusTransform = MyGame.m.storyEventManager.CreateFriendAndCheck(friendStoryObjectReference);
                                 }
-                                else
+                                else if (tl.characterIndex >= 0 && tl.characterIndex < storyObjects.Length)
                                 {
                                     focusTransform = storyObjects[tl.characterIndex].transform;
+                                }
+                                else
+                                {
+                                    focusTransform = MyGame.m.stand.transform;
                                 }
                                 break;
                             case -3:
@@ -1237,12 +1249,13 @@ public class StoryEvent : MonoBehaviour
             if (tempArray.Length >= 4)
             {
 
-                // A row with a blank first column is skipped through continue before lineIndex++
-                // runs. Every later translated line then shifts up by one against its source row.
+                // A row with a blank first column is skipped through continue after advancing
+                // lineIndex, so later translated lines stay matched to their source rows.
                 if (string.IsNullOrEmpty(tempArray[0]) || string.IsNullOrWhiteSpace(tempArray[0]))
                 {
                     Debug.LogError(string.Format("{0}: {1}行 規格不符合", textAsset.name, lineIndex));
 
+                    lineIndex++;
                     continue;
                 }
 
