@@ -91,8 +91,8 @@ public class TalkerBigImage : MonoBehaviour
                 images[0].enabled = true;
                 images[1].enabled = true;
                 images[0].material = materials[1];
-                // Layer 1 keeps whatever material it last had here; only its visibility depends on
-                // materials[3].
+                // Layer 1 takes materials[3]; its visibility depends on materials[3].
+                images[1].material = materials[3];
                 images[1].enabled = materials[3] != null;
                 LayerClose(2);
                 break;
