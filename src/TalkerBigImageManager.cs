@@ -95,8 +95,9 @@ public class TalkerBigImageManager : MonoBehaviour
 
             //使用差分圖
             Sprite sprite = targetSptierDic[CharacterExpression.Common];
-            if (targetSptierDic.TryGetValue(talkLine.expression, out sprite))
+            if (targetSptierDic.TryGetValue(talkLine.expression, out Sprite expressionSprite))
             {
+                sprite = expressionSprite;
                 Debug.Log("成功讀取差分表情");
             }
             else
