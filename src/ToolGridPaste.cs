@@ -17,7 +17,7 @@ public class ToolGridPaste : MonoBehaviour
     public void Grid()
     {
         //計算出方格底圖左下角的起始位置，若實際物體位置為(0,0)，預設值的結果是(-10.125,-10.125)
-        basePos = new Vector2(-wide * (num / 2.00f) * 0.5f, -wide * (num / 2.00f) * 0.5f);
+        basePos = new Vector2(-wide * (Mathf.Ceil(num) - 1f) * 0.5f, -wide * (Mathf.Ceil(num) - 1f) * 0.5f);
 
         // A fractional num rounds the count up, so 2.5 gives a 3×3 grid.
         for (int i=0;i<num;i++)
