@@ -433,6 +433,7 @@ public class UIBattleMessage : MonoBehaviour {
                         if (prefab == "Mat") {
                             // 立繪的材質特效
                             spineBaseUGUIs[index].SwitchMat(spineAnimationArguments[2]);
+                            break;
                         } else {
                             // 所有效果都關掉
                             spineBaseUGUIs[index].SwitchMat(null);
@@ -788,8 +789,9 @@ public class UIBattleMessage : MonoBehaviour {
             isOccupy = false;
         }
 
-        // The box is still marked done from the previous line or Init, so this empty text is shown
+        // The box is marked done first, so this empty text is shown even mid-typing
         // and RefreshBG hides its background. The done flag is then forced back on.
+        battleTalker.isStoryTalkDone = true;
         SetTextBattle("");
         battleTalker.isStoryTalkDone = true; // 文字框的初始化狀態是這樣改要小心
 
