@@ -56,6 +56,8 @@ public class UICommonScrollBar : MonoBehaviour
             //進入後的第一楨
             isWhenOpen = false;
             value = 0;
+            targetValue = 0;
+            velocity = 0;
             controllRectTransform.anchoredPosition = new Vector2(0, value);
         }
         else
