@@ -68,19 +68,23 @@ public class UIConfirmAsking : UIBase
             // the current index is forced again to restore its highlight.
             externalSelectManager.SetSelectIndexForce(externalSelectManager.GetSelectIndex());
             // The prompt closes before the callbacks run, so a callback can open a new prompt.
-            // Both callbacks are cleared afterwards, so a prompt never fires twice.
+            // Both callbacks are cleared before they run, so a prompt never fires twice.
             Close();
-            // If both keys are the same BtnKey, both actions run.
-            if (MyControll.m.ClickButton(btnKeyLeft) && OnConfirmLeft != null)
-            {
-                OnConfirmLeft();
-            }
-            if (MyControll.m.ClickButton(btnKeyRight) && OnConfirmRight != null)
-            {
-                OnConfirmRight();
-            }
+            bool clickLeft = MyControll.m.ClickButton(btnKeyLeft);
+            bool clickRight = MyControll.m.ClickButton(btnKeyRight);
+            Action confirmLeft = OnConfirmLeft;
+            Action confirmRight = OnConfirmRight;
             OnConfirmLeft = null;
             OnConfirmRight = null;
+            // If both keys are the same BtnKey, both actions run.
+            if (clickLeft && confirmLeft != null)
+            {
+                confirmLeft();
+            }
+            if (clickRight && confirmRight != null)
+            {
+                confirmRight();
+            }
         }
     }
     public override void Open()
