@@ -222,7 +222,7 @@ public class UICustomOptionElement : MonoBehaviour
     public void SetTextTag(string tag, bool isColor)
     {
         currentTag = tag;
-        MyGame.m.resDataBase.GetLanguageAssetData("langUI", tag);
+        textMesh.text = MyGame.m.resDataBase.GetLanguageAssetData("langUI", tag);
     }
     //強制刷新
     public void LangRefresh()
@@ -231,7 +231,7 @@ public class UICustomOptionElement : MonoBehaviour
         {
             return;
         }
-        MyGame.m.resDataBase.GetLanguageAssetData("langUI", currentTag);
+        textMesh.text = MyGame.m.resDataBase.GetLanguageAssetData("langUI", currentTag);
     }
     public void SetAnimator(string triggerOnSpell, string triggerOffSpell)
     {
