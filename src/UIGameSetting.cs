@@ -1035,6 +1035,14 @@ public class UIGameSetting : UIBase
             }
         }
 
+        if (optionsSkinCanvasGroups != null)
+        {
+            foreach (var item in optionsSkinCanvasGroups)
+            {
+                item.alpha = 1;
+            }
+        }
+
         foreach (var item in uiCommonSelectPageKeyCodeManager.currentUICustomOptionElements)
         {
             item.stabilityFlash.enabled = false;
@@ -2079,6 +2087,11 @@ public class UIGameSetting : UIBase
     {
         List<UnlockItemObject> currentItemObjs = MyGame.m.achievementManager.currentUnLockTittleBgs;
 
+        if (currentItemObjs.Count == 0)
+        {
+            return;
+        }
+
         if (tittleBGIndex >= currentItemObjs.Count)
         {
             tittleBGIndex = 0;
@@ -2120,6 +2133,11 @@ public class UIGameSetting : UIBase
     public void RefreshMainSkinValue()
     {
         List<UnlockItemObject> currentItemObjs = MyGame.m.achievementManager.currentUnLockSnakeSkins;
+
+        if (currentItemObjs.Count == 0)
+        {
+            return;
+        }
 
         if (mainSkinIndex >= currentItemObjs.Count)
         {
@@ -2174,6 +2192,11 @@ public class UIGameSetting : UIBase
     public void RefreshGirlSkinValue()
     {
         List<UnlockItemObject> currentItemObjs = MyGame.m.achievementManager.currentUnLockFeSkins;
+
+        if (currentItemObjs.Count == 0)
+        {
+            return;
+        }
 
         if (girlSkinIndex >= currentItemObjs.Count)
         {
