@@ -99,6 +99,7 @@ public class UIInGameMenu : UIBase
     public void ForceSafeOpenEquip()
     {
         // Ends with the equipment page open and the player reset by Reborn(false) and hidden.
+        isSomeOneDoGameStop = MyGame.gameStop;
         Lock(true);
         base.Open();
         CloseAllInGamePage();
