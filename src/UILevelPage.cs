@@ -108,7 +108,7 @@ public class UILevelPage : UIBase
                 descriptionTextMesh.text = des11;
                 break;
             case OptionName.CoreHack:
-                 if(MyGame.m.playerAccount.GetMatchPlayerLevelState(currentLevelID).isTakeOut)
+                 if(MyGame.m.playerAccount.GetMatchPlayerLevelState(currentLevelID)?.isTakeOut == true)
                 {
                     string des0 = "深度入侵(已完成)";
                     descriptionTextMesh.text = des0;
@@ -359,7 +359,7 @@ public class UILevelPage : UIBase
                 case OptionName.CoreHack:
                     op.SetText("核心駭客");
                     Debug.Log(levelID);
-                    if(MyGame.m.playerAccount.GetMatchPlayerLevelState(levelID).isTakeOut)
+                    if(levelState != null && levelState.isTakeOut)
                     {
                         op.SetTextColor(GameCommonColor.selectBlockColor);
                     }
@@ -385,7 +385,7 @@ public class UILevelPage : UIBase
 
         // Flags pair with buttons by index, so the array must be at least as long as the option
         // list.
-        optionUnLock = MyGame.m.playerAccount.GetMatchPlayerLevelState(levelID).isOptionPass;
+        optionUnLock = levelState != null ? levelState.isOptionPass : new bool[uiCustomOptionElements.Count];
 
         for (int i = 0; i < uiCustomOptionElements.Count; i++)
         {
