@@ -38,8 +38,8 @@ public class UIMapContainer : MonoBehaviour
     [Tooltip("預設一定開啟的區域，通常是玩家第一次進地圖時的位置")]
     int _defaultActiveSection;
     /// <summary>
-    /// Saved indices; SetMapSectionActive adds here even when no Image has that index, and nothing
-    /// here removes entries on state false.
+    /// Saved indices; SetMapSectionActive adds here even when no Image has that index, and removes
+    /// entries on state false.
     /// </summary>
     HashSet<int> _activeSectionIndices = new HashSet<int>();
 
@@ -151,7 +151,14 @@ public class UIMapContainer : MonoBehaviour
         Image image = null;
         _mapSections.TryGetValue(sectionIndex, out image);
         // Recorded even for an index with no Image, so it is still saved.
-        _activeSectionIndices.Add(sectionIndex);
+        if (state)
+        {
+            _activeSectionIndices.Add(sectionIndex);
+        }
+        else
+        {
+            _activeSectionIndices.Remove(sectionIndex);
+        }
         if (image != null)
         {
             MapActiveEffect(image, state);
