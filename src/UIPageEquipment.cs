@@ -878,6 +878,15 @@ public class UIPageEquipment : UIBase
         {
             if (item.tagName == equipSelectingTagName)
             {
+                bool itemIsActive = MyGame.m.resDataBase.GetEquipmentAssetData(item.tagName).isActive;
+                if (itemIsActive && currentBagSelectManager != bagActiveSelectManager)
+                {
+                    SwitchToActiveSelectGroup();
+                }
+                else if (!itemIsActive && currentBagSelectManager != bagPassiveSelectManager)
+                {
+                    SwitchToPassiveSelectGroup();
+                }
                 index = currentBagSelectManager.GetUICustomOptionElementsSelectIndex(item.optionElement);
                 break;
             }
