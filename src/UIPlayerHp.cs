@@ -191,8 +191,8 @@ public class UIPlayerHp : UIBase
 
     public void ResetHP()
     {
-        // Hearts are copied out and the list cleared before destroying, then rebuilt from current
-        // hp, so the count follows hp at the time of the call.
+        // Hearts are copied out and the list cleared before destroying, then rebuilt from max
+        // hp, so the count follows hpMax at the time of the call.
         UIHeart[] copyHeart = heartList.GetRange(0, heartList.Count).ToArray();
 
         heartList.Clear();
@@ -202,7 +202,7 @@ public class UIPlayerHp : UIBase
             Destroy(uiHeart.gameObject);
         }
 
-        for (int i = 0; i < Mathf.Floor(MyGame.m.stand.hp / 10f); i++)
+        for (int i = 0; i < Mathf.Floor(MyGame.m.stand.hpMax / 10f); i++)
         {
             UIHeart uiHeart = Instantiate(heartSample, group);
 

@@ -79,8 +79,8 @@ namespace Game.Tests
             Assert.Equal(62f, Fill(0), 3);
             Assert.Equal(62f, Fill(1), 3);
             Assert.Equal(38.44f * 0.7f, Fill(2), 3);
-            Assert.Equal(4, Hearts().Length);
-            Assert.All(Hearts(), h => Assert.True(h.image.enabled));
+            Assert.Equal(5, Hearts().Length);
+            Assert.Equal(4, Hearts().Count(h => h.image.enabled));
             Assert.Equal("2", hud.dashStacksValue.text);
             Assert.Equal("500 /1000", hud.spValueText.text);
 
