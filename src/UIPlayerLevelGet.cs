@@ -41,7 +41,7 @@ public class UIPlayerLevelGet : UIBase
 
         expBar.rectTransform.localScale = new Vector2(tempPer,1f);
 
-        if (addExp < 0)
+        if (addExp <= 0)
         {
             isPerformce = false;
         }
