@@ -465,6 +465,7 @@ public class UIRestartPage : UIBase
             {
                 Restart(false);
                 HideSelectOption();
+                return;
             }
             else
             {
