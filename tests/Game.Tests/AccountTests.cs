@@ -127,5 +127,20 @@ namespace Game.Tests
             Assert.InRange(bar.rectTransform.localScale.x, 0.5f, 0.52f);
             Assert.StartsWith(" 5", text.text);
         }
+
+        [Fact]
+        public void TheExperienceBarEndsAtOnceWhenNothingWasGained()
+        {
+            var page = new GameObject("UIPlayerLevelGet").AddComponent<UIPlayerLevelGet>();
+            SetField(page, "expBar", new GameObject("expBar", typeof(Image)).GetComponent<Image>());
+            SetField(page, "levelTextMesh", new GameObject("level", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+            Engine.Step();
+
+            page.Init(0f, 0, 0f);
+            page.Show();
+            page.Play();
+
+            Assert.True(Engine.RunUntil(page.CheckPerformceDone, 5));
+        }
     }
 }

@@ -56,6 +56,8 @@ namespace Game.Tests
             var fire = ScriptableObject.CreateInstance<FireBehavie>();
             fire.name = name;
             fire.bulletSample = Prefab(name, typeof(Bullet));
+            Wire(fire.bulletSample.GetComponent<Bullet>(), "particleSystems", new ParticleSystem[0]);
+            Wire(fire.bulletSample.GetComponent<Bullet>(), "spriteRenderers", new SpriteRenderer[0]);
             return fire;
         }
 
@@ -202,6 +204,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BulletReusedAfterDyingWhiteKeepsItsColliderSizeAndItsOwnMaterial()
+        {
+            NewMyGame();
+            BattleRig.Game().resDataBase.commonBossMatWhite = new Material((Shader)null);
+            FireBehavie fire = BattleRig.Bullet("bulletRed");
+            fire.isDeadByEffect = true;
+            fire.bulletSample.AddComponent<CircleCollider2D>().radius = 1;
+            var sprite = new GameObject("sprite", typeof(SpriteRenderer));
+            sprite.transform.SetParent(fire.bulletSample.transform);
+            BattleRig.Wire(fire.bulletSample.GetComponent<Bullet>(), "spriteRenderers", new[] { sprite.GetComponent<SpriteRenderer>() });
+            MyGame.m.fireBehavieManager.Fire(fire, Vector2.zero, 0, 1, 0, lifeTime: 1);
+            Bullet bullet = Assert.Single(Bullets());
+            Material own = bullet.GetComponentInChildren<SpriteRenderer>().material;
+            Assert.Equal(0.75f, bullet.GetComponent<CircleCollider2D>().radius);
+            Engine.Run(60, 0.02f);
+            Assert.Empty(Bullets());
+
+            MyGame.m.fireBehavieManager.Fire(fire, Vector2.zero, 0, 1, 0);
+
+            Assert.Same(bullet, Assert.Single(Bullets()));
+            Assert.Equal(0.75f, bullet.GetComponent<CircleCollider2D>().radius);
+            Assert.Same(own, bullet.GetComponentInChildren<SpriteRenderer>().material);
+        }
+
+        [Theory]
+        [InlineData(40, 40)]
+        [InlineData(0, 25)]
+        public void VolleyDealsTheDamageItsBulletAssetSetsOrTwentyFiveWhenItSetsNone(int assetDamage, int damage)
+        {
+            NewMyGame();
+            BattleRig.Game();
+            FireBehavie fire = BattleRig.Bullet("bulletRed");
+            fire.damage = assetDamage;
+
+            MyGame.m.fireBehavieManager.Fire(fire, Vector2.zero, 0, 2, 10);
+
+            Assert.Equal(new[] { damage, damage }, Bullets().Select(b => b.damage));
+        }
+
+        [Fact]
         public void UnknownBulletFiresNothing()
         {
             Arsenal();
@@ -212,13 +254,18 @@ namespace Game.Tests
             Assert.Empty(Bullets());
         }
 
-        // A one-stage level with two energy spawn points and a boss of the common kind (or the behaviour given), initialised as a
-        // level start does it (ResetBoss). No frame runs after it: the boss's frame update (regeneration, hp bar, sounds) is no
-        // part of these jobs.
-        internal static BossMain Boss(bool dontClearOnBreaking, Type behaviour = null)
+        // A one-stage level with two energy spawn points (or the ones given), the entities given, the player (its Awake, which
+        // builds the body, not run) and a boss of the common kind (or the behaviour given), made the level's boss and initialised
+        // as its spawn beat does it (ResetBoss). The hp bar's own frame (its cover check reads the whole HUD) is not run.
+        internal static BossMain Boss(bool dontClearOnBreaking, Type behaviour = null, Vector2[] energyPoints = null, params EnityAssetData[] entities)
         {
             MyGame game = NewMyGame();
             BattleRig.Game();
+            game.tutorial = GameUi.Plain<Tutorial>("Tutorial");
+            game.stand = game.gameObject.AddComponent<Stand>();
+            game.stand.spriteRenderer = game.gameObject.AddComponent<SpriteRenderer>();
+            game.stand.mEffectImHereCommunication = new GameObject("ImHere");
+            game.stand.mEffectImHereCommunication.SetActive(false);
             game.logicCamera = new GameObject("LogicCamera").AddComponent<Camera>();
             game.bubbleManager = game.gameObject.AddComponent<BubbleManager>();
             SoundManager.m = game.gameObject.AddComponent<SoundManager>();
@@ -232,18 +279,18 @@ namespace Game.Tests
             level.processPureHpDatas = new float[0];
             level.processDatas = new[] { 1f };
             level.hpMax = 100;
-            level.energryRebornPos = new[] { new Vector2(-4, 0), new Vector2(4, 0) };
+            level.energryRebornPos = energyPoints ?? new[] { new Vector2(-4, 0), new Vector2(4, 0) };
             level.attackSkillBoxs = new[] { new AttackSkillBox { attackSkillIndexs = new int[0], attackSkillDaras = new AttackSkillDara[0], dontClearOnBreaking = dontClearOnBreaking } };
             var lines = ScriptableObject.CreateInstance<LanguageAssetData>();
             lines.name = "langBossInBattle";
             lines.asset_CH = new TextAsset("");
             BattleRig.Wire(lines, "languageAssetFormat", LanguageAssetFomat.OneToMuilt);
-            BattleRig.Load(("tLevel", level), ("tLang", lines),
-                ("tEnity", BattleRig.Entity(BattleRig.Prefab("mEnergyRebornPos", typeof(Enity)), MonsterType.notMonsterBase)));
+            BattleRig.Load(entities.Select(e => ("tEnity", (UnityEngine.Object)e)).Concat(new (string, UnityEngine.Object)[] { ("tLevel", level),
+                ("tLang", lines), ("tEnity", BattleRig.Entity(BattleRig.Prefab("mEnergyRebornPos", typeof(Enity)), MonsterType.notMonsterBase)) }).ToArray());
             game.toolLoadMusicLevel.currentLevelAssetData = level;
             game.toolLoadMusicLevel.LoadCode(0);
 
-            var go = new GameObject("Boss");
+            var go = new GameObject("Boss", typeof(Animator));
             go.AddComponent(behaviour ?? typeof(BossCommonVer01));
             BossMain boss = go.AddComponent<BossMain>();
             boss.blockColls = boss.hurtedColls = boss.attackColls = boss.regionColls = boss.virtualColls = boss.blockMissileColls = new Collider2D[0];
@@ -254,7 +301,9 @@ namespace Game.Tests
             BattleRig.Wire(boss, "breakEffectCountDown", breakEffect.GetComponent<SpriteRenderer>());
             BattleRig.Wire(boss, "weaknessPoints", new WeaknessPoint[0]);
             BattleRig.Wire(boss, "otherSpriteRenderer", new SpriteRenderer[0]);
+            game.toolLoadMusicLevel.currentBossMain = boss;
             boss.ResetBoss();
+            game.uiBossHp.gameObject.SetActive(false);
             return boss;
         }
 
@@ -326,6 +375,77 @@ namespace Game.Tests
             behaviour.OnBreaking();
             Assert.True(kept.CheckAutoEnergyActive());
             Assert.Equal(new[] { true, true }, SpawnPointsShown());
+        }
+
+        [Fact]
+        public void SingleEnergyComesBackAtTheOnlySpawnPointAfterItIsTaken()
+        {
+            // The orb's own frame (its drift and the camera bounds) is no part of this job.
+            GameObject orb = BattleRig.Prefab("mEnergyImmortal", typeof(Energy));
+            orb.GetComponent<Energy>().enabled = false;
+            BossMain boss = Boss(false, energyPoints: new[] { new Vector2(4, 0) }, entities: BattleRig.Entity(orb, MonsterType.energy));
+            boss.AutoCreateEnergySetting();
+            Engine.Step();
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<Energy>()).Dead();
+
+            Engine.Run(20, 0.02f);
+
+            Energy next = Assert.Single(UnityEngine.Object.FindObjectsOfType<Energy>());
+            Assert.Equal(new Vector3(4, 0, 0), next.transform.position);
+        }
+
+        [Fact]
+        public void SelfBossResumedAtItsSecondEyeStageReleasesThePlayerAfterTwoSeconds()
+        {
+            BossMain boss = Boss(false, typeof(BossSelf), null,
+                BattleRig.Entity(BattleRig.Prefab("enityBossSelfEyeWithLeg", typeof(EnityInBattle)), MonsterType.notMonsterBase),
+                BattleRig.Entity(BattleRig.Prefab("mEffectPlayerStart", typeof(Effect)), MonsterType.notMonsterBase));
+            // The one-stage level has no stage 2 for the boss's own frame to read; only the resume routine runs.
+            boss.enabled = false;
+            boss.currentProcess = 2;
+            boss.isContinueBattle = true;
+            Stand stand = MyGame.m.stand;
+
+            boss.Action(0);
+            Assert.True(stand.CheckStopAndWatchDrama());
+            Engine.Run(105, 0.02f);
+
+            Assert.False(stand.CheckStopAndWatchDrama());
+            Assert.False(stand.isForceScanMode);
+            Assert.False(boss.isLockNewAction);
+        }
+
+        [Fact]
+        public void TutorialBossTakesItsNextActionAQuarterSecondAfterEachPlainMode()
+        {
+            BossMain boss = Boss(false, typeof(BossTutorial));
+
+            foreach (int mode in new[] { 1, 2, 3 })
+            {
+                boss.Action(mode);
+                Assert.True(boss.isLockNewAction);
+                Engine.Run(15, 0.02f);
+                Assert.False(boss.isLockNewAction);
+            }
+        }
+
+        [Fact]
+        public void StageThatSkipsItsFirstSlotButHasOnlyOneDrawsThatOne()
+        {
+            BossMain boss = Boss(false);
+            boss.GetComponent<BossCommonVer01>().RefreshAttackBox(new AttackSkillBox
+            {
+                isAttackModePhaseFirst = true, isIgnorePhaseFirst = true, attackSkillIndexs = new[] { 1 },
+                attackSkillDaras = new[] { new AttackSkillDara { args = new float[0] } },
+            });
+
+            for (int i = 0; i < 2; i++)
+            {
+                boss.Action(-1);
+                Assert.True(boss.isLockNewAction);
+                Engine.Run(55, 0.02f);
+                Assert.False(boss.isLockNewAction);
+            }
         }
     }
 }

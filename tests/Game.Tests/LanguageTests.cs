@@ -91,6 +91,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANonUiTextWithALanguageFormatStillGetsItsText()
+        {
+            var db = LoadLanguages(Language.EN, "uiHello\tMeet [boss]");
+            db.languageWordFomatAssetData = ScriptableObject.CreateInstance<LanguageWordFomatAssetData>();
+            db.languageWordFomatAssetData.languageWordFomats = new[] { new LanguageWordFomat
+            {
+                languageSettingDatas = new[] { new LanguageSettingData { languages = Language.EN } }
+            } };
+            var go = new GameObject("Sign");
+            go.SetActive(false);
+            var text = go.AddComponent<TMPro.TextMeshPro>();
+            var label = go.AddComponent<CommonLanguageTextMesh>();
+            label.textMeshPro = text;
+            label.contentMatchTag = "uiHello";
+
+            label.Refresh();
+
+            Assert.Equal("Meet <color=#FFFF77>Vincent</color>", text.text);
+        }
+
+        [Fact]
         public void TextAssetShownAgainAfterALanguageSwitchIsInTheNewLanguage()
         {
             MyGame m = NewMyGame();

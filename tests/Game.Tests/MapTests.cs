@@ -94,6 +94,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Zone03HidesTheSecondNpcGroupInPhase10AndItsNpcsStopCounting()
+        {
+            var zone = MyGame.m.mapZone;
+            SetField(zone, "zoneName", "Zone03");
+            zone.successDramaDatas = new SuccessDramaData[0];
+            zone.phaseNpcGroup = new[] { new GameObject("Phase0"), new GameObject("Phase1") };
+            foreach (var group in zone.phaseNpcGroup) group.transform.SetParent(zone.transform);
+            var npc = new GameObject("Npc").AddComponent<StoryEvent>();
+            SetField(npc, "textAssetRes", new TextAsset[0]);
+            npc.transform.SetParent(zone.phaseNpcGroup[1].transform);
+            zone.currentPhase = 10;
+
+            zone.gameObject.SetActive(true);
+            Engine.Run(2);
+
+            Assert.False(zone.phaseNpcGroup[1].activeSelf);
+            Assert.False(npc.isActivate);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void AnUnknownZoneShowsNoMap()
         {
             map.ShowMap("Zone01");

@@ -263,6 +263,50 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALineOfACharacterTheEventDoesNotHaveIsSaidAtThePlayer()
+        {
+            var e = Talk(Command("npc_far", TalkCommandType.TriggerEvent), "Fe");
+            Script(e, "DinayaCreSpiritVincent", "none\t5\tFe\tnone\tHello");
+            Events(e);
+            TalkWorld();
+            var bubble = Bubble();
+            var exceptions = new List<string>();
+            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Debug.logged += onLog;
+            try
+            {
+                story.RefreshCounter(new[] { "npc_far" });
+                Engine.Run(20);
+            }
+            finally { Debug.logged -= onLog; }
+            string said = bubble.talk.GetComponent<TextMeshProUGUI>().text;
+            Press(KeyCode.Return);
+
+            Assert.Empty(exceptions);
+            Assert.Equal("Hello", said);
+            Assert.Same(game.stand.transform, bubble.followTransform);
+            Assert.Null(story.currentChapterStoryEvent);
+        }
+
+        [Fact]
+        public void ARowWithABlankFirstColumnStillTakesItsTranslatedLine()
+        {
+            game.language = Language.EN;
+            GameUi.AddLanguage(game.resDataBase, "langStoryRecord", LanguageAssetFomat.OneToMuilt,
+                "npc_tr_script\tT0\nnpc_tr_script\tT1\nnpc_tr_script\tT2");
+            var e = Talk(Command("npc_tr", TalkCommandType.TriggerEvent), "X");
+            Script(e, "none\t99\tX\tS0", "\t99\tX\tS1", "none\t99\tX\tS2");
+            Events(e);
+            TalkWorld();
+
+            story.RefreshCounter(new[] { "npc_tr" });
+            Engine.Run(20);
+            Press(KeyCode.Return);
+
+            Assert.Equal("T2", game.uiBattleMessage.chapterTalker[0].talk.GetComponent<TextMeshProUGUI>().text);
+        }
+
+        [Fact]
         public void TheBacklogKeepsNarrationAloneSkipsEmptyLinesAndShowsNewLinesWhileOpen()
         {
             var log = Log();
@@ -351,6 +395,30 @@ namespace Game.Tests
             script.name = e.name + "_script";
             e.textAssetRes = new[] { script };
             return e;
+        }
+
+        // Replaces the talk's script with these rows.
+        static void Script(EventAssetData e, params string[] rows)
+        {
+            e.textAssetRes = new[] { new TextAsset(string.Join("\n", rows)) { name = e.name + "_script" } };
+        }
+
+        // One speech bubble over the speaker, as the dialogue hub's scene has it.
+        StoryTalk Bubble()
+        {
+            var go = new GameObject("Bubble", typeof(RectTransform));
+            go.AddComponent<TextMeshProUGUI>();
+            var bubble = new StoryTalk
+            {
+                talk = go.AddComponent<Febucci.UI.TextAnimatorPlayer>(),
+                titleName = new GameObject("Title").AddComponent<TextMeshProUGUI>(),
+                tittleBG = new GameObject("TitleBG", typeof(RectTransform)).GetComponent<RectTransform>(),
+                axis = go.GetComponent<RectTransform>(),
+                talkBg = new GameObject("BG", typeof(RectTransform)).GetComponent<RectTransform>(),
+            };
+            bubble.Init();
+            GameUi.Set(game.uiBattleMessage, "storyTalks", new List<StoryTalk> { bubble });
+            return bubble;
         }
 
         // What a talk reaches through MyGame: the menu that reopens on the message page, the chapter talker, the player.
@@ -516,13 +584,14 @@ namespace Game.Tests
             return source;
         }
 
-        // A language table with no entries (a tag then reads as itself).
-        public static void AddLanguage(ResDataBase res, string tag, LanguageAssetFomat format = LanguageAssetFomat.OneToOne)
+        // A language table with no entries (a tag then reads as itself), or with the given English text.
+        public static void AddLanguage(ResDataBase res, string tag, LanguageAssetFomat format = LanguageAssetFomat.OneToOne, string en = null)
         {
             var lang = ScriptableObject.CreateInstance<LanguageAssetData>();
             lang.name = tag;
             Set(lang, "languageAssetFormat", format);
             lang.asset_CH = new TextAsset("");
+            if (en != null) lang.asset_EN = new TextAsset(en);
             typeof(ResDataBase).GetMethod("LangueDatasInit", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(res, new object[] { new List<Object> { lang } });
         }

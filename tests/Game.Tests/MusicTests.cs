@@ -112,6 +112,23 @@ namespace Game.Tests
             Assert.True(player.CheckTheMusicIsPlaying("bgmTest"));
         }
 
+        [Fact]
+        public void PlayingTheSameTrackAgainDuringAFadeOutStartsFromTheIntro()
+        {
+            var player = NewPlayer(out var source);
+            var track = Track();
+            player.Play(track);
+            source.time = 5f;
+            Engine.Run(3);
+            player.Stop();
+            Engine.Run(3);
+
+            player.Play(track);
+            Engine.Run(3);
+
+            Assert.Equal(0f, source.time, 3);
+        }
+
         // ---- AudioSyncMove: the beat reader and its move ----
 
         static AudioSyncMove NewBeatMover(float timeStep)

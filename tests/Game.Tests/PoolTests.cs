@@ -151,6 +151,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChipNoticeWithoutFragmentsShowsAndIsRecycled()
+        {
+            Catalogue("tLang", Lang("langEquip", "equipCoreName\tCore chip"), Lang("langUI", "equipGet\tGot {r0}"));
+            LoadResData();
+            NewSoundManager();
+            var board = NoticeBoard();
+
+            var chip = Asset<EquipmentAssetData>("equipCore");
+            chip.displayName = "equipCoreName";
+
+            board.ShowEquipGetMessage(new EquipmentItem(chip));
+
+            var notice = board.GetComponentInChildren<ItemGetElement>();
+            Assert.Equal("Got Core chip   ( 0 / 0 )", notice.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Empty(notice.commonPool.GetActivedObjects());
+            Assert.True(Engine.RunUntil(() => board.GetComponentsInChildren<ItemGetElement>().Length == 0, 400));
+        }
+
+        [Fact]
         public void APoolWakesItsEarliestSleepingElementFirst()
         {
             var pool = MarkerPool();

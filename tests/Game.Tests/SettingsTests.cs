@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,25 @@ namespace Game.Tests
             saved.JsonDictionaryCovert();
             Assert.Equal(KeyCode.Return, saved.keyValuePairs[BtnKey.Enter]);
             Assert.Equal(InControl.InputControlType.Action4, saved.gamePadValuePairs[BtnKey.Enter]);
+        }
+
+        [Fact]
+        public void SkinRowsWithNothingUnlockedLeaveTheSettingsAsTheyAre()
+        {
+            MyGame game = NewMyGame();
+            game.resDataBase = GameUi.Plain<ResDataBase>("ResDataBase");
+            game.achievementManager = new AchievementManager();
+            game.supportSettingTittleBgTag = "bgOrigin";
+            UIGameSetting page = game.uiGameSetting = game.gameObject.AddComponent<UIGameSetting>();
+            page.uiCommonSelectSkinManager = new GameObject("SkinPage").AddComponent<UICommonSelectManager>();
+            page.uiCommonSelectSkinManager.currentUICustomOptionElements = new[] { "settingOptionTittleBG", "settingOptionSnakeSkin", "settingOptionFe" }
+                .Select(tag => { var e = GameUi.Option(tag).GetComponent<UICustomOptionElement>(); e.buttonTag = tag; return e; }).ToArray();
+
+            page.RefreshTittleBGValue();
+            page.RefreshMainSkinValue();
+            page.RefreshGirlSkinValue();
+
+            Assert.Equal("bgOrigin", game.supportSettingTittleBgTag);
         }
 
         [Theory]

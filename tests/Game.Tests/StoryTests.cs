@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -181,6 +182,50 @@ namespace Game.Tests
             story.RefreshCounter(new[] { "evtFeLose" });
             Assert.Equal(1, story.GetEventTriggerCounter("feLine0").count);
             Assert.Equal(1, story.GetEventTriggerCounter("feLine1").count);
+        }
+
+        [Fact]
+        public void ALevelNeverPlayedOpensWithItsOptionsBlockedAndDescribesItsCoreHack()
+        {
+            var level = NewLevel(7);
+            level.levelOptions = new[] { OptionName.Hack, OptionName.CoreHack, OptionName.Back }
+                .Select(o => new LevelOption { optionName = o }).ToArray();
+            level.inBattleTextAsset = new TextAsset("ans\tA\nans\tB\nans\tC") { name = "Text7" };
+            Catalogue("tLevel", level);
+            LoadResData();
+            NewSoundManager();
+            MyGame.m.playerAccount = new PlayerAccount();
+            var page = MyGame.m.uiLevelPage;
+            UICommonSelectManager Menu(string name, params string[] options)
+            {
+                var menu = new GameObject(name).AddComponent<UICommonSelectManager>();
+                menu.transform.SetParent(page.transform);
+                menu.currentUICustomOptionElements = options.Select(o => GameUi.Option(o).GetComponent<UICustomOptionElement>()).ToArray();
+                SetField(page, name, menu);
+                return menu;
+            }
+            Menu("uiCommonSelectManagerMain", "enter", "leave");
+            var sub = Menu("uiCommonSelectManagerSub");
+            Menu("uiCommonSelectManagerCoreHack");
+            SetField(page, "sample", GameUi.Option("sample").GetComponent<UICustomOptionElement>());
+            SetField(page, "sampleLong", GameUi.Option("sampleLong").GetComponent<UICustomOptionElement>());
+            page.descriptionTextMesh = new GameObject("description").AddComponent<TextMeshProUGUI>();
+            page.contentTextMesh = new GameObject("content").AddComponent<TextMeshProUGUI>();
+            var talker = new GameObject("coreTalker", typeof(TextMeshProUGUI)).AddComponent<CommonTalker>();
+            talker.talk = talker.gameObject.AddComponent<Febucci.UI.TextAnimatorPlayer>();
+            SetField(page, "coreTalker", talker);
+            page.gameObject.SetActive(true);
+            Engine.Step();
+
+            page.OpenPage(7, "evtLevel7", null, null);
+            Engine.Step();
+
+            Assert.Equal(3, sub.GetOptionsCount());
+            Assert.All(sub.currentUICustomOptionElements, o => Assert.Equal(GameCommonColor.selectBlockColor, o.textMesh.color));
+            Press(KeyCode.Return);
+            Assert.Equal("再次入侵這個程式", page.descriptionTextMesh.text);
+            Press(KeyCode.DownArrow);
+            Assert.Equal("深度入侵", page.descriptionTextMesh.text);
         }
 
         UIMapCompass Compass()
