@@ -2072,7 +2072,7 @@ public class Stand : SnakeEnity
     private bool CheckTargetLineColl(Vector2 startPos, Vector2 endPos, bool isPointCheck)
     {
         RaycastHit2D[] hits;
-        int layerMask = 0x0004000;
+        int layerMask = MyGame.layerMaskBlockColl;
         float circleSize = origiHurtCollSize;
         Vector2 endDir = (endPos - startPos);
         endDir.Normalize();
@@ -2116,7 +2116,7 @@ public class Stand : SnakeEnity
     {
         List<RaycastHit2D> hits = new List<RaycastHit2D>();
         Vector2 resultPos = endPos;
-        int layerMask = 0x0004000;
+        int layerMask = MyGame.layerMaskBlockColl;
 
         var dashDir = (endPos - startPos);
         var hitDir = AngleTool.GetVerticalDir(dashDir.normalized);
@@ -2170,7 +2170,7 @@ public class Stand : SnakeEnity
         RaycastHit2D[] hits = null;
         inputDashTargetPos = endPos;
         bool result = false;
-        int layerMask = 0x0002000;
+        int layerMask = MyGame.layerMask3dBuild;
         hits = Physics2D.LinecastAll(startPos, endPos, layerMask);
         if (hits.Count() > 0)
         {
@@ -2246,7 +2246,7 @@ public class Stand : SnakeEnity
                 angleArray[1] = 270;
             }
 
-            int layerMask = ~0x0002A00;
+            int layerMask = ~MyGame.layerMaskCommon;
             for (int i = 0; i < angleArray.Length; i++)
             {
                 Vector2 verticalDir = AngleTool.Angle2dir(angleArray[i]).normalized;
@@ -2268,7 +2268,7 @@ public class Stand : SnakeEnity
     private bool CheckWallSurrounded(Vector2 checkPos, float radius = 0.01f)
     {
         Vector2 orignalPos = checkPos;
-        var layerMask = 0x0004000;
+        var layerMask = MyGame.layerMaskBlockColl;
         const float dirDistance = 0.5f;
 
         for (int i = 0; i < 360; i += 20)
@@ -2290,7 +2290,7 @@ public class Stand : SnakeEnity
     /// On a hit, the reported safe point is the first contact point backed off by `backValue` along
     /// the path. Without a hit, the end point is returned unchanged and the method returns false.
     /// </summary>
-    private bool CheckWallCircleLine(Vector2 startPos, Vector2 endPos, float radius, float backValue, out Vector2 lastPosNotWall, int layerMask = 0x0002000)
+    private bool CheckWallCircleLine(Vector2 startPos, Vector2 endPos, float radius, float backValue, out Vector2 lastPosNotWall, int layerMask = MyGame.layerMask3dBuild)
     {
         RaycastHit2D[] hits = null;
         var dir = (endPos - startPos).normalized;
@@ -2326,7 +2326,7 @@ public class Stand : SnakeEnity
         forceEscape += Time.fixedUnscaledDeltaTime;
         int times = 0;
         RaycastHit2D hitInfo = default;
-        int layerMask = ~0x0002A00;
+        int layerMask = ~MyGame.layerMaskCommon;
         if (forceEscape < 0.05f)
         {
             times++;

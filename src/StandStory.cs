@@ -264,7 +264,7 @@ public class StandStory : MonoBehaviour
             if (storyObject[i].IsCanInteractive())
             {
                 //如果有東西擋著，就不掃描！
-                if (isCanOverWall || !AngleTool.CheckTargetLineColl(8192, MyGame.m.stand.transform.position, storyObject[i].transform.position))
+                if (isCanOverWall || !AngleTool.CheckTargetLineColl(MyGame.layerMask3dBuild, MyGame.m.stand.transform.position, storyObject[i].transform.position))
                 {
                     inCamList.Add(storyObject[i]);
                 }

@@ -1235,10 +1235,10 @@ public class StoryEventManager : MonoBehaviour
 
             // 在層疊內檢測是否可產生 storyobject
             RaycastHit2D hit = Physics2D.CircleCast(tempPosition , checkRangeColl, Vector2.zero,0,
-                1 << 13);
+                MyGame.layerMask3dBuild);
 
             RaycastHit2D hit2 = Physics2D.CircleCast(tempPosition, checkRangeColl, Vector2.zero, 0,
-                1 << 14);
+                MyGame.layerMaskBlockColl);
 
             if (hit.collider != null)
             {
