@@ -2005,12 +2005,12 @@ public class Stand : SnakeEnity
     }
 
     /// <summary>
-    /// Reports the tail as a percentage of the fever threshold, using `baseHpMax` (100) as the
+    /// Reports the tail as a percentage of the fever threshold, using 100 as the
     /// scale. For example, 3 of 6 shows 50.
     /// </summary>
     public float GetComboPersent()
     {
-        return Mathf.Floor(((float)tailDataNum / (float)DataLimitConditionBySuitEquip(true)) * baseHpMax);
+        return Mathf.Floor(((float)tailDataNum / (float)DataLimitConditionBySuitEquip(true)) * 100f);
     }
 
     public bool CheckIsRepeatHurtSource(Enity ent)
@@ -2541,13 +2541,12 @@ public class Stand : SnakeEnity
             //Dead
             if (hp <= 0)
             {
-                // The in-battle revival is used once per `Reborn`. It restores hp to `hpMax *
-                // origiHurtCollSize`, which is 25 at `hpMax` 100, refills half of sp and clears
+                // The in-battle revival is used once per `Reborn`. It restores hp to a quarter of
+                // `hpMax`, which is 25 at `hpMax` 100, refills half of sp and clears
                 // every skill charge.
                 if (canRevivalInBattle)
                 {
-                    // `origiHurtCollSize` is 0.25, so this line sets a quarter of the maximum hp.
-                    hp = hpMax * origiHurtCollSize;
+                    hp = hpMax * 0.25f;
                     RecoverSp(spMax * 0.5f);
                     canRevivalInBattle = false;
                     ShakeManager.Resonance();
@@ -2844,7 +2843,7 @@ public class Stand : SnakeEnity
         // Values above 100 use the large recovery missile. It starts at a random point within 0.2
         // of the sp gauge head.
         MissileRecoverSp missile = null;
-        if (value > baseHpMax)
+        if (value > 100f)
         {
             missile = MyGame.m.toolLoadMusicLevel.CreateEnity(MissileHpRecoverBig, pos) as MissileRecoverSp;
         }
@@ -4893,7 +4892,7 @@ public class Stand : SnakeEnity
             }
             else
             {
-                StandFollow newFollow = Instantiate(standFollowSample, new Vector3(baseHpMax, 0, 0), Quaternion.identity).GetComponent<StandFollow>();
+                StandFollow newFollow = Instantiate(standFollowSample, new Vector3(100, 0, 0), Quaternion.identity).GetComponent<StandFollow>();
                 standFollowsList.Add(newFollow);
                 standFollowsPool.Add(newFollow);
                 newFollow.master = this;
@@ -4928,7 +4927,7 @@ public class Stand : SnakeEnity
     private void RefreshMoveStep(int spaceAdjustValue = 0)
     {
         int refreshValue = (int)Mathf.Ceil(moveStepTime / 0.0175f);
-        if (moveStepTime >= nearDeathHurtCollSize && moveStepTime < 0.07f)
+        if (moveStepTime >= 0.05f && moveStepTime < 0.07f)
         {
             refreshValue = 3;
         }
