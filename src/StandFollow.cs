@@ -127,15 +127,14 @@ public class StandFollow : SnakeEnity
         else
         {
             isSubstance = true;
-            float bornInvincibleProportion = 0.6f;
             // Farther segments get darker: index 4 gives 0.6 - 4 * 0.05 = 0.4, and from index 9 on
             // the value stays at 0.15.
-            bornInvincibleProportion = 0.6f - followIndex * bornTempInvincibleTime;
-            if (bornInvincibleProportion < 0.15f)
+            float brightness = 0.6f - followIndex * 0.05f;
+            if (brightness < 0.15f)
             {
-                bornInvincibleProportion = 0.15f;
+                brightness = 0.15f;
             }
-            spriteRenderer.color = new Color(regularColor.r * bornInvincibleProportion, regularColor.g * bornInvincibleProportion, regularColor.b * bornInvincibleProportion);
+            spriteRenderer.color = new Color(regularColor.r * brightness, regularColor.g * brightness, regularColor.b * brightness);
         }
         // The tint is stored as originColor so later color changes can return to it.
         originColor = spriteRenderer.color;
