@@ -200,8 +200,8 @@ public class Stand : SnakeEnity
     float stunCount = 0;
     bool isStun;
     public bool inBlockCollLockControl;
-    private float inBlockCollLockControlForDebugCount = 0;
-    private const float inBlockCollLockControlForDebugTime = 0.5f;
+    private float inBlockCollStuckCount = 0;
+    private const float inBlockCollStuckTime = 0.5f;
     public bool isLockPlayerInputMove = false;
     public bool isLockPlayerInputCommand = false;
     public bool isAutoMove = true;
@@ -465,7 +465,7 @@ public class Stand : SnakeEnity
         dashEnergyValue = dashEnergyValueMax;
         spriteRenderer = GetComponentInChildren<SpriteRenderer>();
         originColor = spriteRenderer.color;
-        pointColl.onTriggerStay = onPointCollTriggerEnter;
+        pointColl.onTriggerStay = onPointCollTriggerStay;
         hurtColl.onTriggerEnter = onHurtCollTriggerEnter;
         hurtColl.onTriggerStay = onHurtCollTriggerStay;
         hurtColl.onTriggerExit = onHurtCollTriggerExit;
@@ -868,10 +868,10 @@ public class Stand : SnakeEnity
         // is forced off. In story mode the head is also sent back to the last dash point.
         if (inBlockCollLockControl)
         {
-            if (inBlockCollLockControlForDebugCount > inBlockCollLockControlForDebugTime)
+            if (inBlockCollStuckCount > inBlockCollStuckTime)
             {
                 inBlockCollLockControl = false;
-                inBlockCollLockControlForDebugCount = 0;
+                inBlockCollStuckCount = 0;
                 Debug.LogError("出現卡Dash了，補救措施執行解決");
                 if (MyGame.m.isStoryMode)
                 {
@@ -884,13 +884,13 @@ public class Stand : SnakeEnity
                     && !MyGame.m.stand.isLockMoveControll
                     && !isHide)
                 {
-                    inBlockCollLockControlForDebugCount += Time.deltaTime;
+                    inBlockCollStuckCount += Time.deltaTime;
                 }
             }
         }
         else
         {
-            inBlockCollLockControlForDebugCount = 0;
+            inBlockCollStuckCount = 0;
         }
         InvincibleUpdate();
         if (ontologyLength > ontologyLengthMax)
@@ -1424,10 +1424,10 @@ public class Stand : SnakeEnity
     }
 
     /// <summary>
-    /// Fires on stay, not enter. Each energy is pulled in once, since already-magnetised or
+    /// Fires on stay. Each energy is pulled in once, since already-magnetised or
     /// scattering ones are skipped. While the invincibility skill is active nothing is attracted.
     /// </summary>
-    private void onPointCollTriggerEnter(Collider2D collision)
+    private void onPointCollTriggerStay(Collider2D collision)
     {
         if (MyGame.m.gamePhaseManeger.isSceneLoading)
         {
@@ -1574,7 +1574,7 @@ public class Stand : SnakeEnity
                         SwitchMatOutline(true);
                     }
                     break;
-                case EnityInBattle { isHasOutlineColl: true } bossBase when enity.CheckColl(collision) == CollType.Virtual:
+                case EnityInBattle { isHasOutlineColl: true } enityInBattle when enity.CheckColl(collision) == CollType.Virtual:
                     SwitchMatOutline(true);
                     break;
                 case Bullet { isBlue: true } bullet when isStayOnSamePos:
@@ -1669,8 +1669,8 @@ public class Stand : SnakeEnity
                 }
 
                 return;
-            case EnityInBattle bossBase:
-                if (bossBase.isHasOutlineColl && enity.CheckColl(collision) == CollType.Virtual)
+            case EnityInBattle enityInBattle:
+                if (enityInBattle.isHasOutlineColl && enity.CheckColl(collision) == CollType.Virtual)
                 {
                     SwitchMatOutline(false);
                 }
@@ -3218,18 +3218,18 @@ public class Stand : SnakeEnity
                     enities.Add(v);
                 }
             }
-            Enity healthEnity = null;
+            Enity targetEnity = null;
             if (isSpecial)
             {
-                healthEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, dashDir, 5, 60, true);
+                targetEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, dashDir, 5, 60, true);
             }
             else
             {
-                healthEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, dashDir, 5, 25, true);
+                targetEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, dashDir, 5, 25, true);
             }
-            if (healthEnity != null)
+            if (targetEnity != null)
             {
-                dashDir = (healthEnity.transform.position - transform.transform.position).normalized;
+                dashDir = (targetEnity.transform.position - transform.transform.position).normalized;
                 forceDir = dashDir;
                 autoDashPos = true;
             }
@@ -3407,14 +3407,14 @@ public class Stand : SnakeEnity
             if (energyRedNum + readyTurnRed < energyRedNum)
             {
                 List<Enity> enities = MyGame.m.toolLoadMusicLevel.GeEntListByTagName<Energy>("mEnergy");
-                Enity healthEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, controlMoveDirection, float.PositiveInfinity, 120, false);
-                if (currentFocusEnergy != healthEnity)
+                Enity targetEnity = MyGame.m.toolLoadMusicLevel.SearchRangeEnity(transform.position, enities, controlMoveDirection, float.PositiveInfinity, 120, false);
+                if (currentFocusEnergy != targetEnity)
                 {
                     if (currentFocusEnergy != null)
                     {
                         currentFocusEnergy.SwitchFocus(false);
                     }
-                    currentFocusEnergy = healthEnity as Energy;
+                    currentFocusEnergy = targetEnity as Energy;
                     if (currentFocusEnergy != null)
                     {
                         currentFocusEnergy.SwitchFocus(true);
@@ -5091,34 +5091,34 @@ public class Stand : SnakeEnity
     /// </summary>
     public int DataLimitConditionBySuitEquip(bool isFerverCondition)
     {
-        var val1 = baseFerverCondition;
-        var val2 = baseDataLimitCondition;
+        var feverCondition = baseFerverCondition;
+        var dataLimit = baseDataLimitCondition;
         switch (resultSuitType)
         {
             case SuitType.TypeA:
-                val1 = redSuitFerverCondition;
-                val2 = redSuitDataLimitCondition;
+                feverCondition = redSuitFerverCondition;
+                dataLimit = redSuitDataLimitCondition;
                 break;
             case SuitType.TypeB:
-                val1 = blueSuitFerverCondition;
-                val2 = blueSuitDataLimitCondition;
+                feverCondition = blueSuitFerverCondition;
+                dataLimit = blueSuitDataLimitCondition;
                 break;
             case SuitType.TypeC:
             case SuitType.TypeD:
                 break;
         }
-        val2 += e.equipSuitDataLimitCondition;
+        dataLimit += e.equipSuitDataLimitCondition;
         //連擊模式要求等級調整
-        val1 += e.equipSuitFerverCondition;
+        feverCondition += e.equipSuitFerverCondition;
         if (haveEquipGold)
         {
-            val2 += 2;
+            dataLimit += 2;
         }
         if (isFerverCondition)
         {
-            return val1;
+            return feverCondition;
         }
-        return val2;
+        return dataLimit;
     }
     private void BlueOutsideBlockBuffEnd()
     {
