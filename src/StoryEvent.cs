@@ -405,14 +405,14 @@ public class StoryEvent : MonoBehaviour
             // A "<#name,seconds#>" tag in the content makes this line a timed performance instead
             // of plain text. The number after the comma is the delay before the next line runs by
             // itself.
-            string start1 = MyGame.getBetween(storyDatas[phase].talkLines[currentLineIndex].content, "<#", "#>", false);
-            if (start1 != null && start1 != "")
+            string performanceTag = MyGame.getBetween(storyDatas[phase].talkLines[currentLineIndex].content, "<#", "#>", false);
+            if (performanceTag != null && performanceTag != "")
             {
-                string[] sArray1 = start1.Split(',');
-                string soundNameCommand = sArray1[0];
+                string[] performanceArgs = performanceTag.Split(',');
+                string performanceCommand = performanceArgs[0];
                 bool isMoveWaitDone = false;
                 //特殊執行，檢查所有物件移動狀態。
-                if (soundNameCommand == "checkMoveWait")
+                if (performanceCommand == "checkMoveWait")
                 {
                     bool hasObjMove = false;
                     foreach (var m in storyObjects)
@@ -431,7 +431,7 @@ public class StoryEvent : MonoBehaviour
                 }
                 if (!isMoveWaitDone)
                 {
-                    StartCoroutine(IPerformance(float.Parse(sArray1[1]), storyDatas[phase].talkLines[currentLineIndex]));
+                    StartCoroutine(IPerformance(float.Parse(performanceArgs[1]), storyDatas[phase].talkLines[currentLineIndex]));
 
                     if(storyDatas[phase].talkLines[currentLineIndex].characterIndex == -1){
                         MyGame.m.storyEventManager.CreateFriendAndCheck(friendStoryObjectReference);
@@ -1135,7 +1135,7 @@ public class StoryEvent : MonoBehaviour
     /// </summary>
     private StoryData LoadFile(TextAsset textAsset)
     {
-        StringReader StringReader = new StringReader(textAsset.text);
+        StringReader reader = new StringReader(textAsset.text);
 
         List<TalkLine> dataArray = new List<TalkLine>();
         string[] languageTalkArray = null;
@@ -1220,11 +1220,11 @@ public class StoryEvent : MonoBehaviour
         }
 
         bool isV4 = true;
-        bool isLookAtMe = true;
+        bool isFirstRow = true;
 
         while (true)
         {
-            string s = StringReader.ReadLine();
+            string s = reader.ReadLine();
             if (s == null) break;
 
             string[] tempArray = s.Split('\t');
@@ -1232,9 +1232,9 @@ public class StoryEvent : MonoBehaviour
             // Only the first row is checked for the format marker. When it matches, the file uses
             // the alternate column layout and that row is skipped without advancing lineIndex, so
             // translation index 0 lines up with the first data row.
-            if (isLookAtMe)
+            if (isFirstRow)
             {
-                isLookAtMe = false;
+                isFirstRow = false;
                 if (tempArray[0] == "DinayaCreSpiritVincent")
                 {
                     isV4 = false;
