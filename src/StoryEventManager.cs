@@ -422,17 +422,17 @@ public class StoryEventManager : MonoBehaviour
                 triggerBattleStoryObjectIndex = registeredStoryEvent.GetStroyObjectIndex(registeredStoryObject);
                 MyGame.m.jsonManager.SaveJson(0, 1);
 
-                string tempEventNumber = eventTriggerCounter.asset.tagEventName;
+                string eventTagName = eventTriggerCounter.asset.tagEventName;
                 // A first extra field overrides the asset's levelIndex, e.g. "evt,7" loads level
                 // 7.
                 if (supportParameters.Length>0)
                 {
                     int customLevelIndex = int.Parse(supportParameters[0]);
-                    MyGame.m.toolLoadMusicLevel.LevelStart(customLevelIndex, tempEventNumber, registeredStoryEvent, registeredStoryObject);
+                    MyGame.m.toolLoadMusicLevel.LevelStart(customLevelIndex, eventTagName, registeredStoryEvent, registeredStoryObject);
                 }
                 else
                 {
-                    MyGame.m.toolLoadMusicLevel.LevelStart(eventTriggerCounter.asset.levelIndex, tempEventNumber, registeredStoryEvent, registeredStoryObject);
+                    MyGame.m.toolLoadMusicLevel.LevelStart(eventTriggerCounter.asset.levelIndex, eventTagName, registeredStoryEvent, registeredStoryObject);
                 }
                 break;
 
@@ -858,9 +858,9 @@ public class StoryEventManager : MonoBehaviour
                 }
                 break;
             case TalkCommandType.SceneCGPerformerOperate:
-                Vector2 target = new Vector2(float.Parse(supportParameters[0]), float.Parse(supportParameters[1]));
-                Vector2 targetSize = new Vector2(float.Parse(supportParameters[2]), float.Parse(supportParameters[3]));
-                MyGame.m.uiTransferBG.MoveCGMode(target, targetSize, float.Parse(supportParameters[4]));
+                Vector2 startPos = new Vector2(float.Parse(supportParameters[0]), float.Parse(supportParameters[1]));
+                Vector2 speedDir = new Vector2(float.Parse(supportParameters[2]), float.Parse(supportParameters[3]));
+                MyGame.m.uiTransferBG.MoveCGMode(startPos, speedDir, float.Parse(supportParameters[4]));
                 break;
             case TalkCommandType.TalkCharClear:
                 MyGame.m.uiBattleMessage.HideNpcCG(int.Parse(supportParameters[0]));
@@ -975,20 +975,20 @@ public class StoryEventManager : MonoBehaviour
                 break;
             case TalkCommandType.Face:
                 int tempIndex = int.Parse(supportParameters[0]);
-                bool isVertical = supportParameters[1] == "true";
-                bool isReve = supportParameters[2] == "true";
+                bool isAuto = supportParameters[1] == "true";
+                bool isToRight = supportParameters[2] == "true";
                 // An index of -1 targets the spawned companion. Other values index the registering
                 // event's story objects.
                 if (tempIndex == -1)
                 {
                     if (this.tempFriendStoryObject != null)
                     {
-                        this.tempFriendStoryObject.FlipToPlayer(isVertical, isReve);
+                        this.tempFriendStoryObject.FlipToPlayer(isAuto, isToRight);
                     }
                 }
                 else
                 {
-                    registeredStoryEvent.storyObjects[tempIndex].FlipToPlayer(isVertical, isReve);
+                    registeredStoryEvent.storyObjects[tempIndex].FlipToPlayer(isAuto, isToRight);
                 }
                 break;
             case TalkCommandType.RefreshTask:
@@ -1220,12 +1220,12 @@ public class StoryEventManager : MonoBehaviour
             tempPosition = MyGame.m.stand.transform.position + addPos;
             bool isTooNear = false;
 
-            foreach (var addPos2 in MyGame.m.toolLoadMusicLevel.GeEntListEX<StoryObject>())
+            foreach (var storyObject in MyGame.m.toolLoadMusicLevel.GeEntListEX<StoryObject>())
             {
                 // Rejects a spot closer than checkRange (2 units) to any existing StoryObject. For
                 // example, the player at (10,0) with an NPC at (13.5,0) rejects (14,0), since the
                 // distance is 0.5.
-                if (Vector2.Distance(tempPosition, addPos2.transform.position) < checkRange)
+                if (Vector2.Distance(tempPosition, storyObject.transform.position) < checkRange)
                 {
                     Debug.LogError("-----Break!!");
                     isTooNear = true;
