@@ -68,32 +68,32 @@ public struct TalkLine
             if (inTalkKey.Length >= 3)
             {
                 //ooxx or name or audio
-                bool ohNoName = true;
+                bool isEffectTag = true;
                 switch (inTalkKey[2])
                 {
                     case "Smile":
                         expression = CharacterExpression.Smile;
-                        ohNoName = false;
+                        isEffectTag = false;
                         break;
                     case "Sad":
                         expression = CharacterExpression.Sad;
-                        ohNoName = false;
+                        isEffectTag = false;
                         break;
                     case "Angry":
                         expression = CharacterExpression.Angry;
-                        ohNoName = false;
+                        isEffectTag = false;
                         break;
                     case "Confused":
                         expression = CharacterExpression.Confused;
-                        ohNoName = false;
+                        isEffectTag = false;
                         break;
                     default:
                         expression = CharacterExpression.Common;
-                        ohNoName = true;
+                        isEffectTag = true;
                         break;
                 }
                 // A third segment that is not a known expression is taken as the effect name.
-                if (ohNoName)
+                if (isEffectTag)
                 {
                     bigImageEffect = inTalkKey[2];
                 }
