@@ -421,8 +421,8 @@ public class StoryObject : Enity
         this.isMoveing = true;
         // Duration is distance over speed, e.g. 5 units at speed 2 takes 2.5 s; a speed of zero
         // gives an infinite duration.
-        float num = Vector2.Distance(startPos, endPos) / speed;
-        this.transform.DOLocalMove(endPos, num, false).SetEase(Ease.Linear).onComplete = (TweenCallback)EndMove;
+        float duration = Vector2.Distance(startPos, endPos) / speed;
+        this.transform.DOLocalMove(endPos, duration, false).SetEase(Ease.Linear).onComplete = (TweenCallback)EndMove;
     }
     private void EndMove()
     {
