@@ -422,7 +422,7 @@ public class StoryObject : Enity
         // Duration is distance over speed, e.g. 5 units at speed 2 takes 2.5 s; a speed of zero
         // gives an infinite duration.
         float duration = Vector2.Distance(startPos, endPos) / speed;
-        this.transform.DOLocalMove(endPos, duration, false).SetEase(Ease.Linear).onComplete = (TweenCallback)EndMove;
+        this.transform.DOLocalMove(endPos, duration, false).SetEase(Ease.Linear).onComplete = EndMove;
     }
     private void EndMove()
     {
