@@ -5072,10 +5072,6 @@ public class Stand : SnakeEnity
             {
                 createDamage = GetCounterBuffDamage(createDamage, missileLevel == 1);
             }
-            if (resultSuitType == SuitType.TypeA)
-            {
-                createDamage = Mathf.RoundToInt(createDamage);
-            }
             Missile mainMissile = MyGame.m.toolLoadMusicLevel.CreateEnity(missileType, targetSpawn) as Missile;
             if (mainMissile != null)
             {
