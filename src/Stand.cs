@@ -3204,14 +3204,14 @@ public class Stand : SnakeEnity
         if (MyGame.m.supportSettingDashAdjust || isSpecial)
         {
             List<Enity> enities = new List<Enity>();
-            foreach (Enity v in MyGame.m.toolLoadMusicLevel.GeEntListEX<Bullet>().ToList<Bullet>().Where(x => x.canKillByDash))
+            foreach (Enity v in MyGame.m.toolLoadMusicLevel.GeEntListEX<Bullet>().Where(x => x.canKillByDash))
             {
                 if (!v.isDead)
                 {
                     enities.Add(v);
                 }
             }
-            foreach (Enity v in MyGame.m.toolLoadMusicLevel.GeEntListEX<Bomber>().ToList<Bomber>().Where(x => x.canKillByDash))
+            foreach (Enity v in MyGame.m.toolLoadMusicLevel.GeEntListEX<Bomber>().Where(x => x.canKillByDash))
             {
                 if (!v.isDead)
                 {
