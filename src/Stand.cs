@@ -947,7 +947,6 @@ public class Stand : SnakeEnity
         //DashStack&DashColdDown
         if (dashStack < dashStackMax)
         {
-            float speed = 1;
             if (dashStack == 0)
             {
                 dashStackTime = dashStackTimeFirst;
@@ -970,9 +969,9 @@ public class Stand : SnakeEnity
             {
                 dashStackTime *= e.equipCreReduceDashColddown;
             }
-            // `speed` is fixed at 1. The recharge rate scales by 1 plus the recovery speed bonus,
-            // so a bonus of 0.5 fills a 3.3 s stack in 2.2 s.
-            dashStackCount += Time.deltaTime * (1 + e.equipDashRecoverSpeed) * speed;
+            // The recharge rate scales by 1 plus the recovery speed bonus, so a bonus of 0.5 fills a
+            // 3.3 s stack in 2.2 s.
+            dashStackCount += Time.deltaTime * (1 + e.equipDashRecoverSpeed);
 
             if (dashStackCount > dashStackTime)
             {
