@@ -2099,9 +2099,6 @@ public class Stand : SnakeEnity
         }
         else
         {
-            // `distance` is not used. `LinecastAll` tests the straight path on layer mask
-            // 0x0004000.
-            float distance = Vector2.Distance(startPos, endPos);
             hits = Physics2D.LinecastAll(startPos, endPos, layerMask);
         }
         return IsHitsHasCollType(hits);
