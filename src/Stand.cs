@@ -1534,8 +1534,7 @@ public class Stand : SnakeEnity
                 }
                 else
                 {
-                    Bounds c = collision.bounds;
-                    Knocked(c.center + transform.right);
+                    Knocked(collision.bounds.center + transform.right);
                 }
                 inBlockCollLockControl = true;
                 if (CheckWallSurrounded(transform.position))
