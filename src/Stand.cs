@@ -2342,8 +2342,7 @@ public class Stand : SnakeEnity
             for (int i = 0; i < 360; i += 20)
             {
                 Vector2 dir = AngleTool.Angle2dir(i).normalized;
-                // `times` is still 1 here, so each candidate lies one hurt radius (0.25) from the
-                // check position.
+                // `times` is 0 here, so every candidate is `checkPos` itself.
                 outValue = checkPos + dir * times * origiHurtCollSize;
                 hitInfo = Physics2D.CircleCast(outValue, 1, Vector2.zero, 0, layerMask);
                 if (hitInfo.collider == null)
