@@ -1129,7 +1129,7 @@ public class StoryEvent : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds one StoryData from a tab-separated script. In a language other than TW, each kept
+    /// Builds one StoryData from a tab-separated script. In a language other than CH, each kept
     /// row's content is replaced by the translated line with the same file row index, so the
     /// translation must keep one entry per source row, counting the header and rejected rows too.
     /// </summary>
