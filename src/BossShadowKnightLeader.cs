@@ -852,7 +852,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
         // currentArgs[0] equal to 1 adds core bursts along the charge; currentArgs[1] is the
         // number of strike rounds.
         bool isAdvance = currentArgs[0] == 1;
-        int isDoubleStrike = (int)currentArgs[1];
+        int strikeRounds = (int)currentArgs[1];
 
         boss.FaceToTarget(Vector2.zero, false);
         boss.FlyPerformer(true);
@@ -863,7 +863,7 @@ public class BossShadowKnightLeader : BossBehavie, IBossBehavie
 
         int currentIndex = 0;
 
-        for (int k = 0; k < isDoubleStrike; k++)
+        for (int k = 0; k < strikeRounds; k++)
         {
             boss.FaceToTarget(Vector2.zero, false);
             boss.FlyPerformer(true);
