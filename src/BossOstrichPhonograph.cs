@@ -825,14 +825,13 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
         float angleC = 335;
         float angleD = 205;
         
-        // Fixed order despite the name. It is not shuffled here.
-        int[] shuffle = {
+        int[] fireOrder = {
             0, 1, 2, 3,
             0, 1, 2, 3
         };
 
 
-        foreach(var index in shuffle){
+        foreach(var index in fireOrder){
 
             switch(index){
 
