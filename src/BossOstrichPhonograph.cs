@@ -294,13 +294,13 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
     {
         // 生成[彈幕]
                 
-        var isLeft = currentArgs[0] == 0;
+        var isUpward = currentArgs[0] == 0;
 
         // Random.Range with int arguments excludes the maximum, so roll is 0 or 1. It only picks
         // between two close variants of the downward set.
         int roll = UnityEngine.Random.Range(0, 2);
         float angleA, angleB;
-        if(isLeft)
+        if(isUpward)
         {
 
             // 順時鐘
@@ -598,13 +598,13 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
     {
         // 生成[彈幕]
                 
-        var isLeft = currentArgs[0] == 1;
+        var isStaveLayout = currentArgs[0] == 1;
 
         // Must run first, because ISkillStarConnerMode only builds turrets when currentBombers is
         // empty.
         ClearCurrentBombers();
         
-        if(isLeft){
+        if(isStaveLayout){
             boss.AutoCreateEnergySetting(true, 1, -1, 0.1f, 0.1f, 0.9f, 0.9f, allowArray04);
             StartCoroutine(ISkillStarConnerMode(true));
         }
@@ -695,8 +695,8 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
     {
         // 生成[彈幕]
                 
-        var isLeft = currentArgs[0] == 0;
-        if(isLeft){
+        var isUpward = currentArgs[0] == 0;
+        if(isUpward){
 
             // 順時鐘
             //LU角度, RU角度
@@ -745,8 +745,8 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
     {
         // 生成[彈幕]
                 
-        var isLeft = currentArgs[0] == 0;
-        if(isLeft){
+        var isUpward = currentArgs[0] == 0;
+        if(isUpward){
 
             // 順時鐘
             //LU角度, RU角度
@@ -1219,8 +1219,8 @@ public class BossOstrichPhonograph : BossBehavie, IBossBehavie
     {
         // 生成[彈幕]
                 
-        var isLeft = currentArgs[0] == 0;
-        if(isLeft)
+        var isUpward = currentArgs[0] == 0;
+        if(isUpward)
         {
 
             // 順時鐘
