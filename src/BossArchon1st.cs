@@ -205,16 +205,15 @@ public class BossArchon1st : BossBehavie, IBossBehavie
         {
             yield return MyHash.waitMiniSce;
         }
-        // This local array shadows the field of the same name and is filled from the wider
-        // standPosCornerPlus02 offsets. The loop bound uses the field's length, and both fields
-        // hold 4 entries.
-        Vector2[] standPosCornerPlus = new Vector2[4];
+        // Filled from the wider standPosCornerPlus02 offsets. The loop bound uses
+        // standPosCornerPlus's length, and both fields hold 4 entries.
+        Vector2[] cornerPosAroundHeart = new Vector2[4];
         for (int i = 0; i < this.standPosCornerPlus.Length; i++)
         {
-            standPosCornerPlus[i] = boss.heartPos + this.standPosCornerPlus02[i];
+            cornerPosAroundHeart[i] = boss.heartPos + this.standPosCornerPlus02[i];
         }
-        boss.ForceChange(true, standPosCornerPlus);
-        boss.AutoCreateEnergySetting(true, 1, -1, 0.1f, 0.1f, 0.9f, 0.9f, standPosCornerPlus);
+        boss.ForceChange(true, cornerPosAroundHeart);
+        boss.AutoCreateEnergySetting(true, 1, -1, 0.1f, 0.1f, 0.9f, 0.9f, cornerPosAroundHeart);
         boss.isLockNewAction = false;
         yield return null;
     }
