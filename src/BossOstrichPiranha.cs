@@ -1710,9 +1710,9 @@ public class BossOstrichPiranha : BossBehavie, IBossBehavie {
         }
         int roll = Random.Range(0, 4);
         UnityEngine.Debug.LogError(roll);
-        // This local array shadows the bombers field, so these names are never added to the summon
-        // list and ISkillSummonCancel does not reach these fish.
-        string[] bombers = new string[3];
+        // These fish are never added to the bombers list, so ISkillSummonCancel does not reach
+        // them.
+        string[] fishNames = new string[3];
         int i;
         int number = Random.Range(0, 3);
         // offset is -1, 0 or 1 and shifts every target height by that many units. Example for
@@ -1731,18 +1731,18 @@ public class BossOstrichPiranha : BossBehavie, IBossBehavie {
             roll = Random.Range(0, 2);
         }
         // Exactly one of the three fish becomes the killable variant; number picks which.
-        for (i = 0; i < bombers.Length; i++) {
+        for (i = 0; i < fishNames.Length; i++) {
             if (number == i) {
-                bombers[i] = mBomberDoubleHeadPiranhaCanKill;
+                fishNames[i] = mBomberDoubleHeadPiranhaCanKill;
             }
             else {
-                bombers[i] = mBomberDoubleHeadPiranha;
+                fishNames[i] = mBomberDoubleHeadPiranha;
             }
         }
         switch (roll) {
             case 0: {
                     for (i = 0; i < 3; i++) {
-                        (m.FireAdvanced(bombers[i],
+                        (m.FireAdvanced(fishNames[i],
                             "Advance",
                             "",
                             boss.firePos[i].position,
@@ -1761,7 +1761,7 @@ public class BossOstrichPiranha : BossBehavie, IBossBehavie {
                 }
             case 1: {
                     for (i = 0; i < 3; i++) {
-                        (m.FireAdvanced(bombers[i],
+                        (m.FireAdvanced(fishNames[i],
                             "Advance",
                             "",
                             boss.firePos[i].position,
@@ -1780,7 +1780,7 @@ public class BossOstrichPiranha : BossBehavie, IBossBehavie {
                 }
             case 2: {
                     for (i = 0; i < 3; i++) {
-                        (m.FireAdvanced(bombers[i],
+                        (m.FireAdvanced(fishNames[i],
                             "Advance",
                             "",
                             boss.firePos[i].position,
@@ -1799,7 +1799,7 @@ public class BossOstrichPiranha : BossBehavie, IBossBehavie {
                 }
             case 3: {
                     for (i = 0; i < 3; i++) {
-                        (m.FireAdvanced(bombers[i],
+                        (m.FireAdvanced(fishNames[i],
                             "Advance",
                             "",
                             boss.firePos[i].position,
