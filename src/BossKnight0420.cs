@@ -287,13 +287,13 @@ public class BossKnight0420 : BossBehavie, IBossBehavie
                         if (costTime == null) UnityEngine.Debug.LogError("不可以是Null");
                         UnityEngine.Debug.Log($"-->{item}");
                         string[] actions = { "CustomTipTime", costTime }; // 第一個是參數名, 第二個是參數的值 
-                        var isCreate = MyGame.m.toolLoadMusicLevel.CreateEnity(energyName, posArrary[item], actions) as Energy;
-                        currentEnergies.Add(isCreate);
+                        var energy = MyGame.m.toolLoadMusicLevel.CreateEnity(energyName, posArrary[item], actions) as Energy;
+                        currentEnergies.Add(energy);
                     }
                     else
                     {
-                        var isCreate = MyGame.m.toolLoadMusicLevel.CreateEnity(energyName, posArrary[item]) as Energy;
-                        currentEnergies.Add(isCreate);
+                        var energy = MyGame.m.toolLoadMusicLevel.CreateEnity(energyName, posArrary[item]) as Energy;
+                        currentEnergies.Add(energy);
                     }
                 }
             }
