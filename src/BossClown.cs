@@ -690,15 +690,15 @@ public class BossClown : BossBehavie, IBossBehavie
     float SkillClownBallMove(Vector2 selfPos, Vector2 targetPos, float speed = 12, bool isAimLine = false, bool isBomber = false)
     {
         StartCoroutine(ISkillClownBallMove(selfPos, targetPos, speed, isAimLine, isBomber));
-        float randomAddTime = 0;
+        float aimLineAddTime = 0;
         if (isAimLine)
         {
             if(MyGame.difficultyValue >= 2)
-                randomAddTime = 0.2f;
+                aimLineAddTime = 0.2f;
             else
-                randomAddTime = 0.2f;
+                aimLineAddTime = 0.2f;
         }
-        return EstimateCostTime(selfPos, targetPos, speed) + randomAddTime;
+        return EstimateCostTime(selfPos, targetPos, speed) + aimLineAddTime;
     }
 
     IEnumerator ISkillClownBallMove(Vector2 selfPos, Vector2 targetPos, float speed, bool isAimLine, bool isBomber)
