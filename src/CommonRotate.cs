@@ -13,7 +13,7 @@ public class CommonRotate : MonoBehaviour
     float rangeEnd;
     bool isReverse;
 
-    float isPinponBack = 1f;
+    float swingSign = 1f;
 
     public bool isRandomStartAngle;
 
@@ -30,7 +30,7 @@ public class CommonRotate : MonoBehaviour
     public RotateAxis rotateAxis;
     Vector3 axis;
 
-    float agent;
+    float currentAngle;
     float originZ;
     bool hasInit;
 
@@ -41,8 +41,8 @@ public class CommonRotate : MonoBehaviour
             // On re-enable the tracked angle goes back to the starting Z, not to the random start
             // angle.
             transform.localEulerAngles = new Vector3(0, 0, originZ);
-            agent = originZ;
-            isPinponBack = 1f;
+            currentAngle = originZ;
+            swingSign = 1f;
         }
     }
     void Start()
@@ -52,13 +52,13 @@ public class CommonRotate : MonoBehaviour
             rectTransform = GetComponent<RectTransform>();
         }
         originZ = transform.localEulerAngles.z;
-        agent = originZ;
+        currentAngle = originZ;
         hasInit = true;
 
         if (isRandomStartAngle)
         {
             // Chosen after originZ is stored, so only the first run uses the random angle.
-            agent = UnityEngine.Random.Range(0, 360);
+            currentAngle = UnityEngine.Random.Range(0, 360);
         }
 
 
@@ -68,7 +68,7 @@ public class CommonRotate : MonoBehaviour
             // range downward and flips the comparisons.
             if (rotationSpeed > 0)
             {
-                rangeStart = agent % 360;
+                rangeStart = currentAngle % 360;
                 // The end is not wrapped, so it always lies above the start.
                 rangeEnd = rangeStart + pinponRange;
 
@@ -76,8 +76,8 @@ public class CommonRotate : MonoBehaviour
             }
             else
             {
-                rangeStart = agent % 360;
-                rangeEnd = (agent - pinponRange) % 360;
+                rangeStart = currentAngle % 360;
+                rangeEnd = (currentAngle - pinponRange) % 360;
                 isReverse = true;
             }
         
@@ -100,16 +100,16 @@ public class CommonRotate : MonoBehaviour
     {
         if (isUGUI)
         {
-            // The UGUI path rotates the RectTransform relative to itself and tracks the angle in agent.
+            // The UGUI path rotates the RectTransform relative to itself and tracks the angle in currentAngle.
             if (ignoreTimeScale)
             {
-                rectTransform.Rotate(axis * rotationSpeed * isPinponBack * Time.unscaledDeltaTime);
-                agent += Time.unscaledDeltaTime * rotationSpeed * isPinponBack;
+                rectTransform.Rotate(axis * rotationSpeed * swingSign * Time.unscaledDeltaTime);
+                currentAngle += Time.unscaledDeltaTime * rotationSpeed * swingSign;
             }
             else
             {
-                rectTransform.Rotate(axis * rotationSpeed * isPinponBack * Time.deltaTime);
-                agent += Time.deltaTime * rotationSpeed * isPinponBack;
+                rectTransform.Rotate(axis * rotationSpeed * swingSign * Time.deltaTime);
+                currentAngle += Time.deltaTime * rotationSpeed * swingSign;
             }
 
         }
@@ -120,30 +120,30 @@ public class CommonRotate : MonoBehaviour
                 case RotateAxis.YaxisRotate:
                     if (ignoreTimeScale)
                     {
-                        agent += Time.unscaledDeltaTime * rotationSpeed * isPinponBack;
+                        currentAngle += Time.unscaledDeltaTime * rotationSpeed * swingSign;
                     }
                     else
                     {
-                        agent += Time.deltaTime * rotationSpeed * isPinponBack;
+                        currentAngle += Time.deltaTime * rotationSpeed * swingSign;
                     }
                 
 
                     // Euler angles are written before the % wrap, so the next frame adds onto the
                     // wrapped value.
-                    transform.localEulerAngles = new Vector3(0, agent, 0);
-                    if (!isPinPon) agent = agent % 360;
+                    transform.localEulerAngles = new Vector3(0, currentAngle, 0);
+                    if (!isPinPon) currentAngle = currentAngle % 360;
                     break;
                 case RotateAxis.ZaxisRotate:
                     if (ignoreTimeScale)
                     {
-                        agent += Time.unscaledDeltaTime * rotationSpeed * isPinponBack;
+                        currentAngle += Time.unscaledDeltaTime * rotationSpeed * swingSign;
                     }
                     else
                     {
-                        agent += Time.deltaTime * rotationSpeed * isPinponBack;
+                        currentAngle += Time.deltaTime * rotationSpeed * swingSign;
                     }
-                    transform.localEulerAngles = new Vector3(0, 0, agent);
-                    if (!isPinPon) agent = agent % 360;
+                    transform.localEulerAngles = new Vector3(0, 0, currentAngle);
+                    if (!isPinPon) currentAngle = currentAngle % 360;
                     break;
             }
 
@@ -154,27 +154,27 @@ public class CommonRotate : MonoBehaviour
             {
                 // Direction flips once the angle passes a bound; the return only skips the rest of
                 // this frame.
-                if (isPinponBack > 0 && agent > rangeEnd)
+                if (swingSign > 0 && currentAngle > rangeEnd)
                 {
-                    isPinponBack = -1f;
+                    swingSign = -1f;
                     return;
                 }
-                else if (isPinponBack < 0 && agent < rangeStart)
+                else if (swingSign < 0 && currentAngle < rangeStart)
                 {
-                    isPinponBack = 1f;
+                    swingSign = 1f;
                     return;
                 }
             }
             else
             {
-                if (isPinponBack > 0 && agent < rangeEnd)
+                if (swingSign > 0 && currentAngle < rangeEnd)
                 {
-                    isPinponBack = -1f;
+                    swingSign = -1f;
                     return;
                 }
-                else if (isPinponBack < 0 && agent > rangeStart)
+                else if (swingSign < 0 && currentAngle > rangeStart)
                 {
-                    isPinponBack = 1f;
+                    swingSign = 1f;
                     return;
                 }
 
