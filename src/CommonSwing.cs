@@ -27,7 +27,7 @@ public class CommonSwing : MonoBehaviour
 	//0 down ,1 right
 	Vector3 axis;
 	// Start is called before the first frame update
-	float agent;
+	float currentAngle;
 	void Start()
 	{
 
@@ -36,7 +36,7 @@ public class CommonSwing : MonoBehaviour
 			rectTransform = GetComponent<RectTransform>();
 		}
 
-		// agent starts at 0, not at rotateRangeMin. If rotateRangeMin is above 0, the clamp below
+		// currentAngle starts at 0, not at rotateRangeMin. If rotateRangeMin is above 0, the clamp below
 		// snaps it there on the first frame.
 		transform.localEulerAngles = new Vector3(0f, 0f, rotateRangeMin);
 		switch (rotateAxis)
@@ -73,28 +73,28 @@ public class CommonSwing : MonoBehaviour
 
 			if (isReverse)
 			{
-				agent -= Time.deltaTime * rotationSpeed;
+				currentAngle -= Time.deltaTime * rotationSpeed;
 
 			}
 
 			else
 			{
-				agent += Time.deltaTime * rotationSpeed;
+				currentAngle += Time.deltaTime * rotationSpeed;
 			}
 
 			// Clamping to a bound flips direction, so the swing bounces between rotateRangeMin and
 			// rotateRangeMax.
-			if (agent < rotateRangeMin)
+			if (currentAngle < rotateRangeMin)
 			{
 				isReverse = false;
-				agent = rotateRangeMin;
+				currentAngle = rotateRangeMin;
 			}
-			else if (agent > rotateRangeMax)
+			else if (currentAngle > rotateRangeMax)
 			{
 				isReverse = true;
-				agent = rotateRangeMax;
+				currentAngle = rotateRangeMax;
 			}
-			transform.localEulerAngles = new Vector3(0f, 0f, agent);
+			transform.localEulerAngles = new Vector3(0f, 0f, currentAngle);
 		}
 	}
 }
