@@ -23,7 +23,7 @@ public class CommonCandleFlash : MonoBehaviour
             {
                 this.isRestTime = false;
                 // A burst of 1.5–3 counter units lasts 0.3–0.6 seconds.
-                this.invincibleEffectCountKeep = Random.Range(1.5f, 3f);
+                this.flickerDuration = Random.Range(1.5f, 3f);
                 return;
             }
         }
@@ -31,17 +31,17 @@ public class CommonCandleFlash : MonoBehaviour
         {
             // The counter rises 5 units per second, and PingPong turns it into a 0–0.75 wave, one
             // round trip every 0.3 s.
-            this.invincibleEffectCount += Time.deltaTime * 5f;
-            float num = Mathf.PingPong(this.invincibleEffectCount, 0.75f);
+            this.flickerCount += Time.deltaTime * 5f;
+            float num = Mathf.PingPong(this.flickerCount, 0.75f);
             // The 0.25 floor keeps the candle from ever fading out completely.
             if (num <= 0.25f)
             {
                 num = 0.25f;
             }
             this.image.color = new Color(this.originColor.r, this.originColor.g, this.originColor.b, num);
-            if (this.invincibleEffectCount >= this.invincibleEffectCountKeep)
+            if (this.flickerCount >= this.flickerDuration)
             {
-                this.invincibleEffectCount = 0f;
+                this.flickerCount = 0f;
                 this.isRestTime = true;
                 // Alpha holds its last value through this 0–1.5 s pause.
                 this.restTime = Random.Range(0f, 1.5f);
@@ -51,9 +51,9 @@ public class CommonCandleFlash : MonoBehaviour
 
     private Color originColor;
 
-    private float invincibleEffectCount;
+    private float flickerCount;
 
-    private float invincibleEffectCountKeep;
+    private float flickerDuration;
 
     private float restTime;
 
