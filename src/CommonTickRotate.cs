@@ -75,23 +75,23 @@ public class CommonTickRotate : MonoBehaviour //每次鐘型左右迴圈轉動�
 	}
 	void PreAction()
 	{
-		float tipMo = 0f;
+		float tipAngle = 0f;
 		if (isReverse)
 
 		{
 			// The tip nudges opposite to the coming step before the main move.
-			tipMo = currentAngle + perTipAngle;
+			tipAngle = currentAngle + perTipAngle;
 			// The % keeps the angle within (-360, 360), and the sign follows the direction.
 			currentAngle = (currentAngle - perAngle) % 360;
 
 		}
 		else
 		{
-			tipMo = currentAngle - perTipAngle;
+			tipAngle = currentAngle - perTipAngle;
 			currentAngle = (currentAngle + perAngle) % 360;
 		}
 
-		transform.DOLocalRotateQuaternion(Quaternion.Euler(new Vector3(0f, 0f, tipMo)), tipCostTime).SetEase(easeModeForTip).onComplete += Action;
+		transform.DOLocalRotateQuaternion(Quaternion.Euler(new Vector3(0f, 0f, tipAngle)), tipCostTime).SetEase(easeModeForTip).onComplete += Action;
 
 	}
 
