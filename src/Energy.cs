@@ -141,8 +141,8 @@ public class Energy : MonsterBase
     /// </summary>
     private void MagneticForce()
     {
-        Vector3 vector = magneticForceTransform.position - base.transform.position;
-        base.transform.position += vector.normalized * currentSpeed;
+        Vector3 dir = magneticForceTransform.position - base.transform.position;
+        base.transform.position += dir.normalized * currentSpeed;
         currentSpeed += Time.deltaTime * 0.25f;
         if (currentSpeed > 0.5f)
         {
@@ -171,16 +171,16 @@ public class Energy : MonsterBase
     public void Scattering(float scatteringDirX, float scatteringDirY)
     {
         isScattering = true;
-        Vector2 vector = new Vector2(scatteringDirX, scatteringDirY);
-        float num = Random.Range(3f, 6f);
-        Vector2 vector2 = (Vector2)base.transform.position + vector * num;
-        if (MyGame.m.cameraFollow.CheckOverLimitOutside(vector2))
+        Vector2 dir = new Vector2(scatteringDirX, scatteringDirY);
+        float distance = Random.Range(3f, 6f);
+        Vector2 landingPos = (Vector2)base.transform.position + dir * distance;
+        if (MyGame.m.cameraFollow.CheckOverLimitOutside(landingPos))
         {
-            vector2 = MyGame.m.cameraFollow.FilterOutline(vector2);
-            vector2 += vector * -1f * num * 1.5f;
-            vector2 = MyGame.m.cameraFollow.FilterOutline(vector2);
+            landingPos = MyGame.m.cameraFollow.FilterOutline(landingPos);
+            landingPos += dir * -1f * distance * 1.5f;
+            landingPos = MyGame.m.cameraFollow.FilterOutline(landingPos);
         }
-        scatteringPos = vector2;
+        scatteringPos = landingPos;
     }
 
     /// <summary>
@@ -189,8 +189,8 @@ public class Energy : MonsterBase
     public void ScatteringCustom(float scatteringDirX, float scatteringDirY, float dis)
     {
         isScattering = true;
-        Vector2 vector = new Vector2(scatteringDirX, scatteringDirY);
-        scatteringPos = (Vector2)base.transform.position + vector * dis;
+        Vector2 dir = new Vector2(scatteringDirX, scatteringDirY);
+        scatteringPos = (Vector2)base.transform.position + dir * dis;
     }
 
     public void SwitchFocus(bool b)
