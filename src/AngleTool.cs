@@ -201,7 +201,7 @@ public class AngleTool
     /// </summary>
     /// <param name="angle"></param>
     /// <returns></returns>
-    public static float IsAngleFourWayAngle(float angle)
+    public static float SnapAngleFourWay(float angle)
     {
         angle = angle % 360;
         if ((angle > 45) && (angle <= 135))

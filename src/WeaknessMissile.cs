@@ -96,7 +96,7 @@ public class WeaknessMissile : MissileBase
                 {
                     Vector2 forwardDir = (Vector2)(target.position - this.transform.position).normalized;
                     float angle = AngleTool.dir2DtoAngleZ(forwardDir);
-                    testAngle = AngleTool.IsAngleFourWayAngle(angle);
+                    testAngle = AngleTool.SnapAngleFourWay(angle);
                 }
             }
             // Counts as a hit within 0.5 units. It attacks only if a target entity was given, but
