@@ -22,7 +22,7 @@ public class WeaknessMissile : MissileBase
     /// -1 means no approach angle yet. It is captured once, when the missile first comes within 2.5
     /// units of the target, and then used to rotate the hit effect.
     /// </summary>
-    private float testAngle= -1;
+    private float hitEffectAngle= -1;
     private float phaseCount;
     private float phaseTime;
 
@@ -33,9 +33,9 @@ public class WeaknessMissile : MissileBase
     /// Sets up a fresh flight: the target, a 10 second lifetime, a reset movement phase and a first
     /// waypoint halfway to the target.
     /// </summary>
-    public void Init(Transform targetPos, Enity ent)
+    public void Init(Transform targetTransform, Enity ent)
     {
-        target = targetPos;
+        target = targetTransform;
         originPos = this.transform.position;
         targetEnt = ent;
         Vector2 tempV2 = target.position - this.transform.position;
@@ -86,7 +86,7 @@ public class WeaknessMissile : MissileBase
                 Dead();
                 return;
             }
-            if (testAngle == -1)
+            if (hitEffectAngle == -1)
             {
                 float dis = Vector2.Distance(this.transform.position,target.position);
 
@@ -96,7 +96,7 @@ public class WeaknessMissile : MissileBase
                 {
                     Vector2 forwardDir = (Vector2)(target.position - this.transform.position).normalized;
                     float angle = AngleTool.dir2DtoAngleZ(forwardDir);
-                    testAngle = AngleTool.SnapAngleFourWay(angle);
+                    hitEffectAngle = AngleTool.SnapAngleFourWay(angle);
                 }
             }
             // Counts as a hit within 0.5 units. It attacks only if a target entity was given, but
@@ -171,10 +171,9 @@ public class WeaknessMissile : MissileBase
                 }
             case BossMain y:
                 {
-                    float angle = testAngle;
                     // The effect is spawned 0.2 units above the missile and rotated by the
                     // captured four-way angle.
-                    Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectMissileDeadMini), this.transform.position + new Vector3(0f, 0.2f, 0f), Quaternion.Euler(0f, 0f, angle));
+                    Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectMissileDeadMini), this.transform.position + new Vector3(0f, 0.2f, 0f), Quaternion.Euler(0f, 0f, hitEffectAngle));
                     y.Hurt(damage, this.transform.position,false);
                     break;
                 }
