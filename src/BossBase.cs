@@ -520,10 +520,10 @@ public class BossBase : Enity
 		if (MyGame.m.cameraFollow.is3DViweForBattle){
             // In 3D battle view the effect is turned -90 degrees on x and scaled by 1.5 to match
             // the turned boss.
-            Effect thisEffect = Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectBossDead), heartPos, Quaternion.Euler(new Vector3(-90,0,0)),transform).GetComponent<Effect>() as Effect;
+            Effect thisEffect = Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectBossDead), heartPos, Quaternion.Euler(new Vector3(-90,0,0)),transform).GetComponent<Effect>();
             thisEffect.transform.localScale = new Vector3(1.5f,1.5f,1.5f);
         }else{
-            Effect thisEffect = Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectBossDead),heartPos,Quaternion.identity,transform).GetComponent<Effect>() as Effect;
+            Effect thisEffect = Instantiate(MyGame.m.resDataBase.GetObjectSource(mEffectBossDead),heartPos,Quaternion.identity,transform).GetComponent<Effect>();
         }
         
 
