@@ -412,7 +412,7 @@ public class BossKnight0421 : BossBehavie, IBossBehavie
         for (int i = 0; i < num; i++)
         {
             //von =前-目;
-            Vector2 dirPointTemp = (Vector2)boss.heartPos - (Vector2)MyGame.m.stand.transform.position;
+            Vector2 dirPointTemp = boss.heartPos - (Vector2)MyGame.m.stand.transform.position;
 
             //向量=單位向量
             dirPointTemp = dirPointTemp.normalized;
@@ -745,8 +745,8 @@ public class BossKnight0421 : BossBehavie, IBossBehavie
         int total = 0;
         int cutTimes = ((int)arg[0]);
         int num = ((int)arg[1]);
-        float feq = (float)arg[2];
-        float coldTime = (float)arg[3];
+        float feq = arg[2];
+        float coldTime = arg[3];
 
         // Spreads cutTimes waves of num adjacent origins evenly over the 32 slots. For example,
         // num 8 and cutTimes 3 give cutSpace 8 and an offset of 0 to 7, so the highest index is 16
@@ -807,8 +807,8 @@ public class BossKnight0421 : BossBehavie, IBossBehavie
         int total = 0;
         int cutTimes = ((int)arg[0]);
         int num = ((int)arg[1]);
-        float feq = (float)arg[2];
-        float coldTime = (float)arg[3];
+        float feq = arg[2];
+        float coldTime = arg[3];
         int probable = ((int)arg[4]);
         int strikeAndSpearProbable = ((int)arg[5]);
 
