@@ -742,7 +742,7 @@ public class BossSelf : BossBehavie, IBossBehavie
             {
                 // Three legs surround the player's position, 2 units out and 120 degrees apart,
                 // repeated three times at 2 s intervals.
-                var legDownPos = m.AimPlayerPos() + (Vector2)AngleTool.Angle2dir(120 * j) * 2;
+                var legDownPos = m.AimPlayerPos() + AngleTool.Angle2dir(120 * j) * 2;
                 StartCoroutine(ILegDown(legDownPos, false, 20));
             }
             yield return new WaitForSeconds(2f);
@@ -1343,7 +1343,7 @@ public class BossSelf : BossBehavie, IBossBehavie
 
         if (isTailBullet)
         {
-            var endPos = firePos + (Vector2)AngleTool.Angle2dir(angle )* 25;
+            var endPos = firePos + AngleTool.Angle2dir(angle )* 25;
             var posArray = m.GetLineAvgPos(firePos, endPos);
             foreach (Vector2 pos in posArray)
             {
