@@ -213,7 +213,7 @@ public class EnityBallConnerMove : MonoBehaviour
             }
             
             
-            Vector2 dir = ((Vector2)temporaryPos - ((Vector2)transform.position));
+            Vector2 dir = (temporaryPos - ((Vector2)transform.position));
             dir = dir.normalized;
 
             Vector2 tragetPos = (Vector2)transform.position + dir * Time.deltaTime * autoChasingSpeed;
