@@ -120,8 +120,6 @@ public class EnityBallConnerMove : MonoBehaviour
         }
 
         transform.DOKill();
-        // The return value of this call is discarded.
-        AngleTool.dir2DtoAngleZFlip(((Vector2)nextPos - ((Vector2)transform.position)).normalized);
         // Time is distance divided by moveSpeedSet. For example, 20 units at speed 10 takes 2 s.
         float time = EstimateCostTime(transform.position, nextPos, moveSpeedSet);
         MoveTo(nextPos, time, false);
