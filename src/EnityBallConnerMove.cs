@@ -148,8 +148,7 @@ public class EnityBallConnerMove : MonoBehaviour
         float distance = Vector2.Distance(transform.position, moveTargetPos);
         // costTime must be non-zero. The speed is distance divided by time, for example 20 units
         // over 2 s gives 10 units per second.
-        float speedLate = distance / costTime;
-        moveSpeed = speedLate;
+        moveSpeed = distance / costTime;
     }
 
     /// <summary>
@@ -180,15 +179,13 @@ public class EnityBallConnerMove : MonoBehaviour
     private Vector2 StrikeToLeft(float ignoreRange)
     {
         float Y = Random.Range(sideLB.y + ignoreRange, sideRT.y - ignoreRange);
-        Vector2 val = new Vector2(sideLB.x, Y);
-        return val;
+        return new Vector2(sideLB.x, Y);
     }
 
     private Vector2 StrikeToRight(float ignoreRange)
     {
         float Y = Random.Range(sideLB.y + ignoreRange, sideRT.y - ignoreRange);
-        Vector2 val = new Vector2(sideRT.x, Y);
-        return val;
+        return new Vector2(sideRT.x, Y);
     }
 
     
