@@ -805,8 +805,7 @@ public class BossSelfFinal : BossBehavie, IBossBehavie
 			}
 			this.m.FireAdvanced("mBomberNone", "Advance", bulletTag, posList[i], 180f, 1, 0f, 7.5f, 9f, 3, 0, 0f, 0f, 1f);
 			yield return new WaitForSeconds(feq);
-			int num2 = i;
-			i = num2 + 1;
+			i++;
 		}
 		yield break;
 	}
