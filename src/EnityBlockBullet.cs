@@ -17,13 +17,12 @@ public class EnityBlockBullet : MonsterBase
         {
             return;
         }
-        Enity enity2 = enity;
         Bullet bullet;
         // Only a bullet's attack colliders are blocked; its other colliders pass through
         // untouched.
-        if (enity2 as Bullet != null)
+        if (enity as Bullet != null)
         {
-            bullet = (Bullet)enity2;
+            bullet = (Bullet)enity;
             if (bullet.canNotKillByPlayer)
             {
                 return;
