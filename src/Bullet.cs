@@ -449,8 +449,7 @@ public class Bullet : EnityBattleBase
             // cached by Set.
             for (int i = 0; i < particleSystemRenderers.Length; i++)
             {
-                int v = spriteSortingOrder - i;
-                particleSystemRenderers[i].sortingOrder = v;
+                particleSystemRenderers[i].sortingOrder = spriteSortingOrder - i;
             }
         }
     }
