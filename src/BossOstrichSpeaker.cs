@@ -853,8 +853,7 @@ public class BossOstrichSpeaker : BossBehavie, IBossBehavie {
 	/// </summary>
 	IEnumerator IBomberNoRotate(Vector2 pos, string name, int num, int wave, float startAngle, float delay, int isReverse = 1){
 		for (int i = 0; i < wave; i++) {
-			float addAllAngle = startAngle;
-			m.FireBase (name, pos, addAllAngle,   num, 0,   5f, 7.5f, 0, 0, 0);
+			m.FireBase (name, pos, startAngle,   num, 0,   5f, 7.5f, 0, 0, 0);
 			yield return new WaitForSeconds (delay);
 		}
 	}
