@@ -1134,8 +1134,7 @@ public class BossCalculationHime : BossBehavie, IBossBehavie {
         for (int i = 0; i < num; i++) {
 
             float currentAngle = initAngle + perAngle * i;
-            float posAngle = currentAngle;
-            Vector2 targetPosition = centerPos + AngleTool.Angle2dir(posAngle).normalized * radis;
+            Vector2 targetPosition = centerPos + AngleTool.Angle2dir(currentAngle).normalized * radis;
             Bomber b = m.FireAdvanced(mBomberFlowerSmall, "Advance", "", targetPosition, currentAngle, bulletNum, 7.5f, 5f, 10f) as Bomber;
             b.SetAutoFireTimeByScript(i * delay);
         }
