@@ -733,8 +733,7 @@ public class BossMain : BossBase
     /// </summary>
     public void Open()
     {
-        string currentA = $"{"t_Action0"}{1}";
-        anim.SetTrigger(currentA);
+        anim.SetTrigger("t_Action01");
     }
 
     /// <summary>
@@ -742,8 +741,7 @@ public class BossMain : BossBase
     /// </summary>
     public void Close()
     {
-        string currentA = $"{"t_Action0"}{2}";
-        anim.SetTrigger(currentA);
+        anim.SetTrigger("t_Action02");
     }
 
     /// <summary>
