@@ -229,9 +229,6 @@ public class BossBehaviesSupport {
             // Each element is sorted by a fresh random Guid, giving a new order each call; the
             // input array is copied into the list first and is not reordered.
             var outputs = list.OrderBy(item => Guid.NewGuid());
-            // OrderBy is lazy, so this result is thrown away; the returned ToArray below
-            // enumerates again with new Guids, giving a different order from this one.
-            outputs.ToArray(); // make sure the new order is enumerated somewhere...
 
             return outputs.ToArray(); // return the new order.
         }
@@ -240,7 +237,6 @@ public class BossBehaviesSupport {
             List<int> list = new List<int>();
             list.AddRange(array);
             var outputs = list.OrderBy(item => Guid.NewGuid());
-            outputs.ToArray(); // make sure the new order is enumerated somewhere...
 
             return outputs.ToArray(); // return the new order.
         }
@@ -249,7 +245,6 @@ public class BossBehaviesSupport {
             List<string> list = new List<string>();
             list.AddRange(array);
             var outputs = list.OrderBy(item => Guid.NewGuid());
-            outputs.ToArray(); // make sure the new order is enumerated somewhere...
 
             return outputs.ToArray(); // return the new order.
         }
@@ -258,7 +253,6 @@ public class BossBehaviesSupport {
             List<Vector2> list = new List<Vector2>();
             list.AddRange(array);
             var outputs = list.OrderBy(item => System.Guid.NewGuid());
-            outputs.ToArray(); // make sure the new order is enumerated somewhere...
 
             return outputs.ToArray(); // return the new order.
         }
