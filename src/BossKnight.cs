@@ -278,7 +278,6 @@ public class BossKnight : BossBehavie, IBossBehavie
         List<int> result = new List<int>();
         result.AddRange(array);
         var result2 = result.OrderBy(item => System.Guid.NewGuid());
-        result2.ToArray();
         return result2.ToArray();
     }
 
@@ -288,7 +287,6 @@ public class BossKnight : BossBehavie, IBossBehavie
         List<Vector2> result = new List<Vector2>();
         result.AddRange(array);
         var result2 = result.OrderBy(item => System.Guid.NewGuid());
-        result2.ToArray();
         return result2.ToArray();
     }
     #endregion
