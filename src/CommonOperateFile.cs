@@ -93,8 +93,6 @@ public class CommonOperateFile
 
         string currentDir = System.IO.Path.GetFullPath(path);
         Debug.Log(currentDir);
-        // This value is overwritten on the next assignment.
-        newPath = currentDir + "\\";
         string[] dirParse = currentDir.Split('\\');
         newPath = "file:///";
         foreach (var dir in dirParse)
