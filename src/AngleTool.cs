@@ -181,7 +181,6 @@ public class AngleTool
         string output = Path.GetFullPath(path);
         Debug.Log(output);
         /// 輸出的話會是以左斜線的方式 還要轉成右斜線的網址
-        getPath = output + "\\";
         // Only backslashes are split on, so this targets Windows paths; the loop adds a trailing
         // slash after every piece, including the last folder.
         string[] splitResult = output.Split('\\');
