@@ -364,7 +364,7 @@ public class CameraFollow : MonoBehaviour
                     // Uses localPosition of the target, not TransformPoint, so this matches
                     // FixedUpdate only when the target and camera share a parent space.
                     transform.localPosition = followTraget.localPosition + new Vector3(0, -15, -10);
-                    transform.localRotation = Quaternion.Euler(-45, 0, 0);
+                    transform.localRotation = Quaternion.Euler(view3DAngle, 0, 0);
                 }
                 else
                 {
