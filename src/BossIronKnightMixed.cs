@@ -571,8 +571,8 @@ public class BossIronKnightMixed : BossBehavie, IBossBehavie {
         }
 
         enityGawain.TriggerAnim("t_onAction");
-        // The follow bounds here match those set in phase 3, with groundY written out as -4.
-        enityGawain.enityBossMove.SwitchAutoFollowMove(true, MyGame.m.stand.transform, 2f, -10f, -4f, 10f, 4f);
+        // The follow bounds here match those set in phase 3.
+        enityGawain.enityBossMove.SwitchAutoFollowMove(true, MyGame.m.stand.transform, 2f, -10f, groundY, 10f, 4f);
 
 
         yield return new WaitForSeconds(7f);
@@ -1479,21 +1479,21 @@ public class BossIronKnightMixed : BossBehavie, IBossBehavie {
     /// Ground stops for Bedivere's charge, all at groundY -4.
     /// </summary>
     private Vector2[] movePosGroundFull = {
-        new(12f, -4f),
-        new(6f, -4f),
-        new(-6f, -4f),
-        new(-12f, -4f)
+        new(12f, groundY),
+        new(6f, groundY),
+        new(-6f, groundY),
+        new(-12f, groundY)
     };
 
     private Vector2[] movePosGroundFullEX = {
-        new(12f, -4f),
-        new(-12f, -4f)
+        new(12f, groundY),
+        new(-12f, groundY)
     };
 
-    private Vector2 strikePosOutsideRight = new(24f, -4f);
-    private Vector2 strikePosRight = new(12f, -4f);
-    private Vector2 strikePosOutsideLeft = new(-24f, -4f);
-    private Vector2 strikePosLeft = new(-12f, -4f);
+    private Vector2 strikePosOutsideRight = new(24f, groundY);
+    private Vector2 strikePosRight = new(12f, groundY);
+    private Vector2 strikePosOutsideLeft = new(-24f, groundY);
+    private Vector2 strikePosLeft = new(-12f, groundY);
 
     private Vector2 originBediverePos = new(24f, -4f);
     private Vector2 originGawainPos = new(0f, 16f);
