@@ -582,8 +582,8 @@ public class BossArchon1st : BossBehavie, IBossBehavie
             // The ring sizes are 12, 24 and 36 for i = 0, 1 and 2.
             int count = (1 + i) * 12;
             // This is integer division before the float assignment, so 360/36 gives exactly 10. A
-            // count that does not divide 360 would lose its fraction here, while the spacing on
-            // line 554 rounds up.
+            // count that does not divide 360 would lose its fraction here, while the spacing below
+            // rounds up.
             float angeSingle = 360 / count;
 
             List<Bomber> bomberList = new List<Bomber>();
@@ -675,7 +675,8 @@ public class BossArchon1st : BossBehavie, IBossBehavie
     /// <returns></returns>
     protected override IEnumerator IAttackMode_11()
     {
-        // The boss stays unhurtable for the whole ending, and the player is frozen until line 663.
+        // The boss stays unhurtable for the whole ending, and the player is frozen until the end of
+        // this mode.
         boss.isDramaNoHurt = true;
         MyGame.m.stand.StopAndWatchDrama(true);
         var list = boss.contentDic["inBattleContent02"].ToArray();
