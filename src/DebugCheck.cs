@@ -121,7 +121,8 @@ public class DebugCheck : MonoBehaviour
             Debug.Log(streaming);
 
 
-            // Creates each test folder under that parent folder.
+            // Only checks whether each test folder exists under that parent folder and logs the
+            // result; nothing is created.
             CommonOperateFile.CheckDirectory(streaming + "\\TEVI");
             CommonOperateFile.CheckDirectory(streaming + "\\Crying Pony");
             CommonOperateFile.CheckDirectory(streaming + "\\UnderTale");
