@@ -15,7 +15,7 @@ public class BossCommonVer01 : BossBehavie, IBossBehavie
     }
     public override void OnBreaking()
     {
-        // Energy starts and a missile-circle block spawns at the boss's heart position.
+        // Logs, then the base handling starts energy spawning unless dontClearOnBreaking is set.
         Debug.Log("OnBreaking");
         base.OnBreaking();
     }
