@@ -175,14 +175,14 @@ public class PlayerAccount
         for (int i = 0; i < levelOptions.Length; i++)
         {
             // Only None and NoContinue can mark a solution; any other condition type stays false.
-            // NoContinue counts only when IsUsedChance reports true.
+            // NoContinue counts only when IsNoChanceUsed reports true.
             switch (levelOptions[i].conditionsType)
             {
                 case LevelOptionConditionType.None:
                     levelIsOptionPass[i] = true;
                     break;
                 case LevelOptionConditionType.NoContinue:
-                    if (MyGame.m.uiRestartPage.IsUsedChance())
+                    if (MyGame.m.uiRestartPage.IsNoChanceUsed())
                     {
                         levelIsOptionPass[i] = true;
                     }

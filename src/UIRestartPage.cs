@@ -315,7 +315,7 @@ public class UIRestartPage : UIBase
         }
     }
 
-    public bool IsUsedChance()
+    public bool IsNoChanceUsed()
     {
         // True only while no retry has been spent since Init.
         return chance == chanceMax;
