@@ -267,9 +267,9 @@ public class UIVisibelLevelElement : MonoBehaviour
     }
 
     /// <summary>
-    /// This returns true while the slot is still moving, despite the name.
+    /// This returns true while the slot is still moving.
     /// </summary>
-    public bool CheckIsMoveDone()
+    public bool CheckIsMoving()
     {
         return isActiveMoving;
     }
