@@ -186,8 +186,8 @@ public class UIVisibelLevelElement : MonoBehaviour
         }
 
         float absoluteDistance = Mathf.Abs(rectTransform.anchoredPosition.x);
-        int ccc = 150;
-        float ratio = Mathf.Lerp(2, 1, absoluteDistance / ccc);
+        int scaleRange = 150;
+        float ratio = Mathf.Lerp(2, 1, absoluteDistance / scaleRange);
         rectTransform.transform.localScale = new Vector2(ratio, ratio);
     }
 
