@@ -196,17 +196,17 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void Play(string tag, bool isFliter = true)
     {
-        bool isNoIdle = false;
+        bool isFoundIdle = false;
         foreach (var item in audioSources)
         {
             if (item.isPlaying == false)
             {
                 SoundAssetPlay(item, tag, isFliter);
-                isNoIdle = true;
+                isFoundIdle = true;
                 break;
             }
         }
-        if (isNoIdle == false)
+        if (isFoundIdle == false)
         {
             AudioSource audio = audioSources.OrderByDescending(a => a.time).FirstOrDefault();
             SoundAssetPlay(audio, tag, isFliter);
@@ -471,18 +471,18 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayTypeWord()
     {
-        bool isNoIdle = false;
+        bool isFoundIdle = false;
         string typeTag = "scene_talkKeys";
         foreach (var item in typeWordAudioSources)
         {
             if (item.isPlaying == false)
             {
                 SoundAssetPlay(item, typeTag);
-                isNoIdle = true;
+                isFoundIdle = true;
                 break;
             }
         }
-        if (isNoIdle == false)
+        if (isFoundIdle == false)
         {
             SoundAssetPlay(typeWordAudioSources[0], typeTag);
         }
