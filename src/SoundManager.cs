@@ -345,7 +345,7 @@ public class SoundManager : MonoBehaviour
     /// Pruning goes through a second list because a foreach cannot modify the list it walks. For
     /// example, a tag played at t=1.00 counts 1 at t=1.04 and 0 at t=1.06.
     /// </summary>
-    int CheckCurrentPreAudiosRepeatEX(string clipName)
+    int CheckCurrentPreAudiosRepeatEX(string tagName)
     {
         //計算那一些音樂快到要過氣的時候要淨除
         int repeatCount = 0;
@@ -367,7 +367,7 @@ public class SoundManager : MonoBehaviour
 
         foreach (var item in curretPlayingSoundRecords)
         {
-            if (item.tagName == clipName)
+            if (item.tagName == tagName)
             {
                 repeatCount += 1;
             }
