@@ -99,12 +99,11 @@ public class UIBeatCheckTool : MonoBehaviour
                 }
                 // Gap from the previous beat in pixels. Beats at 1.0 s and 1.5 s give 50. preTime
                 // is kept across calls and Clear does not reset it.
-                float distance = (float.Parse(str[1]) - preTime) * scaleValue;
-                float width = widthSum;
-                uI.Setting(i + 1,distance, width, color);
+                float gapWidth = (float.Parse(str[1]) - preTime) * scaleValue;
+                uI.Setting(i + 1,gapWidth, widthSum, color);
 
                 // Running total of all gaps so far.
-                widthSum += distance;
+                widthSum += gapWidth;
                 preTime = float.Parse(str[1]);
 
                 uiBeatEntsList.Add(uI);
