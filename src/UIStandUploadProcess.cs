@@ -42,8 +42,8 @@ public class UIStandUploadProcess : UIBase
         mainRectTransform.anchoredPosition3D = MyGame.m.mainCamera.WorldToScreenPoint(standPos) * MyGame.m.canvasScaleValue;
         // Fill ratio: count 3 of time 6 fills half the width. time must be nonzero.
         float currentValue = count / time;
-        float funValue = Mathf.Lerp(0, width, currentValue);
-        countdownBar.rectTransform.sizeDelta = new Vector2(funValue, countdownBar.rectTransform.sizeDelta.y);
+        float fillWidth = Mathf.Lerp(0, width, currentValue);
+        countdownBar.rectTransform.sizeDelta = new Vector2(fillWidth, countdownBar.rectTransform.sizeDelta.y);
 
         switch (uploadLevel)
         {
