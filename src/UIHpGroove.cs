@@ -24,9 +24,9 @@ public class UIHpGroove : MonoBehaviour
 
         bg.rectTransform.sizeDelta = new Vector3(width, bg.rectTransform.sizeDelta.y, 1);
 
-        float valueImageMagic = width - (4 * 2);
-        value.rectTransform.sizeDelta = new Vector3(valueImageMagic, bg.rectTransform.sizeDelta.y, 1);
-        value.rectTransform.anchoredPosition = new Vector2(-valueImageMagic * 0.5f, value.rectTransform.anchoredPosition.y);
+        float fillWidth = width - (4 * 2);
+        value.rectTransform.sizeDelta = new Vector3(fillWidth, bg.rectTransform.sizeDelta.y, 1);
+        value.rectTransform.anchoredPosition = new Vector2(-fillWidth * 0.5f, value.rectTransform.anchoredPosition.y);
 
         outline.rectTransform.sizeDelta = new Vector3(width,bg.rectTransform.sizeDelta.y,1);
 
