@@ -47,7 +47,7 @@ public class UICoverAlpha : MonoBehaviour
         {
             return;
         }
-        List<Enity> aibItems = MyGame.m.toolLoadMusicLevel.GeEntList<Energy>();
+        List<Enity> energies = MyGame.m.toolLoadMusicLevel.GeEntList<Energy>();
         //所有角色座標
         if (AngleTool.CheckWorldIsCoverOnUI(MyGame.m.stand.transform.position, MyGame.m.logicCamera, rectOnScreen))
         {
@@ -55,7 +55,7 @@ public class UICoverAlpha : MonoBehaviour
         }
         else
         {
-            foreach (Enity m in aibItems)
+            foreach (Enity m in energies)
             {
                 if (AngleTool.CheckWorldIsCoverOnUI(m.transform.position, MyGame.m.logicCamera, rectOnScreen))
                 {
