@@ -1922,26 +1922,26 @@ public class ToolLoadMusicLevel : MonoBehaviour
         ClearLevel();
         yield return new WaitForSeconds(1f);
 
-        bool allIsTrue = false;
+        bool isBonusEnergy = false;
         if (MyGame.m.uiRestartPage.IsNoChange())
         {
             if (MyGame.m.playerAccount.preLoseLevelIndex == currentLevelAssetData.index)
             {
-                allIsTrue = true;
+                isBonusEnergy = true;
             }
             else if(MyGame.m.playerAccount.exitBattleTimes >= 3)
             {
-                allIsTrue = true;
+                isBonusEnergy = true;
             }
         }
         // No formattable level states means the bonus cannot apply, whatever was decided above.
         if (MyGame.m.playerAccount.GetCurrentCanFormatPlayerLevelStates().Count == 0)
         {
-            allIsTrue = false;
+            isBonusEnergy = false;
         }
 
         MyGame.m.playerAccount.AddDeleteEnergy(25);
-        if (allIsTrue && MyGame.m.uiRestartPage.pageState == 0)
+        if (isBonusEnergy && MyGame.m.uiRestartPage.pageState == 0)
         {
              MyGame.m.playerAccount.AddDeleteEnergy(100);
         }
