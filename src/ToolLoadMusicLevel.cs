@@ -2203,8 +2203,8 @@ public class ToolLoadMusicLevel : MonoBehaviour
             else
             {
                 string[] temp = line.Split(':');
-                KeyPoint lsT = new KeyPoint(temp[0], float.Parse(temp[1]),count1);
-                loadMusicEditCode.Add(lsT);
+                KeyPoint keyPoint = new KeyPoint(temp[0], float.Parse(temp[1]),count1);
+                loadMusicEditCode.Add(keyPoint);
                 count1++;
             }
         }
