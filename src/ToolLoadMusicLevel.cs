@@ -2227,8 +2227,8 @@ public class ToolLoadMusicLevel : MonoBehaviour
                 {
                     //tag
                     string tagName = MyGame.getBetween(everyPoint[i], "#", "(");
-                    float f1 = float.Parse(MyGame.getBetween(everyPoint[i], "(", ","));
-                    float f2 = float.Parse(MyGame.getBetween(everyPoint[i], ",", ")"));
+                    float x = float.Parse(MyGame.getBetween(everyPoint[i], "(", ","));
+                    float y = float.Parse(MyGame.getBetween(everyPoint[i], ",", ")"));
                     string[] arg = MyGame.getBetween(everyPoint[i], ")", "", true).Split(',');
                     if (string.IsNullOrEmpty(tagName))
                     {
@@ -2236,7 +2236,7 @@ public class ToolLoadMusicLevel : MonoBehaviour
                     }
                     // The beat id is its position in keyBeatDatasList, which is why the list is
                     // cleared in LoadCode first.
-                    KeyBeatData newBeat = new KeyBeatData(tagName,new Vector2(f1, f2), loadMusicEditCode[inputIndex].soundName, keyBeatDatasList.Count, loadMusicEditCode[inputIndex].keyTime, arg);
+                    KeyBeatData newBeat = new KeyBeatData(tagName,new Vector2(x, y), loadMusicEditCode[inputIndex].soundName, keyBeatDatasList.Count, loadMusicEditCode[inputIndex].keyTime, arg);
                     keyBeatDatasList.Add(newBeat);
                 }
             }
