@@ -205,14 +205,14 @@ public class MapZone : MonoBehaviour
     public List<SceneEventTriggerJsonObject> GetSceneEventTriggerJsonObjects()
     {
         sceneEventTriggerJsonObjects.Clear();
-        foreach (SceneEventTrigger storyEvent in sceneEventTriggerGroup)
+        foreach (SceneEventTrigger sceneEventTrigger in sceneEventTriggerGroup)
         {
-            if(storyEvent == null)
+            if(sceneEventTrigger == null)
             {
                 Debug.LogError("故意留的可能錯誤" + this.name);
             }
-            sceneEventTriggerJsonObjects.Add(storyEvent.GetSceneEventTriggerJsonObject());
-            Debug.Log(storyEvent.GetSceneEventTriggerJsonObject().hasTrigger);
+            sceneEventTriggerJsonObjects.Add(sceneEventTrigger.GetSceneEventTriggerJsonObject());
+            Debug.Log(sceneEventTrigger.GetSceneEventTriggerJsonObject().hasTrigger);
         }
         Debug.Log("存取成功:" + sceneEventTriggerJsonObjects.Count);
         return sceneEventTriggerJsonObjects;
@@ -245,11 +245,11 @@ public class MapZone : MonoBehaviour
     {
         foreach (SceneEventTriggerJsonObject eventJsonObject in jsonObject.sceneEventTriggerJsonObjects)
         {
-            foreach (SceneEventTrigger storyEvent in sceneEventTriggerGroup)
+            foreach (SceneEventTrigger sceneEventTrigger in sceneEventTriggerGroup)
             {
-                if (storyEvent.name == eventJsonObject.tagName)
+                if (sceneEventTrigger.name == eventJsonObject.tagName)
                 {
-                    storyEvent.Load(eventJsonObject);
+                    sceneEventTrigger.Load(eventJsonObject);
                     break;
                 }
             }
