@@ -667,8 +667,8 @@ public class MapZone : MonoBehaviour
             else if (hasEndDramaData == true && sucessPairData.eventAssetData != null)
             {
                 Debug.Log("有事件的哦:" + sucessPairData.eventAssetData.name);
-                string[] triggerStroyEvents03 = new string[] { sucessPairData.eventAssetData.name };
-                MyGame.m.storyEventManager.RefreshCounter(triggerStroyEvents03, storyEventSource, storyObjectSource,false,false);
+                string[] eventTags = new string[] { sucessPairData.eventAssetData.name };
+                MyGame.m.storyEventManager.RefreshCounter(eventTags, storyEventSource, storyObjectSource,false,false);
 
             }
             else
