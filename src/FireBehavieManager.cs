@@ -32,7 +32,7 @@ public class FireBehavieManager : MonoBehaviour
                     break;
             }
         }
-        bool flag = false;
+        bool isFromPool = false;
         Bullet bullet = null;
         float num2 = startAngle;
         if (isFireCenter)
@@ -48,12 +48,12 @@ public class FireBehavieManager : MonoBehaviour
             bullet = MyGame.m.enityPoolManager.GetItemFromPool(key) as Bullet;
             if (bullet != null)
             {
-                flag = true;
+                isFromPool = true;
                 bullet.Init(fireBehavie);
             }
             else
             {
-                flag = false;
+                isFromPool = false;
                 // New bullets spawn at pos directly. Pooled ones are placed by Reborn after
                 // configuration.
                 bullet = UnityEngine.Object.Instantiate(fireBehavie.bulletSample, pos, Quaternion.identity, MyGame.m.enityPoolManager.transform).GetComponent<Bullet>();
@@ -70,7 +70,7 @@ public class FireBehavieManager : MonoBehaviour
             {
                 bullet.commonBulletVirtualColor = fireBehavie.commonBulletVirtualColor;
             }
-            if (flag)
+            if (isFromPool)
             {
                 bullet.Reborn(pos);
             }
