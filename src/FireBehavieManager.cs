@@ -34,12 +34,12 @@ public class FireBehavieManager : MonoBehaviour
         }
         bool isFromPool = false;
         Bullet bullet = null;
-        float num2 = startAngle;
+        float firstAngle = startAngle;
         if (isFireCenter)
         {
             // Centres the fan on startAngle. For example, 5 bullets 10° apart starting at 90 give
             // 70, 80, 90, 100 and 110.
-            num2 = startAngle - (num - 1) * addAngle / 2f;
+            firstAngle = startAngle - (num - 1) * addAngle / 2f;
         }
         // The pool key is the prefab name, so two prefabs with the same name share a pool.
         string key = fireBehavie.bulletSample.name;
@@ -60,7 +60,7 @@ public class FireBehavieManager : MonoBehaviour
                 bullet.Init(fireBehavie);
                 MyGame.m.enityPoolManager.AddToPool(bullet);
             }
-            bullet.Set(key, num2 + addAngle * (float)i, speed, lifeTime, fireBehavie.isDeadByCollided, isFreezeRotate, isFlip, fireBehavie.isFireDirReverse, fireBehavie.isFlipByDir);
+            bullet.Set(key, firstAngle + addAngle * (float)i, speed, lifeTime, fireBehavie.isDeadByCollided, isFreezeRotate, isFlip, fireBehavie.isFireDirReverse, fireBehavie.isFlipByDir);
             bullet.SetDepth(fireBehavie.depth);
             // Damage comes from the asset, falling back to 25 when the asset leaves it at zero.
             bullet.damage = fireBehavie.damage != 0 ? fireBehavie.damage : 25;
