@@ -38,17 +38,17 @@ public class EnityRandomStringWithColl : MonoBehaviour
         {
             return;
         }
-        bool flag = false;
+        bool isMultiLine = false;
         // A height above 1.8 is treated as multi-line text and gets a collider 1 unit tall instead
         // of 0.7.
         if ((double)textMeshPro.textBounds.size.y > 1.8)
         {
-            flag = true;
+            isMultiLine = true;
         }
         switch (MyGame.m.language)
         {
             case Language.RUS:
-                if (flag)
+                if (isMultiLine)
                 {
                     // Collider width is the text width minus 1.2 and centred horizontally. Russian
                     // multi-line text also shifts down by 0.15.
@@ -65,7 +65,7 @@ public class EnityRandomStringWithColl : MonoBehaviour
                 textMeshPro.lineSpacing = -15f;
                 break;
             default:
-                if (flag)
+                if (isMultiLine)
                 {
                     boxColl.offset = new Vector2(textMeshPro.textBounds.min.x + textMeshPro.textBounds.size.x * 0.5f, textMeshPro.textBounds.center.y);
                     boxColl.size = new Vector2(textMeshPro.textBounds.size.x - 1.2f, 1f);
