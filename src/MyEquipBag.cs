@@ -354,16 +354,16 @@ public class MyEquipBag
     {
         // Counts only visible chips, so index skips hidden ones; null when index is past the last
         // visible chip.
-        int indexFuck = 0;
+        int visibleIndex = 0;
         foreach (EquipmentItem equipmentItem in this.currentEquipedItem)
         {
             if (equipmentItem.assetData.isNeedHide == false)
             {
-                if (indexFuck == index)
+                if (visibleIndex == index)
                 {
                     return equipmentItem;
                 }
-                indexFuck++;
+                visibleIndex++;
             }
         }
         return null;
@@ -373,7 +373,7 @@ public class MyEquipBag
     /// </summary>
     public EquipmentItem GetCurrentEquipAuto(bool isWantActive)
     {
-        int indexFuck = 0;
+        int visibleIndex = 0;
         EquipmentItem returnEquipment = null;
 
         foreach (EquipmentItem equipmentItem in this.currentEquipedItem)
@@ -387,7 +387,7 @@ public class MyEquipBag
                 }
                 else
                 {
-                    if (indexFuck == 0)
+                    if (visibleIndex == 0)
                     {
                         // the first equip is always active in battle, so just skip it
                     }
@@ -403,7 +403,7 @@ public class MyEquipBag
                             returnEquipment = equipmentItem;
                         }
                     }
-                    indexFuck++;
+                    visibleIndex++;
                 }
 
 
