@@ -419,20 +419,20 @@ public class MyEquipBag
     /// </summary>
     public int GetIndexCurrentEquipAuto(bool isWantActive)
     {
-        int indexFuck = -1;
+        int rawIndex = -1;
 
         foreach (EquipmentItem equipmentItem in this.currentEquipedItem)
         {
-            indexFuck++;
+            rawIndex++;
             if (equipmentItem.assetData.isNeedHide == false)
             {
                 if (isWantActive)
                 {
-                    return indexFuck;
+                    return rawIndex;
                 }
                 else
                 {
-                    if (indexFuck == 0)
+                    if (rawIndex == 0)
                     {
                         // the first equip is always active in battle, so just skip it
                     }
@@ -440,7 +440,7 @@ public class MyEquipBag
                     {
                         if (equipmentItem.assetData.tagName == MyHash.equipEmpty01)
                         {
-                            return indexFuck;
+                            return rawIndex;
                         }
                     }
                 }
