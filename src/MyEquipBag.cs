@@ -504,9 +504,9 @@ public class MyEquipBag
             Debug.LogError("空間計算壞掉了??");
             this.usedEquipSpace = 0;
         }
-        EquipmentItem weakEq = GetCurrentEquipByTagName(tagName);
+        EquipmentItem installedItem = GetCurrentEquipByTagName(tagName);
         Debug.Log("嘗試移除裝備(後)---->" + this.currentEquipedItem.Count);
-        this.currentEquipedItem.Remove(weakEq);
+        this.currentEquipedItem.Remove(installedItem);
         Debug.Log("嘗試移除裝備(前)---->" + this.currentEquipedItem.Count);
         MyGame.m.stand.e.RefreshCurrentEquipContent(this.currentEquipedItem.ToArray(), this.equipElementInBag.ToArray());
     }
