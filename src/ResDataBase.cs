@@ -783,23 +783,23 @@ public class ResDataBase : MonoBehaviour
     /// </summary>
     public UnlockItemAssetData[] GetAchievements(bool isIncludeHide = false)
     {
-        List<UnlockItemAssetData> somesomeUnlockItems = new List<UnlockItemAssetData>();
+        List<UnlockItemAssetData> unlockItems = new List<UnlockItemAssetData>();
         foreach (UnlockItemAssetData asset in resUnlockItemAssetData.Values)
         {
             if (isIncludeHide)
             {
-                somesomeUnlockItems.Add(asset);
+                unlockItems.Add(asset);
             }
             else
             {
                 if (asset.isHide == false)
                 {
-                    somesomeUnlockItems.Add(asset);
+                    unlockItems.Add(asset);
                 }
             }
         }
 
-        return somesomeUnlockItems.ToArray();
+        return unlockItems.ToArray();
     }
 
     /// <summary>
