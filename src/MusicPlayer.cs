@@ -14,7 +14,7 @@ public class MusicPlayer : MonoBehaviour
     float mainValue;
     int trackSampleCount;
     double lastFrameDSPTime;
-    float isTimeFreeze;
+    float lastDeltaTime;
 
     void Awake()
     {
@@ -48,15 +48,15 @@ public class MusicPlayer : MonoBehaviour
         }
         // With time scale 0 FixedUpdate stops running, so loop checks move into Update while time
         // is frozen.
-        isTimeFreeze = Time.deltaTime;
-        if (isTimeFreeze == 0)//如果處理時間暫停計算
+        lastDeltaTime = Time.deltaTime;
+        if (lastDeltaTime == 0)//如果處理時間暫停計算
         {
             UpdatePlaying();
         }
     }
     void FixedUpdate()
     {
-        if (isTimeFreeze != 0)//如果不處理時間暫停計算
+        if (lastDeltaTime != 0)//如果不處理時間暫停計算
         { UpdatePlaying(); }
     }
 
