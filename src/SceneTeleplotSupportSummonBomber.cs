@@ -53,14 +53,14 @@ public class SceneTeleplotSupportSummonBomber : MonoBehaviour
         // so the loop keeps running off screen.
         if (Vector2.Distance(MyGame.m.stand.transform.position, transform.position) < 30)
         {
-            Vector2 originPos2 = originPos;
+            Vector2 firePos = originPos;
             if (isRandomPos)
             {
                 // A random point within randomRange around originPos. It is recomputed on every
                 // shot.
-                originPos2 = AngleTool.GetRandomCircleRangePos(randomRange, originPos);
+                firePos = AngleTool.GetRandomCircleRangePos(randomRange, originPos);
             }
-            MyGame.m.toolLoadMusicLevel.CreateFireAdvancedDirect(bomberTag, "Advance", bulletTag, originPos2, 0, 1, 0, 0, bulletLifeTime, 0, 0, 0, 0, 1);
+            MyGame.m.toolLoadMusicLevel.CreateFireAdvancedDirect(bomberTag, "Advance", bulletTag, firePos, 0, 1, 0, 0, bulletLifeTime, 0, 0, 0, 0, 1);
             // Puts the object back at its recorded start position after each shot.
             transform.position = originPos;
         }
