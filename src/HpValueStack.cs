@@ -8,7 +8,7 @@ using DG.Tweening;
 public class HpValueStack : MonoBehaviour
 {
 
-    const float weightSet = 62f;
+    const float widthSet = 62f;
     const float heightSet = 14f;
     const float matchHp = 20f;
 
@@ -41,7 +41,7 @@ public class HpValueStack : MonoBehaviour
 
         // Example: hp 40 gives scale 2, so 62*2 + (14.88 - 29.76) = 109.12. hp 20 gives exactly
         // 62.
-        currentStackMaxValue = weightSet * (hpSet / matchHp) + TrapezoidalConvet(hpSet / matchHp);
+        currentStackMaxValue = widthSet * (hpSet / matchHp) + TrapezoidalConvet(hpSet / matchHp);
 
         var w = currentStackMaxValue;
         var h = heightSet;
