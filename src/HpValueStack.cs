@@ -44,12 +44,11 @@ public class HpValueStack : MonoBehaviour
         currentStackMaxValue = widthSet * (hpSet / matchHp) + TrapezoidalConvet(hpSet / matchHp);
 
         var w = currentStackMaxValue;
-        var h = heightSet;
 
         
         foreach (var item in rects)
         {
-            item.sizeDelta = new Vector2(w, h);
+            item.sizeDelta = new Vector2(w, heightSet);
         }
 
         valueRect.anchoredPosition = new Vector2(w/2, 0f);
