@@ -29,7 +29,7 @@ public class MyControll : MonoBehaviour
     public float dashTriggerValueLeft;
 
     bool isPressSpcial;
-    bool isWASH;
+    bool isWASD;
 
     [HideInInspector]
     public bool isController;
@@ -88,7 +88,7 @@ public class MyControll : MonoBehaviour
     }
 
     /// <summary>
-    /// Changes only the preview. isWASH selects the keyboard axis pair in StickDir and DashDir
+    /// Changes only the preview. isWASD selects the keyboard axis pair in StickDir and DashDir
     /// right away, even before the change is applied.
     /// </summary>
     public void SwitchMoveGroupKeyCode(int moveGroupKeyIndex)
@@ -101,7 +101,7 @@ public class MyControll : MonoBehaviour
                 keyValuePairsPreview[BtnKey.Down] = KeyCode.DownArrow;
                 keyValuePairsPreview[BtnKey.Left] = KeyCode.LeftArrow;
                 keyValuePairsPreview[BtnKey.Right] = KeyCode.RightArrow;
-                isWASH = false;
+                isWASD = false;
                 break;
 
             case 1:
@@ -109,7 +109,7 @@ public class MyControll : MonoBehaviour
                 keyValuePairsPreview[BtnKey.Down] = KeyCode.S;
                 keyValuePairsPreview[BtnKey.Left] = KeyCode.A;
                 keyValuePairsPreview[BtnKey.Right] = KeyCode.D;
-                isWASH = true;
+                isWASD = true;
                 break;
         }
 
@@ -934,7 +934,7 @@ public class MyControll : MonoBehaviour
         var m = new Vector2(inputDevice.DPadX, inputDevice.DPadY);
         if (m == Vector2.zero)
         {
-            if (isWASH == true)
+            if (isWASD == true)
             {
                 m = new Vector2(Input.GetAxis("HorizontalWASD"), Input.GetAxis("VerticalWASD"));
             }
@@ -967,7 +967,7 @@ public class MyControll : MonoBehaviour
         var m = new Vector2(inputDevice.DPadX, inputDevice.DPadY);
         if (m == Vector2.zero)
         {
-            if (isWASH == true)
+            if (isWASD == true)
             {
                 m = new Vector2(Input.GetAxis("HorizontalWASD"), Input.GetAxis("VerticalWASD"));
             }
