@@ -862,7 +862,7 @@ public class MyControll : MonoBehaviour
     /// </summary>
     /// <param name="btnKey"></param>
     /// <returns></returns>
-    public bool CheckWasWasRepeated(BtnKey btnKey)
+    public bool CheckWasRepeated(BtnKey btnKey)
     {
         if (isBlockBtn)
         {
