@@ -124,7 +124,7 @@ public class UIBattleMessage : MonoBehaviour {
                 // Screen position is multiplied by the canvas scale so the bubble tracks the
                 // speaker under the canvas scaler; adjustPos (0, 50 after Init) lifts it above the
                 // anchor point.
-                storyTalk.axis.anchoredPosition = (Vector2)Camera.main.WorldToScreenPoint(storyTalk.followTransform.position) * MyGame.m.canvasScaleValue + (Vector2)storyTalk.adjustPos;
+                storyTalk.axis.anchoredPosition = (Vector2)Camera.main.WorldToScreenPoint(storyTalk.followTransform.position) * MyGame.m.canvasScaleValue + storyTalk.adjustPos;
             }
         }
     }
