@@ -787,7 +787,7 @@ public class TutorialPC : Tutorial
         // Turns the vector from the player to the boss heart into one of four direction buckets
         // and pushes a matching forced move. The bucket-to-key mapping (0 Left, 1 Right, 2 Up, 3
         // Down) follows what AngleTool returns, so it must be changed with that helper.
-        switch (AngleTool.GetAngleFourWay(AngleTool.dir2DtoAngleZFlip((Vector2)MyGame.m.toolLoadMusicLevel.currentBossMain.heartPos - (Vector2)MyGame.m.stand.transform.position)))
+        switch (AngleTool.GetAngleFourWay(AngleTool.dir2DtoAngleZFlip(MyGame.m.toolLoadMusicLevel.currentBossMain.heartPos - (Vector2)MyGame.m.stand.transform.position)))
         {
             case 0:
                 MyGame.m.stand.ForceMove(BtnKey.Left);
