@@ -261,18 +261,18 @@ public class ToolLoadMusicLevel : MonoBehaviour
             // A zero direction would have no angle, so identity rotation is used.
             if (dir == Vector2.zero)
             {
-                thisGO = GameObject.Instantiate(entityAsssetData.enityData.GetGameObject(), pos, Quaternion.identity, targetTransform) as GameObject;
+                thisGO = GameObject.Instantiate(entityAsssetData.enityData.GetGameObject(), pos, Quaternion.identity, targetTransform);
             }
             else
             {
-                thisGO = GameObject.Instantiate(entityAsssetData.enityData.GetGameObject(), pos, Quaternion.Euler(0, 0, AngleTool.dir2DtoAngleZFlip(dir)), targetTransform) as GameObject;
+                thisGO = GameObject.Instantiate(entityAsssetData.enityData.GetGameObject(), pos, Quaternion.Euler(0, 0, AngleTool.dir2DtoAngleZFlip(dir)), targetTransform);
             }
 
             if (entityAsssetData.enityData.soundAssetData != null)
             {
                 SoundManager.m.Play(entityAsssetData.enityData.soundAssetData.tag);
             }
-            e = thisGO.GetComponent<Effect>() as Effect;
+            e = thisGO.GetComponent<Effect>();
             e.Init(tagName, true, entityAsssetData);
             MyGame.m.enityPoolManager.AddToPool(e);
             return e;
