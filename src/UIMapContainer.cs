@@ -69,7 +69,7 @@ public class UIMapContainer : MonoBehaviour
 
     public void ClonePlayerMarker(RectTransform marker)
     {
-        _playerMarker = Instantiate(marker , (Transform)_canvasRectTransform);
+        _playerMarker = Instantiate(marker , _canvasRectTransform);
         _playerMarker.gameObject.SetActive(true);
     }
 
