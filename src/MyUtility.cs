@@ -404,10 +404,10 @@ public class MyUtility
     {
         return new Rect()
         {
-            x = (float)sp.rect.x / sp.texture.width,
-            y = (float)sp.rect.y / sp.texture.height,
-            width = (float)sp.rect.width / sp.texture.width,
-            height = (float)sp.rect.height / sp.texture.height,
+            x = sp.rect.x / sp.texture.width,
+            y = sp.rect.y / sp.texture.height,
+            width = sp.rect.width / sp.texture.width,
+            height = sp.rect.height / sp.texture.height,
         };
     }
     public static Vector2[] findLine(Vector2 v0, Vector2 v1)
