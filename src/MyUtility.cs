@@ -550,7 +550,7 @@ public class MyUtility
         char[] cTmp = s.ToCharArray();
         Array.Reverse(cTmp);
 
-        return Convert.ToString(new string(cTmp)).ToLower();
+        return new string(cTmp).ToLower();
     }
 
     public static int ConvertFrom32(string s)
