@@ -437,7 +437,7 @@ public class MyUtility
             path[i] = new Vector2(x0, y0);
 
             int e2 = 2 * err;
-            if (2 * err > -dy)
+            if (e2 > -dy)
             {
                 err -= dy;
                 x0 += step_x;
