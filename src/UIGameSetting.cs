@@ -1456,8 +1456,7 @@ public class UIGameSetting : UIBase
         {
             try
             {
-                JsonKeySetting jsonKeySetting = JsonUtility.FromJson<JsonKeySetting>(content);
-                currentJsonKeySetting = jsonKeySetting;
+                currentJsonKeySetting = JsonUtility.FromJson<JsonKeySetting>(content);
 
                 // JsonUtility cannot serialize dictionaries, so the stored lists are converted
                 // into the key and gamepad dictionaries before use.
@@ -1520,8 +1519,7 @@ public class UIGameSetting : UIBase
         {
             try
             {
-                JsonPhoneSetting jsonPhoneSetting = JsonUtility.FromJson<JsonPhoneSetting>(content);
-                currentJsonPhoneSetting = jsonPhoneSetting;
+                currentJsonPhoneSetting = JsonUtility.FromJson<JsonPhoneSetting>(content);
                 success = true;
 
             }
