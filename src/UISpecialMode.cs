@@ -209,8 +209,7 @@ public class UISpecialMode : UIBase
         }
         else
         {
-            JsonZoneScoreRecord tempJsonDataSet = JsonUtility.FromJson<JsonZoneScoreRecord>(text);
-            this.jsonZoneScoreRecord = tempJsonDataSet;
+            this.jsonZoneScoreRecord = JsonUtility.FromJson<JsonZoneScoreRecord>(text);
             this.jsonZoneScoreRecord.JsonDictionaryCovert();
         }
         // From here on, currentTimeRecord and jsonZoneScoreRecord.timeRecord are the same
