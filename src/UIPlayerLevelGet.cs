@@ -68,9 +68,7 @@ public class UIPlayerLevelGet : UIBase
             tittleTag = "";
         }
 
-        string tempTextMeshName = MyGame.m.resDataBase.GetLanguageAssetData("langUI", tittleTag, false);
-
-        tittleName = tempTextMeshName;
+        tittleName = MyGame.m.resDataBase.GetLanguageAssetData("langUI", tittleTag, false);
     }
 
     public void SetTittle(ExpTittleType expTittleType)
