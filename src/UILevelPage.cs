@@ -100,36 +100,29 @@ public class UILevelPage : UIBase
         switch (currentLevelData.levelOptions[uiCommonSelectManagerSub.GetSelectIndex()].optionName)
         {
             case OptionName.Hack:
-                string des = "再次入侵這個程式";
-                descriptionTextMesh.text = des;
+                descriptionTextMesh.text = "再次入侵這個程式";
                 break;
             case OptionName.Data:
-                string des11 = "查閱該程式的資料記錄";
-                descriptionTextMesh.text = des11;
+                descriptionTextMesh.text = "查閱該程式的資料記錄";
                 break;
             case OptionName.CoreHack:
                  if(MyGame.m.playerAccount.GetMatchPlayerLevelState(currentLevelID)?.isTakeOut == true)
                 {
-                    string des0 = "深度入侵(已完成)";
-                    descriptionTextMesh.text = des0;
+                    descriptionTextMesh.text = "深度入侵(已完成)";
                 }
                  else
                 {
-                    string des02 = "深度入侵";
-                    descriptionTextMesh.text = des02;
+                    descriptionTextMesh.text = "深度入侵";
                 }
                 break;
             case OptionName.Format:
-                string des2 = "永久的刪除這個程式，獲得這支程式的晶體，注意這是不可逆的操作！";
-                descriptionTextMesh.text = des2;
+                descriptionTextMesh.text = "永久的刪除這個程式，獲得這支程式的晶體，注意這是不可逆的操作！";
                 break;
             case OptionName.Decompile:
-                string des3 = "達到一定條件後，可以完全掌握這支程式的構成，並進一步獲得晶體";
-                descriptionTextMesh.text = des3;
+                descriptionTextMesh.text = "達到一定條件後，可以完全掌握這支程式的構成，並進一步獲得晶體";
                 break;
             case OptionName.Back:
-                string des5 = "";
-                descriptionTextMesh.text = des5;
+                descriptionTextMesh.text = "";
                 break;
             default:
                 break;
