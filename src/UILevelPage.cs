@@ -389,8 +389,7 @@ public class UILevelPage : UIBase
 
         }
 
-        string key = "ans";
-        foreach (var item in contentDic[key])
+        foreach (var item in contentDic["ans"])
         {
             UICustomOptionElement op = GameObject.Instantiate(sampleLong, uiCommonSelectManagerCoreHack.transform);
             op.SetText(item);
