@@ -405,8 +405,7 @@ public class UIBattleMessage : MonoBehaviour {
 
             // Control tags (none, end, clear, allClear) are handled first; anything else counts as
             // a portrait or effect command for that index.
-            bool b = OperateSpineNpcCG(index, operateTag);
-            if (b) {
+            if (OperateSpineNpcCG(index, operateTag)) {
                 continue;
             }
 
