@@ -399,8 +399,7 @@ public class ToolLoadMusicLevel : MonoBehaviour
         MyGame.m.cameraFollow.Switch3DView(MyGame.m.cameraFollow.is3DViwe);
         if (isFlyToTeleplot)
         {
-            Vector3 teleplotPos = MyGame.m.mapZone.GetSaveTeleplot().position;
-            MyGame.m.stand.Teleplot((Vector2)teleplotPos,false);
+            MyGame.m.stand.Teleplot((Vector2)MyGame.m.mapZone.GetSaveTeleplot().position,false);
         }
         else
         {
