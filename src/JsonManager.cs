@@ -242,12 +242,10 @@ public class JsonManager : MonoBehaviour
         {
             Debug.Log("QQ");
         }
-        string localZoneName = zoneName;
-        int localZonePhase = zonePhase;
         Vector2 standPos = new Vector2();
         // Opens the load window so the Load methods apply this fresh state.
         isCanLoad = true;
-        loaddingInJsonObject = new JsonObject(renewEventTriggerCounters, jsonObject, derivativeObject,sceneEventTriggerJsonObjects, playerLevelStates,equipCurrentList, newGameEquipeItem, eventAssetTagNames, localZoneName, localZonePhase, standPos, 0f,MyGame.modeType,0,null,0,null, mapSectionJsonObjects);
+        loaddingInJsonObject = new JsonObject(renewEventTriggerCounters, jsonObject, derivativeObject,sceneEventTriggerJsonObjects, playerLevelStates,equipCurrentList, newGameEquipeItem, eventAssetTagNames, zoneName, zonePhase, standPos, 0f,MyGame.modeType,0,null,0,null, mapSectionJsonObjects);
         // Reset runs after the constructor and sets the plain fields to their new-game values.
         loaddingInJsonObject.Reset();
     }
