@@ -65,8 +65,7 @@ public class LimitList<T>
         }
         if (size < list.Count)
         {
-            int a = list.Count - size;
-            list.RemoveRange(size, a);
+            list.RemoveRange(size, list.Count - size);
         }
         limitSize = size;
     }
