@@ -189,8 +189,7 @@ public class MapZone : MonoBehaviour
     public List<StoryEventDerivativeObject> GetStoryEventDervivativeObject()
     {
         storyEventDerivativeObject.Clear();
-        StoryEvent[] temp = derivativeGroup.GetComponentsInChildren<StoryEvent>();
-        foreach (StoryEvent storyEvent in temp)
+        foreach (StoryEvent storyEvent in derivativeGroup.GetComponentsInChildren<StoryEvent>())
         {
             // Dead NPCs and ones that remove themselves after their talk ends are left out of the
             // save, so they are not recreated on load.
