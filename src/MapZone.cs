@@ -647,9 +647,7 @@ public class MapZone : MonoBehaviour
         }
         // The follow-up story steps below run only when this battle ID has an entry in the
         // dictionary.
-        bool contain = CheckTriggerBattleSourceTag(enddingBattleLevelID);
-
-        if (contain)
+        if (CheckTriggerBattleSourceTag(enddingBattleLevelID))
         {
             // A phase change of zero or less means the NPC keeps its current dialogue phase.
             if (hasEndDramaData == true && storyEventSource != null && sucessPairData.changeStoryEventPhase > 0)
