@@ -1538,8 +1538,7 @@ public class MyGame : MonoBehaviour
     /// </summary>
     public bool IsForceLoading()
     {
-        int it = m.virusObject.virusIndex;
-        switch (it)
+        switch (m.virusObject.virusIndex)
         {
             case 0:
                 return false;
@@ -1550,8 +1549,7 @@ public class MyGame : MonoBehaviour
 
     public bool IsBrokenTittle()
     {
-        int it = m.virusObject.virusIndex;
-        switch (it)
+        switch (m.virusObject.virusIndex)
         {
             case 0:
                 return false;
@@ -1570,8 +1568,7 @@ public class MyGame : MonoBehaviour
             return false;
         }
 
-        int it = m.virusObject.virusIndex;
-        switch (it)
+        switch (m.virusObject.virusIndex)
         {
             case 0:
             case 99:
