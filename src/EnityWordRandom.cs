@@ -31,8 +31,7 @@ public class EnityWordRandom : MonoBehaviour
     private void OnEnable()
     {
         // The upper bound is exclusive, so the result is 0 or 1 and word_JP is never chosen.
-        int num = Random.Range(0, 2);
-        switch (num)
+        switch (Random.Range(0, 2))
         {
             case 0:
                 currentWord = word_CH;
