@@ -819,8 +819,7 @@ public class MyControll : MonoBehaviour
         {
             // Only the strongest entry drives the motor. Weaker ones keep ageing in Update and
             // take over if they are still alive when the strongest one ends.
-            var objs = vibrateObjects.OrderByDescending(x => x.intensity);
-            var firstObj = objs.First();
+            var firstObj = vibrateObjects.OrderByDescending(x => x.intensity).First();
             if (firstObj != null)
             {
                 currentIntensity = firstObj.intensity;
