@@ -20,7 +20,6 @@ public class ParticleSpriteCopy : MonoBehaviour {
 	/// renderer's current frame.
 	/// </summary>
 	void LateUpdate(){
-		Sprite mySprite=spriteRenderer.sprite;
-			particleTex.SetSprite(0,mySprite);
+		particleTex.SetSprite(0,spriteRenderer.sprite);
 	}
 }
