@@ -12,7 +12,6 @@ public class ParticleSpriteCopy : MonoBehaviour {
 	{
 		particleTex = particle.textureSheetAnimation;
 		particleMain = particle.main;
-		Sprite mySprite=spriteRenderer.sprite;
 	}
 
 	/// <summary>
