@@ -57,7 +57,6 @@ public class MusicLineManager : MonoBehaviour
                             // Parented to nothing, unlike pooled types, so the boss is not placed
                             // under the pool manager's transform.
                             enity = Instantiate(MyGame.m.resDataBase.GetObjectSource(data.enityData.resName), beatData.bornPos, Quaternion.identity);
-                            var main = enity.GetComponent<BossPart>();
                             var thisMain = enity.GetComponent<BossMain>();
                             if(thisMain)
                             {
