@@ -177,13 +177,6 @@ public class MusicLineManager : MonoBehaviour
 
 
             case MonsterType.energy:
-                // Takes the world positions of the screen's bottom-left and top-right corners; the
-                // second pair is stored as width and height, not as a size.
-                Rect cameraRect = new Rect(MyGame.m.logicCamera.ScreenToWorldPoint(new Vector2(0, 0)).x,
-                    MyGame.m.logicCamera.ScreenToWorldPoint(new Vector2(0, 0)).y,
-                    MyGame.m.logicCamera.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height)).x,
-                    MyGame.m.logicCamera.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height)).y);
-
                 Vector2 bornPoint = beatData.bornPos;
 
                 // Energy is never pooled and is not parented to the pool manager.
