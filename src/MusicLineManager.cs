@@ -177,10 +177,8 @@ public class MusicLineManager : MonoBehaviour
 
 
             case MonsterType.energy:
-                Vector2 bornPoint = beatData.bornPos;
-
                 // Energy is never pooled and is not parented to the pool manager.
-                enity = Instantiate(MyGame.m.resDataBase.GetObjectSource(data.enityData.resName), bornPoint, Quaternion.identity);
+                enity = Instantiate(MyGame.m.resDataBase.GetObjectSource(data.enityData.resName), beatData.bornPos, Quaternion.identity);
                 Energy energy = enity.GetComponent<Energy>();
                 energy.Init(beatData.bornPos, data);
                 // The action is applied after Init so it works on an initialised object; action
