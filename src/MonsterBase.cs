@@ -261,7 +261,6 @@ public class MonsterBase : EnityBattleBase
     public string GetAnimState()
     {
         AnimatorClipInfo[] clipInfos = anim.GetCurrentAnimatorClipInfo(0);
-        float length = clipInfos[0].clip.length;
         return clipInfos[0].clip.name;
     }
     /// <summary>
