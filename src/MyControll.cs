@@ -467,7 +467,6 @@ public class MyControll : MonoBehaviour
         MouseVisiableUpdate();
         var inputDevice = InputManager.ActiveDevice;
         var dashRight = inputDevice.Action1.WasPressed;
-        var moveDir = new Vector2(inputDevice.Direction.X, inputDevice.Direction.Y);
 
         // Rebind capture: the first KeyCode reported down in this frame, in enum order, goes into
         // the preview only. The live map changes only when ApplyChange is called.
@@ -584,7 +583,6 @@ public class MyControll : MonoBehaviour
         var inputDevice = InputManager.ActiveDevice;
 
         filteredDirection.Filter(inputDevice.Direction, Time.deltaTime);
-        var angle = filteredDirection.Angle;
 
         switch (btnKey)
         {
