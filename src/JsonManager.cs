@@ -194,7 +194,7 @@ public class JsonManager : MonoBehaviour
         List<EquipmentItem> equipCurrentList = new List<EquipmentItem>();
         List<EquipmentItem> newGameEquipeItem = new List<EquipmentItem>();
 
-        EquipmentItem preFusionElement = new EquipmentItem(MyGame.m.resDataBase.GetEquipmentAssetData("equipEmpty01"));
+        EquipmentItem preFusionElement = new EquipmentItem(MyGame.m.resDataBase.GetEquipmentAssetData(MyHash.equipEmpty01));
         // A new game starts with two equipEmpty01 in the bag and four more in the equipped slots.
         preFusionElement.numberOwned = 2;
         newGameEquipeItem.Add(preFusionElement);
@@ -202,7 +202,7 @@ public class JsonManager : MonoBehaviour
         List<string> eventAssetTagNames = new List<string>();
         for (int i = 0; i < 4; i++)
         {
-            equipCurrentList.Add(new EquipmentItem(MyGame.m.resDataBase.GetEquipmentAssetData("equipEmpty01")));
+            equipCurrentList.Add(new EquipmentItem(MyGame.m.resDataBase.GetEquipmentAssetData(MyHash.equipEmpty01)));
         }
         string zoneName = "Zone99";
         // The default start zone is Zone99, or Zone97standard in the experience version. A custom

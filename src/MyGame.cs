@@ -1427,10 +1427,10 @@ public class MyGame : MonoBehaviour
         m.myEquipBag.ClearEquipBag();
         for (int i = 0; i < 4; i++)
         {
-            m.myEquipBag.PlayerGetEuipment("equipEmpty01", true, false, false, false);
+            m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, true, false, false, false);
         }
 
-        m.myEquipBag.PlayerGetEuipment("equipEmpty01", false, false, false, false);
+        m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, false, false, false, false);
         foreach (string equipTag in equipInStroyMode)
         {
             m.myEquipBag.PlayerGetEuipment(equipTag, false, false, true, false);
@@ -1453,10 +1453,10 @@ public class MyGame : MonoBehaviour
         m.myEquipBag.ClearEquipBag();
         for (int i = 0; i < 4; i++)
         {
-            m.myEquipBag.PlayerGetEuipment("equipEmpty01", true, false, false, false);
+            m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, true, false, false, false);
         }
 
-        m.myEquipBag.PlayerGetEuipment("equipEmpty01", false, false, false, false);
+        m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, false, false, false, false);
         foreach (string equipTag in equipInStroyMode)
         {
             m.myEquipBag.PlayerGetEuipment(equipTag, false, false, true, false);
@@ -1479,10 +1479,10 @@ public class MyGame : MonoBehaviour
         m.myEquipBag.ClearEquipBag();
         for (int i = 0; i < 4; i++)
         {
-            m.myEquipBag.PlayerGetEuipment("equipEmpty01", true, false, false, false);
+            m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, true, false, false, false);
         }
 
-        m.myEquipBag.PlayerGetEuipment("equipEmpty01", false, false, false, false);
+        m.myEquipBag.PlayerGetEuipment(MyHash.equipEmpty01, false, false, false, false);
         m.myEquipBag.PlayerGetEuipment("equipDashExpand", false, false, true, false);
         Debug.LogError("給裝備");
     }
