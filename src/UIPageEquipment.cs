@@ -570,26 +570,26 @@ public class UIPageEquipment : UIBase
         switch (MyGame.m.myEquipBag.GetCurretSuit())
         {
             case SuitType.TypeA:
-                currentValue = 6;
+                currentValue = Stand.redSuitDataLimitCondition;
                 break;
             case SuitType.TypeB:
-                currentValue = 12;
+                currentValue = Stand.blueSuitDataLimitCondition;
                 break;
             default:
-                currentValue = 6;
+                currentValue = Stand.baseDataLimitCondition;
                 break;
         }
         currentValue += MyGame.m.stand.e.equipSuitDataLimitCondition; //生成裝備修正
         switch (suitType)
         {
             case SuitType.TypeA:
-                predictValue = 6;
+                predictValue = Stand.redSuitDataLimitCondition;
                 break;
             case SuitType.TypeB:
-                predictValue = 12;
+                predictValue = Stand.blueSuitDataLimitCondition;
                 break;
             default:
-                predictValue = 6;
+                predictValue = Stand.baseDataLimitCondition;
                 break;
         }
         predictValue += MyGame.m.stand.e.equipSuitDataLimitCondition; //生成裝備修正
@@ -627,26 +627,26 @@ public class UIPageEquipment : UIBase
         switch (MyGame.m.myEquipBag.GetCurretSuit())
         {
             case SuitType.TypeA:
-                currentValue = 3;
+                currentValue = Stand.redSuitFerverCondition;
                 break;
             case SuitType.TypeB:
-                currentValue = 6;
+                currentValue = Stand.blueSuitFerverCondition;
                 break;
             default:
-                currentValue = 6;
+                currentValue = Stand.baseFerverCondition;
                 break;
         }
         currentValue += MyGame.m.stand.e.equipSuitFerverCondition; //生成裝備修正
         switch (suitType)
         {
             case SuitType.TypeA:
-                predictValue = 3;
+                predictValue = Stand.redSuitFerverCondition;
                 break;
             case SuitType.TypeB:
-                predictValue = 6;
+                predictValue = Stand.blueSuitFerverCondition;
                 break;
             default:
-                predictValue = 6;
+                predictValue = Stand.baseFerverCondition;
                 break;
         }
         predictValue += MyGame.m.stand.e.equipSuitFerverCondition; //生成裝備修正
@@ -715,13 +715,13 @@ public class UIPageEquipment : UIBase
         switch (MyGame.m.myEquipBag.GetCurretSuit())
         {
             case SuitType.TypeA:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 6 + MyGame.m.stand.e.equipSuitDataLimitCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.redSuitDataLimitCondition + MyGame.m.stand.e.equipSuitDataLimitCondition);
                 break;
             case SuitType.TypeB:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 12 + MyGame.m.stand.e.equipSuitDataLimitCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.blueSuitDataLimitCondition + MyGame.m.stand.e.equipSuitDataLimitCondition);
                 break;
             default:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 6 + MyGame.m.stand.e.equipSuitDataLimitCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.baseDataLimitCondition + MyGame.m.stand.e.equipSuitDataLimitCondition);
                 break;
         }
         count = 2;
@@ -729,13 +729,13 @@ public class UIPageEquipment : UIBase
         switch (MyGame.m.myEquipBag.GetCurretSuit())
         {
             case SuitType.TypeA:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 3 + MyGame.m.stand.e.equipSuitFerverCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.redSuitFerverCondition + MyGame.m.stand.e.equipSuitFerverCondition);
                 break;
             case SuitType.TypeB:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 6 + MyGame.m.stand.e.equipSuitFerverCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.blueSuitFerverCondition + MyGame.m.stand.e.equipSuitFerverCondition);
                 break;
             default:
-                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), 6 + MyGame.m.stand.e.equipSuitFerverCondition);
+                detailTestMeshs[count].text = string.Format("{0} {1}", MyGame.m.stand.e.equipValues[count].GetDisplayName(), Stand.baseFerverCondition + MyGame.m.stand.e.equipSuitFerverCondition);
                 break;
         }
         //套組條件
