@@ -108,8 +108,8 @@ public class ResDataBase : MonoBehaviour
         {
             resMapZonesDic.Add(i.name, i);
         }
-        // The pattern here is (directLoadingFromMain || isFirstLoad). Step 96 uses a different
-        // test: first load and not from Main.
+        // The pattern here is (directLoadingFromMain || isFirstLoad). The Mx01 text below uses a
+        // different test: first load and not from Main.
         if (directLoadingFromMain || isFirstLoad)
         {
             uiFullCover.SetDebugStateString("Wx00_Connecting...");
