@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,6 +54,42 @@ namespace Game.Tests
 
             Assert.Equal(new[] { true, true, false }, account.GetMatchPlayerLevelState(13).isOptionPass);
             Assert.Equal(new[] { true, false, false }, account.GetLevelOptionState(13));
+        }
+
+        [Fact]
+        public void OnLevel50TryAgainRetriesWithoutAWarningEvenWithNoPhaseToReturnTo()
+        {
+            Catalogue("tLang", Lang("langUI"));
+            LoadResData();
+            NewControls();
+            NewSoundManager();
+            MyGame.m.currentLevelIndex = 50;
+            var tool = MyGame.m.toolLoadMusicLevel = GameUi.Plain<ToolLoadMusicLevel>("ToolLoadMusicLevel");
+            var warning = MyGame.m.uiWarningMessage = GameUi.Plain<UIWarningMessage>("UIWarningMessage");
+            warning.animator = warning.gameObject.AddComponent<Animator>();
+            SetField(warning, "warningContent", new GameObject("Content").AddComponent<TextMeshProUGUI>());
+            var go = new GameObject("UIRestartPage");
+            go.AddComponent<UICommonSelectManager>();
+            var page = MyGame.m.uiRestartPage = go.AddComponent<UIRestartPage>();
+            page.surfaceOptionElements = new[] { "Again", "Restart", "RunAway" }.Select(n => GameUi.Option(n).GetComponent<UICustomOptionElement>()).ToArray();
+            page.deepOptionElements = page.spEventOptionElements = page.dramaHardOptions = new UICustomOptionElement[0];
+            page.remainImgs = new Image[0];
+            page.randomTip = page.remainTextTip = new GameObject("Tip").AddComponent<TextMeshProUGUI>();
+            SetField(page, "bar", new GameObject("Bar", typeof(RectTransform)).GetComponent<RectTransform>());
+            SetField(page, "barGroups", new GameObject("BarGroups"));
+            page.InitOnce();
+
+            // What a lost battle does (ToolLoadMusicLevel.AskContinued), failing before any phase to return to.
+            page.Set(-1);
+            page.Open();
+            page.SwitchState(0);
+            page.ShowSelectOption();
+            Engine.Step();
+            Press(KeyCode.Return);
+
+            Assert.True((bool)typeof(ToolLoadMusicLevel).GetField("wantContinue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool));
+            Assert.False(page.surfaceOptionElements[0].gameObject.activeSelf);
+            Assert.False(warning.isOpen);
         }
 
         [Fact]

@@ -118,7 +118,7 @@ namespace Game.Tests
         }
 
         // Both kinds of attack the short form names: "mBomberNone" fires the bullets itself, a bomber fires them when it acts.
-        static void Arsenal()
+        static EnityAssetData Arsenal()
         {
             NewMyGame();
             BattleRig.Game();
@@ -129,6 +129,7 @@ namespace Game.Tests
             bomberData.enityData.fireBehavie = bullet;
             BattleRig.Load(("tBullet", bullet), ("tEnity", bomberData));
             BattleRig.Beats("level\nbeat:0\n", "");
+            return bomberData;
         }
 
         static Bullet[] Bullets() { return UnityEngine.Object.FindObjectsOfType<Bullet>(); }
@@ -252,6 +253,41 @@ namespace Game.Tests
             Engine.Step();
 
             Assert.Empty(Bullets());
+        }
+
+        [Fact]
+        public void PooledBomberThatDiedArmedForALineAutoFiresInItsNextLife()
+        {
+            EnityAssetData data = Arsenal();
+            data.enityData.isAutoAction = true;
+            data.enityData.autoFireFeq = 0.5f;
+            var support = new BossBehaviesSupport();
+            var bomber = (Bomber)support.FireAdvanced("mBomberRed", "Advance", null, Vector2.zero);
+            bomber.SetFireY(999, true);
+            Engine.Run(50, 0.02f);
+            bomber.Dead();
+
+            Assert.Same(bomber, support.FireAdvanced("mBomberRed", "Advance", null, Vector2.zero));
+            Animator anim = bomber.GetComponent<Animator>();
+            Assert.True(Engine.RunUntil(() => anim.GetBool("t_fire"), 50, 0.02f));
+            anim.SetCurrentState("Fire");
+            Engine.Step(0.02f);
+
+            Assert.Single(Bullets());
+        }
+
+        [Fact]
+        public void BomberGravityGrowsFromItsBaseTowardTheCap()
+        {
+            EnityAssetData data = Arsenal();
+            data.enityData.baseGrivate = 5;
+            data.enityData.addGrivate = 2;
+            data.enityData.maxGrivate = 10;
+            Enity bomber = new BossBehaviesSupport().FireAdvanced("mBomberRed", "Advance", null, Vector2.zero);
+
+            Engine.Step(0.02f);
+
+            Assert.Equal(-0.1f, bomber.transform.position.y, 2);
         }
 
         // A one-stage level with two energy spawn points (or the ones given), the entities given, the player (its Awake, which
@@ -413,6 +449,29 @@ namespace Game.Tests
             Assert.False(stand.CheckStopAndWatchDrama());
             Assert.False(stand.isForceScanMode);
             Assert.False(boss.isLockNewAction);
+        }
+
+        [Fact]
+        public void FinalBossModeOneWaveFiresAllThirtySixStringShots()
+        {
+            BossMain boss = Boss(false, typeof(BossSelfFinal));
+            BattleRig.Load(("tBullet", BattleRig.Bullet("bulletFeStringPurple")), ("tBullet", BattleRig.Bullet("bulletBossSelfString")));
+            var final = boss.GetComponent<BossSelfFinal>();
+            MethodInfo autoWaves = typeof(BossSelfFinal).GetMethod("SwitchAutoBulletString", BindingFlags.Instance | BindingFlags.NonPublic);
+            var exceptions = new System.Collections.Generic.List<string>();
+            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Debug.logged += onLog;
+            try
+            {
+                autoWaves.Invoke(final, new object[] { true, "bulletFeStringPurple", 1 });
+                Engine.Step(0.02f);
+                autoWaves.Invoke(final, new object[] { false, "bulletFeStringWhite", 0 });
+                Engine.Run(425, 0.02f);
+            }
+            finally { Debug.logged -= onLog; }
+
+            Assert.Equal(36, Bullets().Count(b => b.tagName == "bulletBossSelfString"));
+            Assert.Empty(exceptions);
         }
 
         [Fact]

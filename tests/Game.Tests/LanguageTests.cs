@@ -136,6 +136,31 @@ namespace Game.Tests
             Assert.Equal("感謝", text.text);
         }
 
+        [Fact]
+        public void AWordEnemyInKoreanShowsTheEnglishWordAtTheEnglishSize()
+        {
+            MyGame m = NewMyGame();
+            m.language = Language.KR;
+            var go = new GameObject("WordEnemy");
+            go.SetActive(false);
+            var text = go.AddComponent<TMPro.TextMeshPro>();
+            var coll = go.AddComponent<CapsuleCollider2D>();
+            var word = go.AddComponent<EnityWordSupport>();
+            void Set(string field, object value) =>
+                typeof(EnityWordSupport).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(word, value);
+            Set("textMesh", text);
+            Set("capsuleColl", coll);
+            Set("word_EN", "Fear");
+            Set("word_CH", "恐懼");
+            Set("coll_EN", new Vector2(3f, 1f));
+            Set("coll_CH", new Vector2(2f, 1f));
+
+            go.SetActive(true);
+
+            Assert.Equal("Fear", text.text);
+            Assert.Equal(new Vector3(3f, 1f, 0f), coll.transform.localScale);
+        }
+
         // ---- LangToolCollectCreate: the editor tool that gathers story files into one language file ----
 
         // The tool works on paths relative to the project folder, joined with backslashes.

@@ -362,6 +362,26 @@ namespace Game.Tests
             Assert.True(layer.material.GetFloat("_SpriteFade") > 0.9f);
         }
 
+        [Fact]
+        public void ATalkLineWithAnExpressionThePortraitLacksShowsItsCommonSprite()
+        {
+            var sprite = Sprite.Create(null, new Rect(0, 0, 4, 4), Vector2.zero);
+            var portrait = ScriptableObject.CreateInstance<BigImageAssetData>();
+            portrait.matchName = "Fe";
+            portrait.spriteDic = new Dictionary<CharacterExpression, Sprite> { { CharacterExpression.Common, sprite } };
+            typeof(ResDataBase).GetMethod("BigImageAssetDatasInit", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(game.resDataBase, new object[] { new List<Object> { portrait } });
+            var hub = GameUi.BattleMessage();
+            hub.uiBattleMessageSubParent = new GameObject("SubParent").transform;
+            hub.talkerBigImageManagerSample = PortraitManagerPrefab();
+
+            hub.ShowNpcCG(new TalkLine(99, "", "Fe;Ll;Smile", "Hello", null, null, null));
+            Engine.Run(60);
+
+            var layer = hub.uiBattleMessageSubParent.GetComponentInChildren<TalkerBigImage>().images[0];
+            Assert.Same(sprite, layer.sprite);
+        }
+
         UIMessageLog Log()
         {
             game.uiButtonActionTipBar = GameUi.TipBar(2);
