@@ -336,15 +336,7 @@ namespace Game.Tests
         [Fact]
         public void ATalkLineWithAPortraitFadesItInOverItsFramesWithoutErrors()
         {
-            var sprite = Sprite.Create(null, new Rect(0, 0, 4, 4), Vector2.zero);
-            var portrait = ScriptableObject.CreateInstance<BigImageAssetData>();
-            portrait.matchName = "Fe";
-            portrait.spriteDic = new Dictionary<CharacterExpression, Sprite> { { CharacterExpression.Common, sprite } };
-            typeof(ResDataBase).GetMethod("BigImageAssetDatasInit", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(game.resDataBase, new object[] { new List<Object> { portrait } });
-            var hub = GameUi.BattleMessage();
-            hub.uiBattleMessageSubParent = new GameObject("SubParent").transform;
-            hub.talkerBigImageManagerSample = PortraitManagerPrefab();
+            var hub = PortraitHub(out Sprite sprite);
             var errors = new List<string>();
             Action<LogType, string> onLog = (type, text) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text); };
             Debug.logged += onLog;
@@ -365,7 +357,19 @@ namespace Game.Tests
         [Fact]
         public void ATalkLineWithAnExpressionThePortraitLacksShowsItsCommonSprite()
         {
-            var sprite = Sprite.Create(null, new Rect(0, 0, 4, 4), Vector2.zero);
+            var hub = PortraitHub(out Sprite sprite);
+
+            hub.ShowNpcCG(new TalkLine(99, "", "Fe;Ll;Smile", "Hello", null, null, null));
+            Engine.Run(60);
+
+            var layer = hub.uiBattleMessageSubParent.GetComponentInChildren<TalkerBigImage>().images[0];
+            Assert.Same(sprite, layer.sprite);
+        }
+
+        // Fe's portrait with only its Common sprite, and the battle message hub that shows portraits.
+        UIBattleMessage PortraitHub(out Sprite sprite)
+        {
+            sprite = Sprite.Create(null, new Rect(0, 0, 4, 4), Vector2.zero);
             var portrait = ScriptableObject.CreateInstance<BigImageAssetData>();
             portrait.matchName = "Fe";
             portrait.spriteDic = new Dictionary<CharacterExpression, Sprite> { { CharacterExpression.Common, sprite } };
@@ -374,12 +378,7 @@ namespace Game.Tests
             var hub = GameUi.BattleMessage();
             hub.uiBattleMessageSubParent = new GameObject("SubParent").transform;
             hub.talkerBigImageManagerSample = PortraitManagerPrefab();
-
-            hub.ShowNpcCG(new TalkLine(99, "", "Fe;Ll;Smile", "Hello", null, null, null));
-            Engine.Run(60);
-
-            var layer = hub.uiBattleMessageSubParent.GetComponentInChildren<TalkerBigImage>().images[0];
-            Assert.Same(sprite, layer.sprite);
+            return hub;
         }
 
         UIMessageLog Log()
