@@ -458,17 +458,13 @@ namespace Game.Tests
             BattleRig.Load(("tBullet", BattleRig.Bullet("bulletFeStringPurple")), ("tBullet", BattleRig.Bullet("bulletBossSelfString")));
             var final = boss.GetComponent<BossSelfFinal>();
             MethodInfo autoWaves = typeof(BossSelfFinal).GetMethod("SwitchAutoBulletString", BindingFlags.Instance | BindingFlags.NonPublic);
-            var exceptions = new System.Collections.Generic.List<string>();
-            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
-            Debug.logged += onLog;
-            try
+            var exceptions = Logged(() =>
             {
                 autoWaves.Invoke(final, new object[] { true, "bulletFeStringPurple", 1 });
                 Engine.Step(0.02f);
                 autoWaves.Invoke(final, new object[] { false, "bulletFeStringWhite", 0 });
                 Engine.Run(425, 0.02f);
-            }
-            finally { Debug.logged -= onLog; }
+            }, LogType.Exception);
 
             Assert.Equal(36, Bullets().Count(b => b.tagName == "bulletBossSelfString"));
             Assert.Empty(exceptions);

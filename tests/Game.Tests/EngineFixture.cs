@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -28,6 +29,17 @@ namespace Game.Tests
             go.SetActive(false);
             MyGame.m = go.AddComponent<MyGame>();
             return MyGame.m;
+        }
+
+        // What the run logs of the given kinds.
+        protected static List<string> Logged(Action run, params LogType[] kinds)
+        {
+            var logged = new List<string>();
+            Action<LogType, string> onLog = (type, text) => { if (Array.IndexOf(kinds, type) >= 0) logged.Add(text); };
+            Debug.logged += onLog;
+            try { run(); }
+            finally { Debug.logged -= onLog; }
+            return logged;
         }
 
         public void Dispose()

@@ -63,15 +63,8 @@ namespace Game.Tests
         public void MissingTagShowsTheTagItselfAndLogsAnError()
         {
             var db = LoadLanguages(Language.EN, "uiHello\tMeet [boss]");
-            int errors = 0;
-            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Error) errors++; };
-            Debug.logged += onLog;
-            try
-            {
-                Assert.Equal("uiMissing", db.GetLanguageAssetData("langUI", "uiMissing"));
-            }
-            finally { Debug.logged -= onLog; }
-            Assert.Equal(1, errors);
+            var errors = Logged(() => Assert.Equal("uiMissing", db.GetLanguageAssetData("langUI", "uiMissing")), LogType.Error);
+            Assert.Single(errors);
         }
 
         [Fact]

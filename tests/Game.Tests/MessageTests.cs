@@ -270,15 +270,11 @@ namespace Game.Tests
             Events(e);
             TalkWorld();
             var bubble = Bubble();
-            var exceptions = new List<string>();
-            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
-            Debug.logged += onLog;
-            try
+            var exceptions = Logged(() =>
             {
                 story.RefreshCounter(new[] { "npc_far" });
                 Engine.Run(20);
-            }
-            finally { Debug.logged -= onLog; }
+            }, LogType.Exception);
             string said = bubble.talk.GetComponent<TextMeshProUGUI>().text;
             Press(KeyCode.Return);
 
@@ -337,15 +333,11 @@ namespace Game.Tests
         public void ATalkLineWithAPortraitFadesItInOverItsFramesWithoutErrors()
         {
             var hub = PortraitHub(out Sprite sprite);
-            var errors = new List<string>();
-            Action<LogType, string> onLog = (type, text) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text); };
-            Debug.logged += onLog;
-            try
+            var errors = Logged(() =>
             {
                 hub.ShowNpcCG(new TalkLine(99, "", "Fe;Ll", "Hello", null, null, null));
                 Engine.Run(60);
-            }
-            finally { Debug.logged -= onLog; }
+            }, LogType.Error, LogType.Exception);
 
             var layer = hub.uiBattleMessageSubParent.GetComponentInChildren<TalkerBigImage>().images[0];
             Assert.Empty(errors);
