@@ -55,14 +55,12 @@ public class AnimRotate : MonoBehaviour
     /// <param name="completeEvent">旋轉完成時的事件</param>
     public void TriggerRotate(float addAngle, float spendTime, Action completeEvent = null , bool isClockwise = true)
     {
-        this.completeEvent = completeEvent;
-        // completeEvent is already replaced before this check, so a rejected call still swaps the
-        // callback the running rotation will invoke.
         if (isRotatingOnce)
         {
             Debug.LogError("此物件還在旋轉");
             return;
         }
+        this.completeEvent = completeEvent;
 
         isRotatingOnce = true;
         angleValue = 0;

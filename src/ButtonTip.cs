@@ -131,8 +131,10 @@ public class ButtonTip : MonoBehaviour {
                 }
 
                 //鍵盤部分額外調整
-                rectTransform.anchoredPosition = originAdjustPos;
-                rectTransform.localScale = new Vector3(originScale,originScale,1f);
+                if (!isAdjustForKeyboard) {
+                    rectTransform.anchoredPosition = originAdjustPos;
+                    rectTransform.localScale = new Vector3(originScale,originScale,1f);
+                }
 
             }
         }

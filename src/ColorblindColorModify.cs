@@ -34,9 +34,13 @@ public class ColorblindColorModify : MonoBehaviour
     /// differs from that default.
     /// </summary>
     ColorBlindMode supportSettingColorBlind;
+    /// <summary>
+    /// The first sprite's colour before any recolouring, the base every mode is derived from.
+    /// </summary>
+    Color originColor;
     void Start()
     {
-
+        if (spriteRenderers.Length != 0) originColor = spriteRenderers[0].color;
     }
 
     void Update()
@@ -48,15 +52,15 @@ public class ColorblindColorModify : MonoBehaviour
     }
 
     /// <summary>
-    /// Every target gets one shared colour, derived from the first sprite's current colour. An
+    /// Every target gets one shared colour, derived from the first sprite's original colour. An
     /// empty sprite array returns early, so particles, lines and meshes are then left untouched as
     /// well.
     /// </summary>
     void ChangeColor()
     {
         if (spriteRenderers.Length == 0) return;
-        // For Red, Gray, or a mode with no case, this is the first sprite's colour unchanged.
-        var resultColor = ColorSwitch(originColorType, spriteRenderers[0].color);
+        // For Red, Gray, or a mode with no case, this is the first sprite's original colour.
+        var resultColor = ColorSwitch(originColorType, originColor);
 
         foreach (var item in spriteRenderers)
         {

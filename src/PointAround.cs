@@ -115,8 +115,7 @@ public class PointAround : MonoBehaviour
 
     /// <summary>
     /// Indices in [baseNum, baseNum + redNum) get a red tint and all others white. The odd and even
-    /// branches currently set the same colour. Color takes values in 0..1, so 255 saturates the red
-    /// channel.
+    /// branches currently set the same colour.
     /// </summary>
     void ColorRefresh(int i)
     {
@@ -125,12 +124,12 @@ public class PointAround : MonoBehaviour
             if (i % 2 == 1)
             {
                 float a = 1;
-                pointAroundPool[i].SetColor(new Color(255, a, a));
+                pointAroundPool[i].SetColor(new Color(a, 0, 0));
             }
             else
             {
                 float a = 1;
-                pointAroundPool[i].SetColor(new Color(255, a, a));
+                pointAroundPool[i].SetColor(new Color(a, 0, 0));
             }
         }
         else

@@ -59,6 +59,7 @@ public class UIBattleMessage : MonoBehaviour {
 
     public bool IsOccupy => isOccupy;
     bool isOccupy = false; // the is occupy by other
+    bool isDramaAutoStopTrack; // 跑字軌道結束時解除觀劇
 
     /// <summary>
     /// Advanced by 0.1 per waitMiniSce tick inside LineTrack and compared against a per-line
@@ -780,11 +781,14 @@ public class UIBattleMessage : MonoBehaviour {
         
         battleTalker.axis.anchoredPosition = battleTalkerOriginPos;// 戰鬥NPC字幕位置移動至原位置
 
-        // Stopping the coroutine skips the end of LineTrack, so isOccupy is released here.
-        // StopAndWatchDrama(false) is not called on this path.
+        // Stopping the coroutine skips the end of LineTrack, so isOccupy and a running track's
+        // drama watch are released here.
         if (coroutineLineTrack != null) {
             StopCoroutine(coroutineLineTrack);
             coroutineLineTrack = null;
+            if (isOccupy && isDramaAutoStopTrack) {
+                MyGame.m.stand.StopAndWatchDrama(b: false, isTempStop: false);
+            }
             isOccupy = false;
         }
 
@@ -817,6 +821,7 @@ public class UIBattleMessage : MonoBehaviour {
 
         if (!isOccupy) {
             isOccupy = true;
+            isDramaAutoStopTrack = isDramaAutoActive;
 
             battleTalkNextTip.SetActive(true);
             coroutineLineTrack = LineTrack(lines, isDramaAutoActive);

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,37 @@ namespace Game.Tests
             Effect start = Assert.Single(Object.FindObjectsOfType<Effect>());
             Assert.Equal("mEffectPlayerStart", start.tagName);
             Assert.Equal(new Vector3(3, -1, 0), start.transform.position);
+        }
+
+        [Fact]
+        public void ABattleDialogueClearedBeforeItsLastLineReleasesThePlayerItFroze()
+        {
+            Stand stand = Player(storyMode: false);
+            BattleRig.Game();
+            BattleRig.Load(("tEnity", BattleRig.Entity(BattleRig.Prefab("mEffectPlayerStart", typeof(Effect)), MonsterType.notMonsterBase)));
+            UIBattleMessage hub = MyGame.m.uiBattleMessage = GameUi.BattleMessage();
+            hub.gameObject.SetActive(true);
+
+            hub.ActivateLineTrack(new[] { "Stay there.", "Watch this." }, true);
+            Assert.True(stand.CheckStopAndWatchDrama());
+            hub.ClearBattleTalker();
+
+            Assert.False(stand.CheckStopAndWatchDrama());
+            Assert.False(stand.mEffectImHereCommunication.activeSelf);
+        }
+
+        // Stand.SwitchScanMode's calls: three body points, then the tail, whose first two parts hold red energy.
+        [Fact]
+        public void TheScanCircleShowsTheRedEnergyPointsInRed()
+        {
+            var scan = new GameObject("ScanModeEffect").AddComponent<PointAround>();
+            BattleRig.Wire(scan, "standTailStayEffectSample", new GameObject("Point", typeof(SpriteRenderer)));
+
+            scan.SetColorRule(3, 2);
+            scan.TriggerOn(6, 3, 2, 0.6f);
+
+            Color[] colours = scan.GetComponentsInChildren<SpriteRenderer>().Select(s => s.color).ToArray();
+            Assert.Equal(new[] { Color.white, Color.white, Color.white, Color.red, Color.red, Color.white }, colours);
         }
 
         [Fact]

@@ -161,6 +161,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKeyboardPromptWithItsKeyIconKeepsItsKeyboardOffsetAndScale()
+        {
+            ButtonTip tip = GameUi.ButtonTip("Key");
+            tip.isAdjustForKeyboard = true;
+            tip.deviceAdjustPos = new Vector2(6, -2);
+            tip.deviceScale = 0.8f;
+
+            tip.Set(BtnKey.Esc);
+
+            Assert.True(tip.image.enabled);
+            Assert.Equal(new Vector2(6, -2), tip.rectTransform.anchoredPosition);
+            Assert.Equal(new Vector3(0.8f, 0.8f, 1f), tip.rectTransform.localScale);
+        }
+
+        [Fact]
         public void AConfirmPromptSizesEachLabelBoardAndCollapsesTheUnusedExtraKeyBoard()
         {
             var ask = new GameObject("UIConfirmAsking").AddComponent<UIConfirmAsking>();

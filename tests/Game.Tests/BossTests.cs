@@ -451,6 +451,22 @@ namespace Game.Tests
             Assert.False(boss.isLockNewAction);
         }
 
+        // A gear as PermanentObject.RotateOnce turns it; a second turn asked for mid-turn is refused.
+        [Fact]
+        public void ATurnAskedForMidTurnIsRefusedAndTheRunningTurnEndsWithItsOwnCallback()
+        {
+            var gear = new GameObject("Gear").AddComponent<AnimRotate>();
+            string done = null;
+            gear.TriggerRotate(90, 0.2f, () => done = "first");
+
+            var refused = Logged(() => gear.TriggerRotate(45, 0.2f, () => done = "second"), LogType.Error);
+            Engine.Run(20, 0.02f);
+
+            Assert.Single(refused);
+            Assert.Equal("first", done);
+            Assert.Equal(90f, gear.transform.eulerAngles.z, 3);
+        }
+
         [Fact]
         public void FinalBossModeOneWaveFiresAllThirtySixStringShots()
         {

@@ -73,6 +73,29 @@ namespace Game.Tests
             Assert.Equal("bgOrigin", game.supportSettingTittleBgTag);
         }
 
+        [Fact]
+        public void TurningColourBlindModeOffGivesARecolouredSpriteItsOwnColourBack()
+        {
+            MyGame game = NewMyGame();
+            var sprite = new GameObject("Orb").AddComponent<SpriteRenderer>();
+            sprite.color = new Color(0.2f, 0.4f, 1f);
+            var modify = sprite.gameObject.AddComponent<ColorblindColorModify>();
+            modify.originColorType = ColorBlindColor.Blue;
+            BattleRig.Wire(modify, "spriteRenderers", new[] { sprite });
+            BattleRig.Wire(modify, "particleSystems", new ParticleSystem[0]);
+            BattleRig.Wire(modify, "particleSystemsDark", new ParticleSystem[0]);
+            BattleRig.Wire(modify, "lineRenderers", new LineRenderer[0]);
+            BattleRig.Wire(modify, "meshRenders", new MeshRenderer[0]);
+
+            game.supportSettingColorBlind = ColorBlindMode.Protanopia;
+            Engine.Step();
+            Assert.Equal(GameCommonColor.cbBlueProtan, sprite.color);
+            game.supportSettingColorBlind = ColorBlindMode.NormalVision;
+            Engine.Step();
+
+            Assert.Equal(new Color(0.2f, 0.4f, 1f), sprite.color);
+        }
+
         [Theory]
         [InlineData(ColorBlindMode.NormalVision, false, "<color=#79f6ff>Dash</color> <color=#ffc700>Item</color>")]
         [InlineData(ColorBlindMode.ColorIncrease, false, "<color=#79f6ff>Dash</color> <color=#ffc700>Item</color>")]
